@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MonsterDamagedArea : MonoBehaviour
+{
+	public MonsterBase MyMonsterBase;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+public class MassiveBulletTrigger : MonoBehaviour
+{
+    public MassiveBulletShooter msvshooter;
+    private void OnEnable()
+    {
+        msvshooter.MassiveShoot();
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class PlayerFinder : MonoBehaviour
+{
+    public bool b_isPlayerOn;
+    public Collider2D col;
+
+    private void OnTriggerStay2D(Collider2D collision)
+    {
+        col = collision;
+
+        if (LayerController.IsAttachedPlayerHit(collision.gameObject))
+        {
+            b_isPlayerOn = true;
+        }
+        else
+        {
+            b_isPlayerOn = false;
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        if(LayerController.IsAttachedPlayerHit(collision.gameObject))
+        {
+            b_isPlayerOn = false;
+            col = null;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIBtnSelectItem : MonoBehaviour
+{
+    public GameObject Up, Down, Left, Right;
+}
