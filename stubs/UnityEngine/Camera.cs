@@ -1,0 +1,82 @@
+// Stand-in for UnityEngine.Camera and Screen: an orthographic camera over a 1920x1080 screen, with the
+// point conversions computed from its position and size (nothing is drawn). Screen keeps the settings asked of it.
+namespace UnityEngine
+{
+    public sealed class Camera : Behaviour
+    {
+        public float orthographicSize { get; set; } = 5f;
+        public bool orthographic { get; set; } = true;
+        public float fieldOfView { get; set; } = 60f;
+        public Color backgroundColor { get; set; } = Color.black;
+        public int cullingMask { get; set; } = -1;
+        public float depth { get; set; }
+        public float aspect { get { return (float)pixelWidth / pixelHeight; } }
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
+
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera c in EngineLoop.Components<Camera>(false))
+                    if (c.enabled && c.CompareTag("MainCamera")) return c;
+                return null;
+            }
+        }
+
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            Vector3 c = transform.position;
+            return new Vector3((p.x - c.x) / (2f * orthographicSize * aspect) + 0.5f, (p.y - c.y) / (2f * orthographicSize) + 0.5f, p.z - c.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            Vector3 v = WorldToViewportPoint(p);
+            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 v)
+        {
+            Vector3 c = transform.position;
+            return new Vector3(c.x + (v.x - 0.5f) * 2f * orthographicSize * aspect, c.y + (v.y - 0.5f) * 2f * orthographicSize, c.z + v.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z)); }
+    }
+
+    public struct Resolution
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+        public int refreshRate { get; set; }
+        public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
+    }
+
+    public enum FullScreenMode { ExclusiveFullScreen = 0, FullScreenWindow = 1, MaximizedWindow = 2, Windowed = 3 }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1920;
+        public static int height { get; private set; } = 1080;
+        public static bool fullScreen { get; set; } = true;
+        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
+        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+        public static Resolution[] resolutions
+        {
+            get
+            {
+                return new[]
+                {
+                    new Resolution { width = 1280, height = 720, refreshRate = 60 },
+                    new Resolution { width = 1600, height = 900, refreshRate = 60 },
+                    new Resolution { width = 1920, height = 1080, refreshRate = 60 },
+                };
+            }
+        }
+
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) { SetResolution(w, h, full); }
+        public static void SetResolution(int w, int h, FullScreenMode mode) { width = w; height = h; fullScreenMode = mode; fullScreen = mode != FullScreenMode.Windowed; }
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.Debug: each log call prints one line to standard output and reaches
+// Application.logMessageReceived; the drawing calls are the editor's and do nothing.
+using System;
+
+namespace UnityEngine
+{
+    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+
+    public static class Debug
+    {
+        static void Write(LogType type, string text, string stackTrace)
+        {
+            string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
+            Console.WriteLine(prefix + text);
+            Application.RaiseLog(text, stackTrace, type);
+        }
+
+        public static void Log(object message) { Write(LogType.Log, message == null ? "Null" : message.ToString(), ""); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogWarning(object message) { Write(LogType.Warning, message == null ? "Null" : message.ToString(), ""); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void LogError(object message) { Write(LogType.Error, message == null ? "Null" : message.ToString(), ""); }
+        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
+        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+        public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? ""); }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+    }
+}
