@@ -252,7 +252,7 @@ public class Object_Base : MonoBehaviour
 				// 강한 오브젝트
 				if (n_Damage < n_DamagedbyPowerfulAttack && n_DamagedbyPowerfulAttack > 0)
 				{
-					if(e_ObjectAttackableType != AttackSpeacialObj.Normal)
+					if(e_ObjectAttackableType != AttackSpeacialObj.e_AnyAttack)
                     {
 						if(n_SpeacialObjNo == _WeaponNo && e_ObjectAttackableType == e_Attacktype)
                         {
@@ -286,7 +286,7 @@ public class Object_Base : MonoBehaviour
 				}
 				else
 				{
-					if (e_ObjectAttackableType != AttackSpeacialObj.Normal)
+					if (e_ObjectAttackableType != AttackSpeacialObj.e_AnyAttack)
 					{
 						if (n_SpeacialObjNo == _WeaponNo && e_ObjectAttackableType == e_Attacktype)
 						{

@@ -52,6 +52,7 @@ public class NPC_Base : MonoBehaviour, StopInterface {
     public enum e_NPCType
 {
     Human,
+    Normal = Human,
     Object,
     Runner//런너
 }

@@ -67,7 +67,7 @@ public class MonsterBase : MonoBehaviour
     public bool b_isInvincible_Evade; //회피무적(적이 때리면 히트 안뜨고 통과됨)
     //현재 행동의 상태
     //Idle : 0, Moving : 1, AttackReady : 2, Attacking : 3, AttackEnd : 4, FindDelaying : 5, Damaged : 6, Dead : 7, Special : 8
-    public enum E_Action { e_Idle, e_Moving, e_AttackReady, e_Attacking, e_AttackEnd, e_FindDelaying, e_Damaged, e_Dead, e_Special};
+    public enum E_Action { e_Idle, e_Moving, e_AttackReady, e_Attacking, e_AttackEnd, e_FindDelaying, e_Damaged, e_Dead, e_Special, e_None};
     [Header("현재 행동")]
     public E_Action e_CurrentAction;
     [Header("시행할 행동")]

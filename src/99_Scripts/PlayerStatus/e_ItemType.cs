@@ -1,0 +1,6 @@
+public enum e_ItemType
+{
+    HPPotion,
+    MPPotion,
+    AntiDot
+}

@@ -1,0 +1,4 @@
+public enum Obj_Type
+{
+    Restore
+}

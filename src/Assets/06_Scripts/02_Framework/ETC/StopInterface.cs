@@ -1,0 +1,6 @@
+public interface StopInterface
+{
+    void SetStopInterFace();
+    void StopObject();
+    void Resume();
+}

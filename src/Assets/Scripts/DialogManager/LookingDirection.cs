@@ -1,0 +1,5 @@
+public enum LookingDirection
+{
+    Left = -1,
+    Right = 1
+}

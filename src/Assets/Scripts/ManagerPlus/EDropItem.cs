@@ -1,0 +1,6 @@
+public enum EDropItem
+{
+    Coin_1,
+    Coin_5,
+    RestoreMP
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public struct BossCountMgr
+{
+    public bool isFirstMeet;
+    public int MeetCount;
+}

@@ -1,0 +1,7 @@
+public enum ObstacleType
+{
+    Default,
+    OnlyPlayer,
+    OnlyMonster,
+    isWaterfall
+}

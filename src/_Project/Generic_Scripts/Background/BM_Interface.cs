@@ -1,0 +1,4 @@
+public interface BM_Interface
+{
+    void Start();
+}

@@ -1,0 +1,5 @@
+public enum E_Horizontal
+{
+    Left = -1,
+    Right = 1
+}

@@ -1,0 +1,5 @@
+public enum E_Vertical
+{
+    Down = -1,
+    Up = 1
+}

@@ -1,0 +1,7 @@
+public enum BlockerType
+{
+    None,
+    Blocker,
+    Blocker_Evadeable,
+    Blocker_Player
+}

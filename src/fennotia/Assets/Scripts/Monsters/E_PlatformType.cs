@@ -1,0 +1,6 @@
+public enum E_PlatformType
+{
+    Ground,
+    CanDownJump,
+    Stair
+}
