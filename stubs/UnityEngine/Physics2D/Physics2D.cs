@@ -1,0 +1,312 @@
+// Stand-in for UnityEngine.Physics2D, RaycastHit2D, Collision2D and LayerMask: queries answer from the enabled
+// colliders of active in-scene objects (axis-aligned boxes); the step, run by EngineLoop after FixedUpdate,
+// moves the bodies and sends the trigger and collision messages.
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        // Unity's built-in layers and the layers the game names.
+        static readonly string[] names = new string[32];
+
+        static LayerMask()
+        {
+            names[0] = "Default"; names[1] = "TransparentFX"; names[2] = "Ignore Raycast"; names[4] = "Water"; names[5] = "UI";
+            string[] game = { "Platform", "Platform_PlayerPass", "Player_Physics", "Player_Physics_Evade", "Player_Physics_PassPlatform",
+                "Player_Hit", "Player_Evade", "Player_Operator", "PlayerFinder", "GroundChecker", "Monster_Physics",
+                "Monster_Physics_Evade", "Monster_Evade", "ObjMon_Hit", "Object", "Obstacle", "Attack", "Coin",
+                "Blocker", "Blocker_Player", "Blocker_Evadeable" };
+            for (int i = 0; i < game.Length; i++) names[8 + i] = game[i];
+        }
+
+        int mask;
+
+        public int value { get { return mask; } set { mask = value; } }
+
+        public static implicit operator int(LayerMask m) { return m.mask; }
+        public static implicit operator LayerMask(int intVal) { LayerMask m; m.mask = intVal; return m; }
+
+        public static int NameToLayer(string layerName)
+        {
+            for (int i = 0; i < names.Length; i++)
+                if (names[i] != null && names[i] == layerName) return i;
+            return -1;
+        }
+        public static string LayerToName(int layer) { return layer < 0 || layer > 31 ? "" : names[layer] ?? ""; }
+        public static int GetMask(params string[] layerNames)
+        {
+            int m = 0;
+            foreach (string n in layerNames)
+            {
+                int layer = NameToLayer(n);
+                if (layer >= 0) m |= 1 << layer;
+            }
+            return m;
+        }
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Vector2 point { get; internal set; }
+        public Vector2 normal { get; internal set; }
+        public float distance { get; internal set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+
+        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+    }
+
+    public class Collision2D
+    {
+        internal Collider2D other;
+
+        /// <summary>The other collider of the contact.</summary>
+        public Collider2D collider { get { return other; } }
+        public GameObject gameObject { get { return other.gameObject; } }
+        public Transform transform { get { return other.transform; } }
+        public Rigidbody2D rigidbody { get { return other.attachedRigidbody; } }
+    }
+
+    public static class Physics2D
+    {
+        const float Slack = 0.001f;
+
+        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
+        {
+            RaycastHit2D best = new RaycastHit2D();
+            Vector2 dir = direction.normalized;
+            if (dir == Vector2.zero) return best;
+            float bestT = distance;
+            foreach (Collider2D c in Colliders(layerMask))
+            {
+                Box2D b = c.WorldBox;
+                float t;
+                Vector2 normal;
+                if (!RayHitsBox(origin, dir, b, out t, out normal) || t > bestT) continue;
+                if (best.collider != null && t == bestT) continue;
+                bestT = t;
+                best.collider = c;
+                best.distance = t;
+                best.point = origin + dir * t;
+                best.normal = normal;
+            }
+            return best;
+        }
+
+        // Slab test; a ray starting inside a box hits it at distance 0.
+        static bool RayHitsBox(Vector2 o, Vector2 d, Box2D b, out float t, out Vector2 normal)
+        {
+            t = 0f;
+            normal = -d;
+            if (o.x >= b.minX && o.x <= b.maxX && o.y >= b.minY && o.y <= b.maxY) return true;
+            float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
+            Vector2 nx = Vector2.zero, ny = Vector2.zero;
+            if (d.x == 0f) { if (o.x < b.minX || o.x > b.maxX) return false; }
+            else
+            {
+                float t1 = (b.minX - o.x) / d.x, t2 = (b.maxX - o.x) / d.x;
+                nx = d.x > 0f ? Vector2.left : Vector2.right;
+                tMin = Mathf.Min(t1, t2);
+                tMax = Mathf.Max(t1, t2);
+            }
+            float yMin = float.NegativeInfinity;
+            if (d.y == 0f) { if (o.y < b.minY || o.y > b.maxY) return false; }
+            else
+            {
+                float t1 = (b.minY - o.y) / d.y, t2 = (b.maxY - o.y) / d.y;
+                ny = d.y > 0f ? Vector2.down : Vector2.up;
+                yMin = Mathf.Min(t1, t2);
+                tMax = Mathf.Min(tMax, Mathf.Max(t1, t2));
+            }
+            if (yMin > tMin) { tMin = yMin; normal = ny; }
+            else normal = nx;
+            if (tMin > tMax || tMin < 0f) return false;
+            t = tMin;
+            return true;
+        }
+
+        /// <summary>The colliders touching the box; the angle is ignored (shapes are axis-aligned).</summary>
+        public static Collider2D[] OverlapBoxAll(Vector2 point, Vector2 size, float angle, int layerMask)
+        {
+            Box2D area = new Box2D(point.x - Mathf.Abs(size.x) * 0.5f, point.y - Mathf.Abs(size.y) * 0.5f,
+                point.x + Mathf.Abs(size.x) * 0.5f, point.y + Mathf.Abs(size.y) * 0.5f);
+            List<Collider2D> found = new List<Collider2D>();
+            foreach (Collider2D c in Colliders(layerMask))
+                if (c.WorldBox.Touches(area, 0f)) found.Add(c);
+            return found.ToArray();
+        }
+
+        /// <summary>Enabled colliders on active in-scene objects whose layer is in the mask.</summary>
+        static List<Collider2D> Colliders(int layerMask)
+        {
+            List<Collider2D> list = new List<Collider2D>();
+            foreach (Collider2D c in EngineLoop.Components<Collider2D>(false))
+                if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0) list.Add(c);
+            return list;
+        }
+
+        // Runs when the stand-in assembly loads, so before the first EngineLoop.Step.
+#pragma warning disable CA2255
+        [ModuleInitializer]
+        internal static void Hook() { EngineLoop.PhysicsStep += Step; }
+#pragma warning restore CA2255
+
+        // Pairs in contact after the last step, by the two colliders' instance ids.
+        static Dictionary<long, Contact> contacts = new Dictionary<long, Contact>();
+
+        class Contact
+        {
+            internal Collider2D a, b;
+            internal bool trigger;
+        }
+
+        static void Step()
+        {
+            float dt = Time.fixedDeltaTime;
+            List<Collider2D> all = new List<Collider2D>();
+            foreach (Collider2D c in EngineLoop.Components<Collider2D>(false))
+                if (c.enabled) all.Add(c);
+            Box2D[] boxes = new Box2D[all.Count];
+            Rigidbody2D[] bodies = new Rigidbody2D[all.Count];
+            for (int i = 0; i < all.Count; i++)
+            {
+                boxes[i] = all[i].WorldBox;
+                bodies[i] = all[i].attachedRigidbody;
+            }
+            foreach (Rigidbody2D body in EngineLoop.Components<Rigidbody2D>(false))
+                Move(body, all, boxes, bodies, dt);
+            for (int i = 0; i < all.Count; i++) boxes[i] = all[i].WorldBox;
+            SendMessages(all, boxes, bodies);
+        }
+
+        static void Move(Rigidbody2D body, List<Collider2D> all, Box2D[] boxes, Rigidbody2D[] bodies, float dt)
+        {
+            if (body.bodyType == RigidbodyType2D.Static) return;
+            Vector2 v = body.velocity;
+            if (body.bodyType == RigidbodyType2D.Dynamic) v = v + gravity * body.gravityScale * dt;
+            if ((body.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0f;
+            if ((body.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0f;
+            float dx = v.x * dt, dy = v.y * dt;
+            if (body.bodyType == RigidbodyType2D.Dynamic)
+            {
+                List<Box2D> own = new List<Box2D>();
+                List<Box2D> others = new List<Box2D>();
+                for (int i = 0; i < all.Count; i++)
+                {
+                    if (all[i].isTrigger) continue;
+                    if (bodies[i] == body) own.Add(boxes[i]);
+                    else others.Add(boxes[i]);
+                }
+                float allowed = Sweep(own, others, dx, true);
+                if (allowed != dx) { dx = allowed; v.x = 0f; }
+                for (int i = 0; i < own.Count; i++) own[i] = own[i].Moved(dx, 0f);
+                allowed = Sweep(own, others, dy, false);
+                if (allowed != dy) { dy = allowed; v.y = 0f; }
+            }
+            body.velocity = v;
+            if (dx == 0f && dy == 0f) return;
+            body.transform.position = body.transform.position + new Vector3(dx, dy, 0f);
+            for (int i = 0; i < all.Count; i++)
+                if (bodies[i] == body) boxes[i] = boxes[i].Moved(dx, dy);
+        }
+
+        // How far the boxes can move along one axis before a face meets another box; boxes already
+        // overlapping on that axis don't block.
+        static float Sweep(List<Box2D> own, List<Box2D> others, float d, bool alongX)
+        {
+            if (d == 0f) return 0f;
+            float allowed = d;
+            foreach (Box2D a in own)
+            {
+                foreach (Box2D o in others)
+                {
+                    float aMin = alongX ? a.minX : a.minY, aMax = alongX ? a.maxX : a.maxY;
+                    float oMin = alongX ? o.minX : o.minY, oMax = alongX ? o.maxX : o.maxY;
+                    bool across = alongX ? (a.minY < o.maxY - Slack && o.minY < a.maxY - Slack)
+                                         : (a.minX < o.maxX - Slack && o.minX < a.maxX - Slack);
+                    if (!across) continue;
+                    if (d > 0f && aMax <= oMin + Slack) allowed = Mathf.Min(allowed, Mathf.Max(0f, oMin - aMax));
+                    if (d < 0f && aMin >= oMax - Slack) allowed = Mathf.Max(allowed, Mathf.Min(0f, oMax - aMin));
+                }
+            }
+            return allowed;
+        }
+
+        static void SendMessages(List<Collider2D> all, Box2D[] boxes, Rigidbody2D[] bodies)
+        {
+            int n = all.Count;
+            Dictionary<long, Contact> now = new Dictionary<long, Contact>();
+            for (int i = 0; i < n; i++)
+            {
+                for (int j = i + 1; j < n; j++)
+                {
+                    if (bodies[i] == bodies[j] && bodies[i] != null) continue;
+                    if (!Moving(bodies[i]) && !Moving(bodies[j])) continue;
+                    if (!boxes[i].Touches(boxes[j], Slack)) continue;
+                    Contact c = new Contact();
+                    c.a = all[i]; c.b = all[j];
+                    c.trigger = all[i].isTrigger || all[j].isTrigger;
+                    now[Key(c.a, c.b)] = c;
+                }
+            }
+            Dictionary<long, Contact> before = contacts;
+            contacts = now;
+            foreach (KeyValuePair<long, Contact> p in before)
+            {
+                Contact c;
+                if (now.TryGetValue(p.Key, out c) && c.trigger == p.Value.trigger) continue;
+                Send(p.Value, p.Value.trigger ? "OnTriggerExit2D" : "OnCollisionExit2D");
+            }
+            foreach (KeyValuePair<long, Contact> p in now)
+            {
+                Contact old;
+                bool stays = before.TryGetValue(p.Key, out old) && old.trigger == p.Value.trigger;
+                if (p.Value.trigger) Send(p.Value, stays ? "OnTriggerStay2D" : "OnTriggerEnter2D");
+                else Send(p.Value, stays ? "OnCollisionStay2D" : "OnCollisionEnter2D");
+            }
+        }
+
+        // A Static body counts as no body: a pair needs a Dynamic or Kinematic body to make contact.
+        static bool Moving(Rigidbody2D body) { return body != null && body.bodyType != RigidbodyType2D.Static; }
+
+        static long Key(Collider2D a, Collider2D b)
+        {
+            int x = a.GetInstanceID(), y = b.GetInstanceID();
+            if (x > y) { int t = x; x = y; y = t; }
+            return ((long)x << 32) | (uint)y;
+        }
+
+        static void Send(Contact c, string message)
+        {
+            Deliver(c.a, c.b, message, c.trigger);
+            Deliver(c.b, c.a, message, c.trigger);
+        }
+
+        // To the behaviours of the collider's object and of its body's object, if they are still in the scene.
+        static void Deliver(Collider2D own, Collider2D other, string message, bool trigger)
+        {
+            object arg = other;
+            if (!trigger)
+            {
+                Collision2D col = new Collision2D();
+                col.other = other;
+                arg = col;
+            }
+            GameObject go = own.gameObject;
+            DeliverTo(go, message, arg);
+            Rigidbody2D body = own.attachedRigidbody;
+            if (body != null && body.gameObject != go) DeliverTo(body.gameObject, message, arg);
+        }
+
+        static void DeliverTo(GameObject go, string message, object arg)
+        {
+            if (go == null || !go.InScene || !go.activeInHierarchy) return;
+            foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour && !c.destroyed) EngineLoop.Message(c, message, arg);
+        }
+    }
+}
