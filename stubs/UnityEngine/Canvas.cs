@@ -12,5 +12,12 @@ namespace UnityEngine
         public bool overrideSorting { get; set; }
     }
 
-    public sealed class Sprite : Object { }
+    // A sprite's rectangle (pixels), pivot (pixels from its bottom left) and pixels per unit come from the
+    // asset in Unity; here whoever makes the sprite sets them.
+    public sealed class Sprite : Object
+    {
+        public Rect rect { get; set; }
+        public Vector2 pivot { get; set; }
+        public float pixelsPerUnit { get; set; } = 100f;
+    }
 }

@@ -19,6 +19,8 @@ namespace UnityEngine
         public static event Action PhysicsStep;
         /// <summary>Called at the end of each frame, after LateUpdate (OnGUI and end-of-frame work).</summary>
         internal static event Action EndOfFrame;
+        /// <summary>Called each frame between Update and LateUpdate: the Animator stand-in advances its states here.</summary>
+        internal static event Action AnimationStep;
 
         public static void Run(int frames)
         {
@@ -51,6 +53,7 @@ namespace UnityEngine
             Broadcast("Update");
             RunInvokes();
             RunCoroutines(Coroutine.Phase.Frame);
+            if (AnimationStep != null) AnimationStep();
             Broadcast("LateUpdate");
             Event.current = Event.ForFrame();
             Broadcast("OnGUI");

@@ -1,11 +1,27 @@
 // Stand-in for UnityEngine.UI's Graphic and Image: colour, sprite and fill are data (nothing is drawn).
 namespace UnityEngine.UI
 {
-    public class Graphic : MonoBehaviour
+    [RequireComponent(typeof(RectTransform))]
+    public class Graphic : EventSystems.UIBehaviour
     {
+        static Material defaultGraphicMaterial;
+        Material m_Material;
+
         public virtual Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
-        public virtual Material material { get; set; }
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+        // As in Unity, a Graphic without a material of its own uses the shared default UI material.
+        public virtual Material material
+        {
+            get
+            {
+                if (m_Material != null) return m_Material;
+                if (defaultGraphicMaterial == null) defaultGraphicMaterial = new Material(Shader.Find("UI/Default"));
+                return defaultGraphicMaterial;
+            }
+            set { m_Material = value; }
+        }
+        public virtual Material materialForRendering { get { return material; } }
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = color; c.a = alpha; color = c; }
     }
 
