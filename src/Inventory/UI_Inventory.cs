@@ -790,7 +790,7 @@ public class UI_Inventory : MonoBehaviour
     public void ChangeWeapon(int _WeaponNo)
     {
         e_WeaponType temp_EquipWeaponType = (e_WeaponType)_WeaponNo;
-        if (Singleton<PlayerBase>.Instance._Mover.playertype == character.Priest)
+        if (Singleton<PlayerBase>.Instance._Mover.playertype == PlayerMover.PlayerType.Lilly)
         {
             if (Singleton<PlayerBase>.Instance._Status.b_BlockedChangeWeapon)
             {

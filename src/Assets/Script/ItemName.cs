@@ -1,0 +1,4 @@
+public enum ItemName
+{
+    Emotion = 5
+}

@@ -1,0 +1,7 @@
+public enum itemstate
+{
+    Null,
+    Enabled,
+    Disabled,
+    Locked
+}

@@ -1,0 +1,6 @@
+public enum SceneEnum
+{
+    StartTutorial,
+    Stage_first_2,
+    MiddleBoss
+}
