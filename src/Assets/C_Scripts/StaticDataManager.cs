@@ -719,7 +719,7 @@ public class StaticDataManager : Singleton<StaticDataManager>
     {
         saveOptionSetting.f_soundVolume = 1f;
         saveOptionSetting.f_BGMVolume = 1f;
-        saveOptionSetting.i_LangType = (int)LangType.KOR;
+        saveOptionSetting.i_LangType = (int)LangType.Kor;
         saveOptionSetting.i_ResolType = 0;
         saveOptionSetting.b_FullScreen = true;
         saveOptionSetting.b_VSync = true;

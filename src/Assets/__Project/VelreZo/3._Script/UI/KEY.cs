@@ -1,0 +1,26 @@
+public enum KEY
+{
+    UP,
+    DOWN,
+    LEFT,
+    RIGHT,
+    JUMP,
+    ATTACK,
+    DASH,
+    TRANSFORM,
+    POTION,
+    SKILL,
+    MAP,
+    CANCEL,
+    WEAPON_L,
+    WEAPON_R,
+    WEAPON_1,
+    WEAPON_2,
+    WEAPON_3,
+    WEAPON_4,
+    WEAPON_5,
+    WEAPON_6,
+    WEAPON_7,
+    Positive,
+    Negative
+}

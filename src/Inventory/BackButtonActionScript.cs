@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+// Each UI pushes its close function when it opens and pops it when it closes; the back key runs the last one.
+public class BackButtonActionScript : Singleton<BackButtonActionScript>
+{
+    public delegate void ExitFuntion();
+
+    public List<ExitFuntion> exitFuntions = new List<ExitFuntion>();
+    public bool b_BlockCancel;
+    public bool b_OnMainMenu;
+
+    public void SetExitFuntions(ExitFuntion _func)
+    {
+        exitFuntions.Add(_func);
+    }
+
+    public void RemovePop(ExitFuntion _func)
+    {
+        int index = exitFuntions.LastIndexOf(_func);
+        if (index >= 0)
+            exitFuntions.RemoveAt(index);
+    }
+
+    public void BlockCancel()
+    {
+        b_BlockCancel = true;
+    }
+
+    public void UnBlockCancel()
+    {
+        b_BlockCancel = false;
+    }
+
+    // The menu opened from the title (options only): the back key closes its pages but never opens the menu.
+    public void OnMainMenu()
+    {
+        b_OnMainMenu = true;
+    }
+
+    public void OffMainMenu()
+    {
+        b_OnMainMenu = false;
+    }
+}

@@ -1,0 +1,29 @@
+// Entry index in the PassiveUIString name/explain/flavor/prior files; Mary is the blank slot.
+public enum Passive_UIPassiveNameText_JSON
+{
+    Mary,
+    Jolt,
+    Shadow,
+    Action,
+    Push,
+    Crash,
+    Snatch,
+    Rally,
+    Break,
+    Plus,
+    Counter,
+    Guard,
+    EnergyField,
+    DimensionalCounter,
+    SupportCounter,
+    ShieldRupture,
+    PerfectDodge,
+    DisposableKey,
+    Advice,
+    Observation,
+    ForbiddenArea,
+    AreaSense,
+    PartyQuick,
+    Evade,
+    NightExplorer
+}
