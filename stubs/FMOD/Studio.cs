@@ -11,6 +11,8 @@ namespace FMOD.Studio
 {
     public enum PLAYBACK_STATE { PLAYING = 0, SUSTAINING = 1, STOPPED = 2, STARTING = 3, STOPPING = 4 }
 
+    public enum STOP_MODE { ALLOWFADEOUT = 0, IMMEDIATE = 1 }
+
     public struct EventInstance
     {
         class State
@@ -28,6 +30,13 @@ namespace FMOD.Studio
         {
             if (state == null) return RESULT.ERR_INVALID_HANDLE;
             state.playing = true;
+            return RESULT.OK;
+        }
+
+        public RESULT stop(STOP_MODE mode)
+        {
+            if (state == null) return RESULT.ERR_INVALID_HANDLE;
+            state.playing = false;
             return RESULT.OK;
         }
 
