@@ -1,0 +1,5 @@
+public enum CinematicEventType
+{
+    byMainProgress,
+    byNPCProgress
+}
