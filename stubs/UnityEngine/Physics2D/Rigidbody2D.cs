@@ -36,6 +36,7 @@ namespace UnityEngine
             }
         }
 
+        public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             if (type != RigidbodyType2D.Dynamic) return;
