@@ -3,8 +3,8 @@ using UnityEngine;
 using FMOD.Studio;
 using FMODUnity;
 
-// The music (BGM) and ambience (AMB) events: one of each plays at a time. SetBGM, called on every scene load,
-// plays the scene's entry of bgmdata unless a cinematic blocked the change; the volumes go to the FMOD buses.
+// The music (BGM) and ambience (AMB) events: one of each plays at a time. SetBGM, called on every scene load, sets
+// the buses to the options' volume and plays the scene's entry of bgmdata unless a cinematic blocked the change.
 public class BGM_Manager : Singleton<BGM_Manager>
 {
     [Serializable]
@@ -32,15 +32,12 @@ public class BGM_Manager : Singleton<BGM_Manager>
     EventInstance bgmEv;
     EventInstance ambEv;
 
-    void Start()
+    public void SetBGM()
     {
         ChangeBGMVolume(Singleton<OptionManager>.Instance.bgmSoundScale);
         ChangeAMBVolume(Singleton<OptionManager>.Instance.bgmSoundScale);
         ChangeAMBSubVolume(Singleton<OptionManager>.Instance.bgmSoundScale);
-    }
 
-    public void SetBGM()
-    {
         string sceneName = Application.loadedLevelName;
         for (int i = 0; i < bgmdata.Length; i++)
         {

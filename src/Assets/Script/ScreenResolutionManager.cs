@@ -23,12 +23,6 @@ public class ScreenResolutionManager : Singleton<ScreenResolutionManager>
         }
     }
 
-    void Start()
-    {
-        ChangeTargetResolution(resolutions[CurrentResolution].width, resolutions[CurrentResolution].height);
-        SetScreenResolution();
-    }
-
     public void ChangeTargetResolution(int _width, int _height)
     {
         n_TargetWidth = _width;
