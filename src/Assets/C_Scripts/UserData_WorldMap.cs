@@ -84,14 +84,6 @@ public class UserData_WorldMap : Singleton<UserData_WorldMap>
         secretAreaData.Clear();
     }
 
-    public void AddVisitMap(int _mapNumber)
-    {
-        if (playerVisitMap.Contains(_mapNumber) == false)
-        {
-            playerVisitMap.Add(_mapNumber);
-        }
-    }
-
     public bool CheckVisitMap(int _mapNumber)
     {
         return playerVisitMap.Contains(_mapNumber);
