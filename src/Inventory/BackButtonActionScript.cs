@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Each UI pushes its close function when it opens and pops it when it closes; the back key runs the last one.
+// The back key (KeyMappingManager's cancel input) closes the last opened UI: each UI pushes its close function
+// when it opens and pops it when it closes. With nothing open, the back key opens the in-game menu.
 public class BackButtonActionScript : Singleton<BackButtonActionScript>
 {
     public delegate void ExitFuntion();
@@ -9,6 +10,17 @@ public class BackButtonActionScript : Singleton<BackButtonActionScript>
     public List<ExitFuntion> exitFuntions = new List<ExitFuntion>();
     public bool b_BlockCancel;
     public bool b_OnMainMenu;
+
+    void Update()
+    {
+        if (b_BlockCancel || !KeyMappingManager.InputCancel_Down())
+            return;
+
+        if (exitFuntions.Count > 0)
+            exitFuntions[exitFuntions.Count - 1]();
+        else if (!b_OnMainMenu && Singleton<UIMainMenu>.Instance)
+            Singleton<UIMainMenu>.Instance.OnMainMenu();
+    }
 
     public void SetExitFuntions(ExitFuntion _func)
     {

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+// 플레이어가 영역에 처음 들어오면 튜토리얼 창을 띄운다.
+public class TutorialScript : MonoBehaviour
+{
+    public TutorialCanvasScript tutoCanvas;
+    public bool b_isShowed;
+
+    public void OnTutorial()
+    {
+        if (!b_isShowed)
+        {
+            b_isShowed = true;
+            Singleton<PlayerBase>.Instance.b_isPopUp = true;
+            tutoCanvas.OnCanvasToNPC(EndTutorial);
+        }
+    }
+
+    void EndTutorial()
+    {
+        Singleton<PlayerBase>.Instance.b_isPopUp = false;
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+// Puts the title's texts (LangSetter) into the language just chosen in the settings.
+public class ChangeLangauge_MainMenu : Singleton<ChangeLangauge_MainMenu>
+{
+    public void ChangeLang()
+    {
+        LangSetter[] langSetters = FindObjectsOfType<LangSetter>();
+        for (int i = 0; i < langSetters.Length; i++)
+            langSetters[i].SetLang();
+    }
+}
