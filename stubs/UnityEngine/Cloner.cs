@@ -108,6 +108,52 @@ namespace UnityEngine
             }
         }
 
+        // What Unity's deserializer gives a new component (a scene or prefab object, or AddComponent): serialized
+        // fields left null become "" for strings, empty arrays and lists, and new [Serializable] class objects.
+        internal static void FillDefaults(object target, int depth)
+        {
+            for (Type t = target.GetType(); t != null && !IsEngineType(t) && t != typeof(object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(Fields))
+                {
+                    if (!Serialized(f)) continue;
+                    object value = f.GetValue(target);
+                    Type ft = f.FieldType;
+                    if (value == null)
+                    {
+                        if (ft == typeof(string)) value = "";
+                        else if (ft.IsArray && ft.GetArrayRank() == 1) value = Array.CreateInstance(ft.GetElementType(), 0);
+                        else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
+                        else if (depth < 7 && IsSerializableClass(ft)) value = Activator.CreateInstance(ft, true);
+                        else continue;
+                    }
+                    if (depth < 7 && value is Array)
+                    {
+                        Array a = (Array)value;
+                        for (int i = 0; i < a.Length; i++)
+                            a.SetValue(Filled(a.GetValue(i), a.GetType().GetElementType(), depth + 1), i);
+                    }
+                    else if (depth < 7) value = Filled(value, ft, depth + 1);
+                    f.SetValue(target, value);
+                }
+            }
+        }
+
+        static object Filled(object value, Type type, int depth)
+        {
+            if (value == null && type == typeof(string)) return "";
+            if (value == null && IsSerializableClass(type)) value = Activator.CreateInstance(type, true);
+            if (value != null && (IsSerializableClass(type) || (type.IsValueType && !type.IsPrimitive && !type.IsEnum && !IsEngineType(type))))
+                FillDefaults(value, depth);
+            return value;
+        }
+
+        static bool IsSerializableClass(Type t)
+        {
+            return t.IsClass && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && t != typeof(string)
+                && t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+        }
+
         static bool Serialized(FieldInfo f)
         {
             if (f.IsStatic || f.IsInitOnly || (f.Attributes & System.Reflection.FieldAttributes.NotSerialized) != 0) return false;

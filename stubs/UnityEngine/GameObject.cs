@@ -75,6 +75,7 @@ namespace UnityEngine
                     if (t != null && GetComponent(t) == null) AddComponent(t);
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
+            Cloner.FillDefaults(c, 0);
             c.owner = this;
             components.Add(c);
             EngineLoop.Register(c);
