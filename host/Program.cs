@@ -10,6 +10,8 @@ public static class Program
 
     public static int Main(string[] args)
     {
+        if (Environment.GetEnvironmentVariable("HOST_STACKS") == "1")
+            Application.logMessageReceived += (text, stack, type) => { if (stack != "") Console.WriteLine(stack); };
         Scenes.Boot();
         RunStartPath();
         if (Console.IsInputRedirected)
@@ -17,7 +19,9 @@ public static class Program
             string line;
             while ((line = Console.ReadLine()) != null) RunLine(line);
         }
-        Console.WriteLine("[end] scene " + SceneManager.GetActiveScene().name + ", frame " + Time.frameCount);
+        PlayerBase player = Singleton<PlayerBase>.Instance;
+        Console.WriteLine("[end] scene " + SceneManager.GetActiveScene().name + ", frame " + Time.frameCount
+            + (player != null && player.gameObject.activeInHierarchy ? ", player at " + player.transform.position : ""));
         Application.Quit();
         return 0;
     }

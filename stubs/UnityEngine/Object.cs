@@ -56,9 +56,10 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
+        public static Object FindObjectOfType(Type type) { return FindObjectOfType(type, false); }
+        public static Object FindObjectOfType(Type type, bool includeInactive)
         {
-            foreach (Object o in EngineLoop.FindAll(type, false)) return o;
+            foreach (Object o in EngineLoop.FindAll(type, includeInactive)) return o;
             return null;
         }
         public static T[] FindObjectsOfType<T>() where T : Object

@@ -9,7 +9,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
         get
         {
             if (instance == null)
-                instance = (T)FindObjectOfType(typeof(T));
+                instance = (T)FindObjectOfType(typeof(T), true);
             return instance;
         }
     }
