@@ -16,6 +16,26 @@ public abstract class GameTest : IDisposable
     }
 
     protected static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
+    protected static PlayerBase Player { get { return Singleton<PlayerBase>.Instance; } }
+
+    // Holds a key for some frames, then lets it go (one more frame sees it released).
+    protected static void Press(KeyCode key, int frames = 1)
+    {
+        Input.SetKey(key, true);
+        EngineLoop.Run(frames);
+        Input.SetKey(key, false);
+        EngineLoop.Step();
+    }
+
+    // Starts the game, chooses New Game on the title and runs until the player takes input in the first stage.
+    protected static void NewGame()
+    {
+        Scenes.Boot();
+        Program.RunStartPath();
+        Press(KeyCode.Z);
+        for (int i = 0; i < 600 && !(ActiveScene == Scenes.FirstStage && Singleton<FadeCanvas>.Instance.b_StartOperation && Player.b_CanGetInput); i++)
+            EngineLoop.Step();
+    }
 
     public void Dispose()
     {
