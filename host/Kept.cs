@@ -53,7 +53,7 @@ public static class Kept
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);
         Menus.SettingPage(menu.mainMenuObj.transform, menu.ui_MenuKeyExplain);
-        Scenes.Make<StaticDataManager>("StaticDataManager", t);
+        Scenes.Make<StaticDataManager>("StaticDataManager", t).Immotal = false;
         root.SetActive(true);
     }
 

@@ -31,10 +31,19 @@ public static class Stage
         cam.transform.position = new Vector3(0f, 0f, -10f);
         cam.AddComponent<Camera>();
         cam.AddComponent<ProCamera2D>();
-        cam.AddComponent<ProCamera2DShake>();
+        ProCamera2DShake shake = cam.AddComponent<ProCamera2DShake>();
+        shake.ShakePresets.Add(Preset("SmallShake"));
+        shake.ShakePresets.Add(Preset("BigShake"));
         cam.AddComponent<ProCameraController>();
         cam.AddComponent<CameraShakeManager>();
         cam.SetActive(true);
+    }
+
+    static ShakePreset Preset(string name)
+    {
+        ShakePreset preset = ScriptableObject.CreateInstance<ShakePreset>();
+        preset.name = name;
+        return preset;
     }
 
     public static GameObject Ground(string name, Vector3 position, Vector2 size)

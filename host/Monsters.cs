@@ -1,0 +1,205 @@
+using Com.LuisPedroFonseca.ProCamera2D;
+using UnityEngine;
+
+// Monsters as the stages hold them: MonsterBase (or a boss class) with its mover, attacker and effector on one
+// body, the physics and hit colliders, ground and wall sensors, its PlayerFinder areas (action 0: sight, action 1:
+// attack range), a player blocker and an attack hit box; its move and attack patterns as plain data. Built in the
+// scene (created inactive, then activated) or as a prefab for spawners and shooters.
+public static class Monsters
+{
+    public enum Kind { Patrol, Chaser, Flying, WallWalker }
+
+    public const int Damage = 10;
+
+    // The project's layer collision matrix, as far as the monsters rest on it: finders see only the player's hit
+    // box; the player's body passes through monster bodies and is stopped by their blockers.
+    public static void LayerCollisions()
+    {
+        int finder = LayerMask.NameToLayer("PlayerFinder");
+        for (int i = 0; i < 32; i++)
+            Physics2D.IgnoreLayerCollision(finder, i, i != LayerMask.NameToLayer("Player_Hit"));
+        foreach (string player in new[] { "Player_Physics", "Player_Physics_Evade" })
+            foreach (string monster in new[] { "Monster_Physics", "Monster_Physics_Evade" })
+                Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer(player), LayerMask.NameToLayer(monster), true);
+        Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Player_Physics_Evade"), LayerMask.NameToLayer("Blocker_Evadeable"), true);
+    }
+
+    public static MonsterBase Build(string name, Vector3 position, Kind kind)
+    {
+        return Build<MonsterBase>(name, position, kind);
+    }
+
+    public static T Build<T>(string name, Vector3 position, Kind kind) where T : MonsterBase
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        go.transform.position = position;
+        T monster = Fill<T>(go, kind);
+        go.SetActive(true);
+        return monster;
+    }
+
+    public static GameObject Prefab(string name, Kind kind)
+    {
+        GameObject go = EngineLoop.CreatePrefab(name);
+        Fill<MonsterBase>(go, kind);
+        return go;
+    }
+
+    static T Fill<T>(GameObject go, Kind kind) where T : MonsterBase
+    {
+        LayerCollisions();
+        go.layer = LayerMask.NameToLayer("ObjMon_Hit");
+        BoxCollider2D hit = go.AddComponent<BoxCollider2D>();
+        hit.isTrigger = true;
+        go.AddComponent<Animator>();
+        T monster = go.AddComponent<T>();
+        MonsterMover mover = monster._Mover;
+        MonsterAttacker attacker = monster._Attacker;
+        MonsterEffector effector = monster._Effector;
+        monster._RigidBody.constraints = RigidbodyConstraints2D.FreezeRotation;
+        monster.DamagedCol = hit;
+        monster.PhysicsCol = Part<CapsuleCollider2D>("PhysicsCollider", go, "Monster_Physics");
+        monster.n_MaxHP = 30;
+        monster.n_MPRecovery = 3;
+        monster.f_DeadTime = 1f;
+        monster.f_KnockBack_Damaged_ForceTime = 0.2f;
+        monster.f_KnockBack_Damaged_EndTime = 0.2f;
+        monster.f_KnockBack_Damaged_Power_X = 1f;
+        monster.b_DoBasicMove = true;
+        monster.BasicBlockerType = BlockerType.Blocker;
+        monster.DamagedBlockerType = BlockerType.Blocker;
+        monster.n_PastPattern = new int[0];
+
+        bool wall = kind == Kind.WallWalker;
+        // Sensors: [0] under the body, [1] under its front foot, [2] under its back foot; a wall walker has them
+        // against the wall on its left, its front being down while its scale is upright (up when flipped).
+        mover.GroundChecker = new[]
+        {
+            Sensor<GroundChecker>("GroundChecker0", go, wall ? new Vector2(-0.55f, 0f) : new Vector2(0f, -0.55f), wall ? new Vector2(0.1f, 0.6f) : new Vector2(0.6f, 0.1f)),
+            Sensor<GroundChecker>("GroundChecker1", go, wall ? new Vector2(-0.55f, -0.55f) : new Vector2(0.55f, -0.55f), new Vector2(0.1f, 0.1f)),
+            Sensor<GroundChecker>("GroundChecker2", go, wall ? new Vector2(-0.55f, 0.55f) : new Vector2(-0.55f, -0.55f), new Vector2(0.1f, 0.1f)),
+        };
+        mover.WallChecker = new[]
+        {
+            Sensor<WallChecker>("WallChecker0", go, wall ? new Vector2(0f, -0.6f) : new Vector2(0.6f, 0.1f), wall ? new Vector2(0.6f, 0.1f) : new Vector2(0.1f, 0.6f)),
+            Sensor<WallChecker>("WallChecker1", go, wall ? new Vector2(0f, 0.6f) : new Vector2(-0.6f, 0.1f), wall ? new Vector2(0.6f, 0.1f) : new Vector2(0.1f, 0.6f)),
+        };
+        mover.PlayerChecker = new[] { Finder("FrontChecker", go, new Vector2(0.6f, 0.8f)) };
+        mover.PlayerChecker[0].transform.localPosition = new Vector3(0.8f, 0f, 0f);
+        BoxCollider2D blocker = Part<BoxCollider2D>("PlayerBlocker", go, "Blocker");
+        blocker.size = new Vector2(0.8f, 0.9f);
+        mover.PlayerBlocker = new[] { blocker.gameObject };
+        mover.b_isFlying = kind == Kind.Flying;
+        mover.b_isMoveByWall = wall;
+        mover.b_isFacingRight = true;
+        mover.movepattern = new[]
+        {
+            new MonsterMover.MovePattern
+            {
+                b_UseFly = kind == Kind.Flying, b_UseDetectMove = kind == Kind.Chaser || kind == Kind.Flying, b_UseBackToStartpos = true,
+                blockertype = BlockerType.Blocker, f_FindDelayTime = 0.5f, f_MoveSpeedX = 3f, f_MoveSpeedY = 2f, f_MoveYStopRanage = 0.5f,
+            },
+        };
+
+        // Action 0: the sight (move pattern 0); action 1: the attack range (attack pattern 0).
+        monster.actiondata = new[]
+        {
+            new MonsterBase.ActionData
+            {
+                col_FindPlayerArea = Finder("FindArea", go, new Vector2(12f, 4f)),
+                patterndata = new[] { new MonsterBase.PatternData { e_PatternType = MonsterBase.E_PatternType.Move, n_PatternPercent = 100 } },
+            },
+            new MonsterBase.ActionData
+            {
+                col_FindPlayerArea = Finder("AttackArea", go, new Vector2(3f, 2f)),
+                patterndata = new[] { new MonsterBase.PatternData { e_PatternType = MonsterBase.E_PatternType.Attack, n_PatternPercent = 100 } },
+            },
+        };
+
+        attacker.monsterattack = new[]
+        {
+            new MonsterAttacker.MonsterAttack
+            {
+                str_AttackName = "Bite", f_EndPatternTime = 1f,
+                attackprocess = new[]
+                {
+                    new MonsterAttacker.AttackProcess { str_ProcessName = "Ready", str_ProcessAnimName = "AttackReady", f_Process_Time = 0.5f, blockertype = BlockerType.Blocker },
+                    new MonsterAttacker.AttackProcess
+                    {
+                        str_ProcessName = "Bite", str_ProcessAnimName = "Attack", f_Process_Time = 0.3f, blockertype = BlockerType.Blocker,
+                        Go_Attacker = AttackBox("AttackBox", go, monster), f_AttackTime = 0.2f, n_AttackDamage = Damage,
+                        b_UseCameraShake = true, ShakeData = ScriptableObject.CreateInstance<ShakePreset>(),
+                    },
+                    new MonsterAttacker.AttackProcess { str_ProcessName = "End", str_ProcessAnimName = "AttackEnd", f_Process_Time = 0.5f, blockertype = BlockerType.Blocker },
+                },
+            },
+        };
+
+        GameObject sprite = Scenes.Inactive("Sprite", go.transform);
+        effector._SpriteRenderer = new[] { sprite.AddComponent<SpriteRenderer>() };
+        effector.anim_Idle = Anims("Idle");
+        effector.anim_Move = Anims("Move");
+        effector.anim_MoveBackToStartPos = Anims("MoveBack");
+        effector.anim_Finding = Anims("Finding");
+        effector.anim_Wondering = Anims("Wondering");
+        effector.anim_AttackReady = Anims("AttackReady");
+        effector.anim_Attack = Anims("Attack");
+        effector.anim_AttackEnd = Anims("AttackEnd");
+        effector.anim_Damaged = Anims("Damaged");
+        effector.anim_Damaged[0].AnimColor = Color.red;
+        effector.anim_Dead = Anims("Dead");
+        effector.sfx_Dead.str_FmodSFX_Loc = "event:/SFX/Monster/Dead";
+        return monster;
+    }
+
+    // A child with a component, on a layer.
+    static T Part<T>(string name, GameObject parent, string layer) where T : Component
+    {
+        GameObject go = Scenes.Inactive(name, parent.transform);
+        go.layer = LayerMask.NameToLayer(layer);
+        return go.AddComponent<T>();
+    }
+
+    static T Sensor<T>(string name, GameObject parent, Vector2 position, Vector2 size) where T : Component
+    {
+        T sensor = Part<T>(name, parent, "GroundChecker");
+        sensor.transform.localPosition = position;
+        BoxCollider2D box = sensor.gameObject.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = size;
+        return sensor;
+    }
+
+    static PlayerFinder Finder(string name, GameObject parent, Vector2 size)
+    {
+        PlayerFinder finder = Part<PlayerFinder>(name, parent, "PlayerFinder");
+        BoxCollider2D box = finder.gameObject.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = size;
+        return finder;
+    }
+
+    // The monster's hit box in front of it, off until the attack's animation turns it on.
+    static GameObject AttackBox(string name, GameObject parent, MonsterBase monster)
+    {
+        MonsterAttackBase attack = Part<MonsterAttackBase>(name, parent, "Attack");
+        attack.transform.localPosition = new Vector3(1f, 0f, 0f);
+        BoxCollider2D box = attack.gameObject.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(1.2f, 1f);
+        attack.n_Damage = Damage;
+        attack.b_UseKnockBackPower = true;
+        attack.f_KnockBackPowerX = 2f;
+        attack.f_KnockBackPowerY = 1f;
+        attack.f_KnockBackTime = 0.2f;
+        attack.f_KnockBackPlayerCoolTime = 1f;
+        attack.b_UseCamShake = true;
+        attack.gameObject.SetActive(false);
+        return attack.gameObject;
+    }
+
+    static MonsterEffector.AnimData[] Anims(string name)
+    {
+        return new[] { new MonsterEffector.AnimData { str_AnimName = name, AnimColor = Color.white } };
+    }
+}
