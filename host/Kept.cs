@@ -38,7 +38,7 @@ public static class Kept
         Scenes.Make<SceneItemManager>("SceneItemManager", t);
         Scenes.Make<StopManager>("StopManager", t);
         Scenes.Make<TimeManager>("TimeManager", t);
-        Scenes.Make<ParticleManager>("ParticleManager", t);
+        Monsters.Particles(Scenes.Make<ParticleManager>("ParticleManager", t));
         Scenes.Make<ObjectPooler_DropItem>("ObjectPooler_DropItem", t);
         Scenes.Make<Dialog_EffectLibrary>("Dialog_EffectLibrary", t);
         Scenes.Make<BossMonsterCountManager>("BossMonsterCountManager", t);
@@ -47,6 +47,7 @@ public static class Kept
         StatusUI status = Scenes.Make<StatusUI>("StatusUI", t);
         status.sprite_Weapon = Scenes.Blanks("Weapon", 8);
         status.spr_Potion = Scenes.Blanks("Potion", 4);
+        Scenes.Make<ManaBarPosition>("ManaBarPosition", status.transform).transform.localPosition = new Vector3(-16f, 9f, 0f);
         Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
         Scenes.Make<WorldMapUI>("WorldMapUI", t);
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);

@@ -1,3 +1,4 @@
+using System.Reflection;
 using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 
@@ -127,7 +128,7 @@ public static class Monsters
                     new MonsterAttacker.AttackProcess
                     {
                         str_ProcessName = "Bite", str_ProcessAnimName = "Attack", f_Process_Time = 0.3f, blockertype = BlockerType.Blocker,
-                        Go_Attacker = AttackBox("AttackBox", go, monster), f_AttackTime = 0.2f, n_AttackDamage = Damage,
+                        Go_Attacker = AttackBox("AttackBox", go, monster), f_AttackTime = 0.1f, n_AttackDamage = Damage,
                         b_UseCameraShake = true, ShakeData = ScriptableObject.CreateInstance<ShakePreset>(),
                     },
                     new MonsterAttacker.AttackProcess { str_ProcessName = "End", str_ProcessAnimName = "AttackEnd", f_Process_Time = 0.5f, blockertype = BlockerType.Blocker },
@@ -179,7 +180,7 @@ public static class Monsters
         return finder;
     }
 
-    // The monster's hit box in front of it, off until the attack's animation turns it on.
+    // The monster's hit box in front of it, off until the attack's animation turns it on; a hit drains the player's MP.
     static GameObject AttackBox(string name, GameObject parent, MonsterBase monster)
     {
         MonsterAttackBase attack = Part<MonsterAttackBase>(name, parent, "Attack");
@@ -192,10 +193,50 @@ public static class Monsters
         attack.f_KnockBackPowerX = 2f;
         attack.f_KnockBackPowerY = 1f;
         attack.f_KnockBackTime = 0.2f;
-        attack.f_KnockBackPlayerCoolTime = 1f;
         attack.b_UseCamShake = true;
+        attack.onhitfuc = attack.gameObject.AddComponent<AttackOnHitFunc>();
+        attack.b_UseOnHitFunc = true;
+        attack.onhitfuc.monster = monster;
+        attack.onhitfuc.b_UseMPReduce = true;
+        attack.onhitfuc.n_MPReduceAmount = 5;
+        attack.onhitfuc.MPReduceEff = Part<BoomAndTracking>("MPReduceEffect", attack.gameObject, "Default");
+        attack.onhitfuc.MPReduceEff.gameObject.AddComponent<ParticleSystem>();
         attack.gameObject.SetActive(false);
         return attack.gameObject;
+    }
+
+    // The particle prefabs ParticleManager spawns: each a ParticleSystem with BoomAndTracking (the receiver of its
+    // OnParticle), despawned after a while. The enemy hit spark plays its TempDamagedEffect; the mana dust flies to
+    // the player and, cleared there, on to the mana bar.
+    public static void Particles(ParticleManager manager)
+    {
+        foreach (FieldInfo f in typeof(ParticleManager).GetFields())
+            if (f.FieldType == typeof(GameObject)) f.SetValue(manager, Particle(f.Name));
+        TempDamagedEffect spark = manager.enemyHitPart.AddComponent<TempDamagedEffect>();
+        spark.anim = manager.enemyHitPart.AddComponent<Animator>();
+        spark.str_ToPlay = "Hit";
+        spark.trans_RandRot = manager.enemyHitPart.transform;
+        spark.b_RandRotation = true;
+        BoomAndTracking dust = manager.manaDirtParticle.GetComponent<BoomAndTracking>();
+        dust.isTrackingToPlayer = true;
+        dust.isCloseTargetDisapear = true;
+        dust.fTargetCloseDistance = 0.5f;
+        dust.isDirtMana = true;
+        BoomAndTracking clear = manager.manaClearParticle.GetComponent<BoomAndTracking>();
+        clear.isTrackingToManaBar = true;
+        clear.isCloseTargetDisapear = true;
+        clear.fTargetCloseDistance = 0.5f;
+    }
+
+    static GameObject Particle(string name)
+    {
+        GameObject go = EngineLoop.CreatePrefab(name);
+        go.AddComponent<ParticleSystem>();
+        BoomAndTracking tracking = go.AddComponent<BoomAndTracking>();
+        tracking.isDestroy = true;
+        tracking.delay = 0.1f;
+        tracking.speed = 12f;
+        return go;
     }
 
     static MonsterEffector.AnimData[] Anims(string name)

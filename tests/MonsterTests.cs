@@ -1,4 +1,5 @@
 using System;
+using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 using Xunit;
 
@@ -65,5 +66,45 @@ public class MonsterTests : GameTest
         Assert.Equal(16f, crawler.transform.position.x, 2);
         Assert.True(bat.transform.position.x < 6f, "the bat flew to the player: " + bat.transform.position);
         Assert.Equal(2f, bat.transform.position.y, 2);
+    }
+
+    // The attack clip's events: the hit box comes on and the camera shakes.
+    static void AttackClip(MonsterBase monster)
+    {
+        monster._Attacker.BasicAttack();
+        monster._Attacker.CamShake();
+    }
+
+    [Fact]
+    public void InRangeAMonsterReadiesBitesAndRecoversAndItsBiteHurtsKnocksBackAndDrainsThePlayer()
+    {
+        NewGame();
+        PlayerData data = Singleton<StaticDataManager>.Instance.playerstatusdata;
+        int hp = data.n_CurrentHP, mp = data.n_CurrentMP;
+        MonsterBase slime = Monsters.Build("Slime", new Vector3(10f, 0.5f, 0f), Monsters.Kind.Chaser);
+        Player.transform.position = new Vector3(8.5f, 0f, 0f);
+        Assert.True(RunUntil(() => slime.e_CurrentAction == MonsterBase.E_Action.e_AttackReady, 30), "the player in range, it readies");
+        Assert.False(slime._Mover.b_isFacingRight);
+        EngineLoop.Run(20);
+        Assert.Equal(MonsterBase.E_Action.e_AttackReady, slime.e_CurrentAction);
+        Assert.True(RunUntil(() => slime.e_CurrentAction == MonsterBase.E_Action.e_Attacking, 20));
+        Assert.Equal(hp, data.n_CurrentHP);
+        AttackClip(slime);
+        EngineLoop.Run(5);
+        Assert.Equal(hp - Monsters.Damage, data.n_CurrentHP);
+        Assert.Equal(mp - 5, data.n_CurrentMP);
+        Assert.True(Player._Status.b_isRequestedKnockBack);
+        Assert.Equal(-1, Player._Status.n_DamagedDirectionSetter);
+        Assert.NotNull(ProCamera2DShake.Instance.LastShake);
+
+        Assert.True(RunUntil(() => slime.e_CurrentAction == MonsterBase.E_Action.e_AttackEnd, 30));
+        Assert.True(RunUntil(() => slime.e_CurrentAction == MonsterBase.E_Action.e_Idle, 40), "it recovers");
+        int idle = 0;
+        Assert.True(RunUntil(() => ++idle > 0 && slime.e_CurrentAction == MonsterBase.E_Action.e_AttackReady, 120));
+        Assert.True(idle >= 58, "no new attack before the pattern's end time (1 s): " + idle + " frames");
+        Assert.True(RunUntil(() => slime.e_CurrentAction == MonsterBase.E_Action.e_Attacking, 40));
+        AttackClip(slime);
+        EngineLoop.Run(5);
+        Assert.Equal(hp - 2 * Monsters.Damage, data.n_CurrentHP);
     }
 }
