@@ -20,6 +20,7 @@ public static class Scenes
     {
         EngineLoop.Reset();
         GameStatics.Restore();
+        Layers.Apply();
         shared.Clear();
         SceneManager.sceneLoaded -= OnSceneLoaded;
         SceneManager.sceneLoaded += OnSceneLoaded;
