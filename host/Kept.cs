@@ -35,11 +35,10 @@ public static class Kept
         Scenes.Make<StringManager>("StringManager", t);
         Scenes.Make<Manager_NPCProgress>("Manager_NPCProgress", t);
         Scenes.Make<ObjectManager>("ObjectManager", t);
-        Scenes.Make<SceneItemManager>("SceneItemManager", t);
         Scenes.Make<StopManager>("StopManager", t);
         Scenes.Make<TimeManager>("TimeManager", t);
         Scenes.Make<ParticleManager>("ParticleManager", t);
-        Scenes.Make<ObjectPooler_DropItem>("ObjectPooler_DropItem", t);
+        World.DropPool(Scenes.Make<ObjectPooler_DropItem>("ObjectPooler_DropItem", t));
         Scenes.Make<Dialog_EffectLibrary>("Dialog_EffectLibrary", t);
         Scenes.Make<BossMonsterCountManager>("BossMonsterCountManager", t);
         Scenes.Make<PlayerForceMove>("PlayerForceMove", t);
@@ -53,7 +52,7 @@ public static class Kept
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);
         Menus.SettingPage(menu.mainMenuObj.transform, menu.ui_MenuKeyExplain);
-        Scenes.Make<StaticDataManager>("StaticDataManager", t);
+        Scenes.Make<StaticDataManager>("StaticDataManager", t).n_EventObjectActive = new int[200];
         root.SetActive(true);
     }
 

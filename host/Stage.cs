@@ -31,7 +31,12 @@ public static class Stage
         cam.transform.position = new Vector3(0f, 0f, -10f);
         cam.AddComponent<Camera>();
         cam.AddComponent<ProCamera2D>();
-        cam.AddComponent<ProCamera2DShake>();
+        ProCamera2DShake shake = cam.AddComponent<ProCamera2DShake>();
+        foreach (string preset in new[] { "SmallShake", "BigShake" })
+        {
+            shake.ShakePresets.Add(ScriptableObject.CreateInstance<ShakePreset>());
+            shake.ShakePresets[shake.ShakePresets.Count - 1].name = preset;
+        }
         cam.AddComponent<ProCameraController>();
         cam.AddComponent<CameraShakeManager>();
         cam.SetActive(true);

@@ -57,7 +57,7 @@ public class SceneItemManager : Singleton<SceneItemManager>
         {
             for (int j = 0; j < itemdata[i].posdata.Length; j++)    //아이템 오브젝트 포지션 배열
             {
-                if (StaticDataManager.Instance.n_EventObjectActive[itemdata[i].posdata[j].ItemID] == (13 + itemdata[i].posdata[j].ItemID) * 7)
+                if (StaticDataManager.Instance.n_EventObjectActive[itemdata[i].posdata[j].ItemID] == (13 + itemdata[i].posdata[j].ItemID) * 11)
                 {
                     itemdata[i].posdata[j].b_CanSpawn = false;
                 }
@@ -125,7 +125,7 @@ public class SceneItemManager : Singleton<SceneItemManager>
                 tmpobject.n_ItemNointhisScene = i;//아이템 배열번호 넘기기, 스폰배열번호 넘기기(인스펙터에서 설정해도 되긴하는데)
                 tmpobject.MySpawnID = i;
 
-                if (StaticDataManager.Instance.n_EventObjectActive[switchdata[i].ItemID] == 0 || StaticDataManager.Instance.n_EventObjectActive[switchdata[i].ItemID] != (57 + switchdata[i].ItemID) * 11 || StaticDataManager.Instance.n_EventObjectActive[switchdata[i].ItemID] != (13 + switchdata[i].ItemID) * 11)
+                if (StaticDataManager.Instance.n_EventObjectActive[switchdata[i].ItemID] == 0 || StaticDataManager.Instance.n_EventObjectActive[switchdata[i].ItemID] != (57 + switchdata[i].ItemID) * 11 && StaticDataManager.Instance.n_EventObjectActive[switchdata[i].ItemID] != (13 + switchdata[i].ItemID) * 11)
                 {
                     if (switchdata[i].obj_switch.b_SwitchDefaultTrue )//디폴트 기본 true
                     {

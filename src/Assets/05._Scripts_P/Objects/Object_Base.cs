@@ -480,7 +480,7 @@ public class Object_Base : MonoBehaviour
 						{
 							SwitchItems[i].GetComponent<Platform_Moving>().StopMove();
 							BlockSwitch(SwitchItems[i].GetComponent<Platform_Moving>().f_MoveTime);
-							if (n_SetMovePlatformTarget_Negative >= 0)
+							if (n_SetMovePlatformTarget_Positive >= 0)
 							{
 								SwitchItems[i].GetComponent<Platform_Moving>().b_isSwitchOn = true;
 								SwitchItems[i].GetComponent<Platform_Moving>().n_SwitchMoveTo = n_SetMovePlatformTarget_Positive;
