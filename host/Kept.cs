@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 // The objects that live in the title scene and are kept across scenes (the game's managers, its menus and
 // the player), built the first time the title loads, as the title scene file holds them.
@@ -44,9 +45,7 @@ public static class Kept
         Scenes.Make<BossMonsterCountManager>("BossMonsterCountManager", t);
         Scenes.Make<PlayerForceMove>("PlayerForceMove", t);
         Scenes.Make<TeleportMover>("TeleportMover", t);
-        StatusUI status = Scenes.Make<StatusUI>("StatusUI", t);
-        status.sprite_Weapon = Scenes.Blanks("Weapon", 8);
-        status.spr_Potion = Scenes.Blanks("Potion", 4);
+        BuildStatusUI(t);
         Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
         Scenes.Make<WorldMapUI>("WorldMapUI", t);
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);
@@ -55,6 +54,74 @@ public static class Kept
         Menus.SettingPage(menu.mainMenuObj.transform, menu.ui_MenuKeyExplain);
         Scenes.Make<StaticDataManager>("StaticDataManager", t);
         root.SetActive(true);
+    }
+
+    // The HUD (StatusUI): HP and MP bars (left, middle and right frame, back and fill, text), bonus hearts, the
+    // potion, weapon and coin boxes, each part an Image on its own object, all under HUD.
+    static void BuildStatusUI(Transform parent)
+    {
+        GameObject go = Menus.UI("StatusUI", parent);
+        StatusUI status = go.AddComponent<StatusUI>();
+        status.HUD = Menus.UI("HUD", go.transform);
+        Transform hud = status.HUD.transform;
+        status.HP = Menus.UI("HP", hud);
+        status.img_HP_Frame_L = Menus.UI<Image>("HP_Frame_L", status.HP.transform);
+        status.img_HP_Frame_M = Menus.UI<Image>("HP_Frame_M", status.HP.transform);
+        status.img_HP_Frame_R = Menus.UI<Image>("HP_Frame_R", status.HP.transform);
+        status.img_HP_Fill_Back = Menus.UI<Image>("HP_Fill_Back", status.HP.transform);
+        status.img_HP_Fill_HP = Menus.UI<Image>("HP_Fill_HP", status.HP.transform);
+        status.HP_Frame_L = status.img_HP_Frame_L.gameObject;
+        status.HP_Frame_M = status.img_HP_Frame_M.gameObject;
+        status.HP_Frame_R = status.img_HP_Frame_R.gameObject;
+        status.HP_Fill_Back = status.img_HP_Fill_Back.gameObject;
+        status.HP_Fill_HP = status.img_HP_Fill_HP.gameObject;
+        status.rect_HP_Frame_M = status.img_HP_Frame_M.rectTransform;
+        status.rect_HP_Fill_Back = status.img_HP_Fill_Back.rectTransform;
+        status.rect_HP_Fill_HP = status.img_HP_Fill_HP.rectTransform;
+        status.Slider_HP = status.img_HP_Fill_HP;
+        status.txt_Hp = Menus.UI<TextMeshProUGUI>("txt_Hp", status.HP.transform);
+        status.BonusHPBox = Menus.UI("BonusHPBox", status.HP.transform);
+        status.Img_BonusHp = new[] { Menus.UI<Image>("BonusHp0", status.BonusHPBox.transform), Menus.UI<Image>("BonusHp1", status.BonusHPBox.transform), Menus.UI<Image>("BonusHp2", status.BonusHPBox.transform) };
+        status.HP_Frame_Offset = new Vector2(2f, 0f);
+        status.MP = Menus.UI("MP", hud);
+        status.img_MP_Frame_L = Menus.UI<Image>("MP_Frame_L", status.MP.transform);
+        status.img_MP_Frame_M = Menus.UI<Image>("MP_Frame_M", status.MP.transform);
+        status.img_MP_Frame_R = Menus.UI<Image>("MP_Frame_R", status.MP.transform);
+        status.img_MP_Fill_Back = Menus.UI<Image>("MP_Fill_Back", status.MP.transform);
+        status.img_MP_Fill_Pre = Menus.UI<Image>("MP_Fill_Pre", status.MP.transform);
+        status.img_MP_Fill_MP = Menus.UI<Image>("MP_Fill_MP", status.MP.transform);
+        status.MP_Frame_L = status.img_MP_Frame_L.gameObject;
+        status.MP_Frame_M = status.img_MP_Frame_M.gameObject;
+        status.MP_Frame_R = status.img_MP_Frame_R.gameObject;
+        status.MP_Fill_Back = status.img_MP_Fill_Back.gameObject;
+        status.MP_Fill_Pre = status.img_MP_Fill_Pre.gameObject;
+        status.MP_Fill_MP = status.img_MP_Fill_MP.gameObject;
+        status.rect_MP_Frame_M = status.img_MP_Frame_M.rectTransform;
+        status.rect_MP_Fill_Back = status.img_MP_Fill_Back.rectTransform;
+        status.rect_MP_Fill_Pre = status.img_MP_Fill_Pre.rectTransform;
+        status.rect_MP_Fill_MP = status.img_MP_Fill_MP.rectTransform;
+        status.Slider_MP = status.img_MP_Fill_MP;
+        status.Slider_PreMP = status.img_MP_Fill_Pre;
+        status.txt_Mp = Menus.UI<TextMeshProUGUI>("txt_Mp", status.MP.transform);
+        status.MP_Frame_Offset = new Vector2(2f, 0f);
+        status.MP_Fill_MP.AddComponent<ManaBarPosition>();
+        status.Potion = Menus.UI("Potion", hud);
+        status.img_Potion = Menus.UI<Image>("img_Potion", status.Potion.transform);
+        status.txt_Potion = Menus.UI<TextMeshProUGUI>("txt_Potion", status.Potion.transform);
+        status.spr_Potion = Scenes.Blanks("Potion", 4);
+        status.Weapon = Menus.UI("Weapon", hud);
+        status.img_Weapon = Menus.UI<Image>("img_Weapon", status.Weapon.transform);
+        status.txt_Weapon = Menus.UI<TextMeshProUGUI>("txt_Weapon", status.Weapon.transform);
+        status.sprite_Weapon = Scenes.Blanks("Weapon", 8);
+        status.Coin = Menus.UI("Coin", hud);
+        status.img_Coin = Menus.UI<Image>("img_Coin", status.Coin.transform);
+        status.txt_Coin = Menus.UI<TextMeshProUGUI>("txt_Coin", status.Coin.transform);
+        status.Damaged = new[] { Menus.UI<Image>("Damaged", go.transform) };
+        status.f_UpperTime = 0.1f;
+        status.f_DelayTime = 0.1f;
+        status.f_DownerTime = 0.2f;
+        status.f_MaxAlpha = 0.5f;
+        status.f_AlphaChangeSpeed = 5f;
     }
 
     // The player: PlayerBase with its mover, attacker, status and effector on one body, the ground, wall and

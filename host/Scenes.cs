@@ -21,11 +21,21 @@ public static class Scenes
         EngineLoop.Reset();
         GameStatics.Restore();
         shared.Clear();
+        SetLayerCollisions();
         SceneManager.sceneLoaded -= OnSceneLoaded;
         SceneManager.sceneLoaded += OnSceneLoaded;
         BuildFadeCanvas();
         SceneManager.LoadScene(Logo);
         SceneManager.LoadPending();
+    }
+
+    // The project's layer collision matrix: the PlayerFinder layer (areas that watch for the player) meets only
+    // the player's hit box.
+    static void SetLayerCollisions()
+    {
+        int finder = LayerMask.NameToLayer("PlayerFinder");
+        for (int layer = 0; layer < 32; layer++)
+            Physics2D.IgnoreLayerCollision(finder, layer, layer != LayerMask.NameToLayer("Player_Hit"));
     }
 
     static void OnSceneLoaded(Scene scene, LoadSceneMode mode)

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Physics2D, RaycastHit2D, Collision2D and LayerMask: queries answer from the enabled
 // colliders of active in-scene objects (axis-aligned boxes); the step, run by EngineLoop after FixedUpdate,
-// moves the bodies and sends the trigger and collision messages.
+// moves the bodies and sends the trigger and collision messages (between layers the collision matrix lets meet).
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -74,6 +74,17 @@ namespace UnityEngine
         const float Slack = 0.001f;
 
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+
+        // The project's layer collision matrix: pairs of layers whose colliders make no contact (no messages).
+        static readonly int[] ignoredLayers = new int[32];
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignoredLayers[layer1] |= 1 << layer2; ignoredLayers[layer2] |= 1 << layer1; }
+            else { ignoredLayers[layer1] &= ~(1 << layer2); ignoredLayers[layer2] &= ~(1 << layer1); }
+        }
+
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return (ignoredLayers[layer1] & (1 << layer2)) != 0; }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
@@ -247,6 +258,7 @@ namespace UnityEngine
                     if (bodies[i] == bodies[j] && bodies[i] != null) continue;
                     if (!Moving(bodies[i]) && !Moving(bodies[j])) continue;
                     if (!boxes[i].Touches(boxes[j], Slack)) continue;
+                    if (GetIgnoreLayerCollision(all[i].gameObject.layer, all[j].gameObject.layer)) continue;
                     Contact c = new Contact();
                     c.a = all[i]; c.b = all[j];
                     c.trigger = all[i].isTrigger || all[j].isTrigger;
