@@ -12,7 +12,9 @@ public static class Kept
         Transform t = root.transform;
         Scenes.Make<BackButtonActionScript>("BackButtonActionScript", t);
         Scenes.Make<KeyMappingManager>("KeyMappingManager", t);
-        Scenes.Make<KeyResource>("KeyResource", t);
+        KeyResource keys = Scenes.Make<KeyResource>("KeyResource", t);
+        foreach (System.Reflection.FieldInfo f in typeof(KeyResource).GetFields())
+            if (f.FieldType == typeof(Sprite)) f.SetValue(keys, Scenes.Blank(f.Name));
         Scenes.Make<OptionManager>("OptionManager", t);
         FontManager fonts = Scenes.Make<FontManager>("FontManager", t);
         fonts.font_NormalSDF = Fonts("Normal");
