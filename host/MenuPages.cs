@@ -69,4 +69,67 @@ public static class MenuPages
         }
         return setter;
     }
+
+    // A tutorial: the area that opens it the first time the player enters (PlayerFinderSimple -> TutorialScript)
+    // and its popup (TutorialCanvasScript) holding the tutorial box of plate entry tutoNo.
+    public static TutorialScript Tutorial(string name, Vector3 position, Vector2 size, int tutoNo)
+    {
+        GameObject root = Scenes.Inactive(name + "Canvas", null);
+        root.AddComponent<Canvas>();
+        TutorialCanvasScript canvas = root.AddComponent<TutorialCanvasScript>();
+        canvas.obj_Canvas = Menus.UI("Popup", root.transform);
+        canvas.obj_Canvas.SetActive(false);
+        UI_Tuto_ExplainBox box = canvas.obj_Canvas.AddComponent<UI_Tuto_ExplainBox>();
+        box.TutoNo = tutoNo;
+        box.uiTextTitlePath = "PlateUI/jsonPlateName";
+        box.uiTextExplainPath = "PlateUI/jsonPlateExplain";
+        box.uiTextFlavorPath = "PlateUI/jsonPlateFlavor";
+        box.uiTextSubExplainPath = "PlateUI/jsonPlateSubExplain";
+        Scenes.Wire(box);
+        root.SetActive(true);
+        PlayerFinderSimple finder = Area<PlayerFinderSimple>(name, position, size);
+        finder.isTutorialFinder = true;
+        finder.tuto = finder.gameObject.AddComponent<TutorialScript>();
+        finder.tuto.tutoCanvas = canvas;
+        finder.gameObject.SetActive(true);
+        return finder.tuto;
+    }
+
+    // Hints over an area for each form (Lilly, Aide, Aide carrying), shown while the player is inside once she
+    // can change into Aide.
+    public static Tutorial_PlayerOn FormHints(string name, Vector3 position, Vector2 size)
+    {
+        Tutorial_PlayerOn hints = Area<Tutorial_PlayerOn>(name, position, size);
+        hints.finder = hints.gameObject.AddComponent<PlayerFinder>();
+        Scenes.Wire(hints);
+        hints.gameObject.SetActive(true);
+        return hints;
+    }
+
+    // Hints shown once the ability n_Skill is enabled.
+    public static Tutorial_SkillEnabled SkillHints(string name, int skill, int count)
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        Tutorial_SkillEnabled hints = go.AddComponent<Tutorial_SkillEnabled>();
+        hints.n_Skill = skill;
+        hints.obj = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            hints.obj[i] = new GameObject(name + i);
+            hints.obj[i].transform.SetParent(go.transform, false);
+        }
+        go.SetActive(true);
+        return hints;
+    }
+
+    // An area that gives the player an ability (or a weapon, or everything) when she enters it.
+    public static temp_AbilityGainArea AbilityGainArea(string name, Vector3 position, Vector2 size, int ability, bool weapon, bool all)
+    {
+        temp_AbilityGainArea area = Area<temp_AbilityGainArea>(name, position, size);
+        area.n_GetAbility = ability;
+        area.b_isWeapon = weapon;
+        area.b_GetAll = all;
+        area.gameObject.SetActive(true);
+        return area;
+    }
 }

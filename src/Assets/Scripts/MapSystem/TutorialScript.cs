@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 플레이어가 영역에 처음 들어오면 튜토리얼 창을 띄운다.
+// 플레이어가 영역에 처음 들어오면 멈춰 세우고 튜토리얼 창을 띄운다.
 public class TutorialScript : MonoBehaviour
 {
     public TutorialCanvasScript tutoCanvas;
@@ -12,6 +12,7 @@ public class TutorialScript : MonoBehaviour
         {
             b_isShowed = true;
             Singleton<PlayerBase>.Instance.b_isPopUp = true;
+            Singleton<PlayerBase>.Instance._Mover.StopMoving();
             tutoCanvas.OnCanvasToNPC(EndTutorial);
         }
     }
