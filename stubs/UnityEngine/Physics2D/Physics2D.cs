@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Physics2D, RaycastHit2D, Collision2D and LayerMask: queries answer from the enabled
 // colliders of active in-scene objects (axis-aligned boxes); the step, run by EngineLoop after FixedUpdate,
-// moves the bodies and sends the trigger and collision messages (between layers the collision matrix lets meet).
+// moves the bodies and sends the trigger and collision messages; layers set to ignore each other in the layer
+// collision matrix (IgnoreLayerCollision) neither block nor touch.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -75,16 +76,17 @@ namespace UnityEngine
 
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
-        // The project's layer collision matrix: pairs of layers whose colliders make no contact (no messages).
-        static readonly int[] ignoredLayers = new int[32];
+        // The layer collision matrix (a project setting): pairs of layers whose colliders neither block nor touch.
+        static readonly bool[,] ignoredLayers = new bool[32, 32];
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
         {
-            if (ignore) { ignoredLayers[layer1] |= 1 << layer2; ignoredLayers[layer2] |= 1 << layer1; }
-            else { ignoredLayers[layer1] &= ~(1 << layer2); ignoredLayers[layer2] &= ~(1 << layer1); }
+            ignoredLayers[layer1, layer2] = ignore;
+            ignoredLayers[layer2, layer1] = ignore;
         }
 
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return (ignoredLayers[layer1] & (1 << layer2)) != 0; }
+        static bool Ignored(Collider2D a, Collider2D b) { return ignoredLayers[a.gameObject.layer, b.gameObject.layer]; }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
@@ -204,18 +206,17 @@ namespace UnityEngine
             float dx = v.x * dt, dy = v.y * dt;
             if (body.bodyType == RigidbodyType2D.Dynamic)
             {
-                List<Box2D> own = new List<Box2D>();
-                List<Box2D> others = new List<Box2D>();
+                List<int> own = new List<int>();
+                List<int> others = new List<int>();
                 for (int i = 0; i < all.Count; i++)
                 {
                     if (all[i].isTrigger) continue;
-                    if (bodies[i] == body) own.Add(boxes[i]);
-                    else others.Add(boxes[i]);
+                    if (bodies[i] == body) own.Add(i);
+                    else others.Add(i);
                 }
-                float allowed = Sweep(own, others, dx, true);
+                float allowed = Sweep(all, boxes, own, others, dx, 0f, true);
                 if (allowed != dx) { dx = allowed; v.x = 0f; }
-                for (int i = 0; i < own.Count; i++) own[i] = own[i].Moved(dx, 0f);
-                allowed = Sweep(own, others, dy, false);
+                allowed = Sweep(all, boxes, own, others, dy, dx, false);
                 if (allowed != dy) { dy = allowed; v.y = 0f; }
             }
             body.velocity = v;
@@ -227,14 +228,17 @@ namespace UnityEngine
 
         // How far the boxes can move along one axis before a face meets another box; boxes already
         // overlapping on that axis don't block.
-        static float Sweep(List<Box2D> own, List<Box2D> others, float d, bool alongX)
+        static float Sweep(List<Collider2D> all, Box2D[] boxes, List<int> own, List<int> others, float d, float movedX, bool alongX)
         {
             if (d == 0f) return 0f;
             float allowed = d;
-            foreach (Box2D a in own)
+            foreach (int i in own)
             {
-                foreach (Box2D o in others)
+                Box2D a = boxes[i].Moved(movedX, 0f);
+                foreach (int j in others)
                 {
+                    if (Ignored(all[i], all[j])) continue;
+                    Box2D o = boxes[j];
                     float aMin = alongX ? a.minX : a.minY, aMax = alongX ? a.maxX : a.maxY;
                     float oMin = alongX ? o.minX : o.minY, oMax = alongX ? o.maxX : o.maxY;
                     bool across = alongX ? (a.minY < o.maxY - Slack && o.minY < a.maxY - Slack)
@@ -257,8 +261,7 @@ namespace UnityEngine
                 {
                     if (bodies[i] == bodies[j] && bodies[i] != null) continue;
                     if (!Moving(bodies[i]) && !Moving(bodies[j])) continue;
-                    if (!boxes[i].Touches(boxes[j], Slack)) continue;
-                    if (GetIgnoreLayerCollision(all[i].gameObject.layer, all[j].gameObject.layer)) continue;
+                    if (!boxes[i].Touches(boxes[j], Slack) || Ignored(all[i], all[j])) continue;
                     Contact c = new Contact();
                     c.a = all[i]; c.b = all[j];
                     c.trigger = all[i].isTrigger || all[j].isTrigger;
