@@ -1,3 +1,4 @@
+using Com.LuisPedroFonseca.ProCamera2D;
 using TMPro;
 using UnityEngine;
 
@@ -131,5 +132,49 @@ public static class MenuPages
         area.b_GetAll = all;
         area.gameObject.SetActive(true);
         return area;
+    }
+
+    // The debug tools of a stage: StaticDebug (its inspector buttons call its methods), the screen capture key
+    // (MapCapture) and the map outline capture (MapEndLineAuto: outline lines, doors, white back, the capture
+    // camera and position prefabs).
+    public static StaticDebug Debugger()
+    {
+        GameObject go = Scenes.Inactive("StaticDebug", null);
+        StaticDebug debug = go.AddComponent<StaticDebug>();
+        go.SetActive(true);
+        return debug;
+    }
+
+    public static MapCapture MapCapture(int chapter, int scene)
+    {
+        GameObject go = Scenes.Inactive("MapCapture", null);
+        MapCapture capture = go.AddComponent<MapCapture>();
+        capture.chapter = chapter;
+        capture.scene = scene;
+        go.SetActive(true);
+        return capture;
+    }
+
+    public static MapEndLineAuto MapEndLine(int chapter, int scene)
+    {
+        GameObject go = Scenes.Inactive("MapEndLineAuto", null);
+        MapEndLineAuto lines = go.AddComponent<MapEndLineAuto>();
+        lines.chapter = chapter;
+        lines.scene = scene;
+        lines.lineWidth = 2f;
+        lines.ProCamera2D = ProCamera2D.Instance;
+        Scenes.Wire(lines);
+        foreach (GameObject piece in new[] { lines.upLine, lines.downLine, lines.leftLine, lines.rightLine, lines.whiteBack, lines.door_Right, lines.door_Left, lines.door_Up, lines.door_Down })
+        {
+            piece.AddComponent<SpriteRenderer>();
+            piece.transform.localScale = new Vector3(10f, 10f, 1f);
+        }
+        lines.captureCameraPrefab = EngineLoop.CreatePrefab("CaptureCamera");
+        lines.captureCameraPrefab.AddComponent<Camera>();
+        lines.posCalcPrefab = EngineLoop.CreatePrefab("PosCalc");
+        PosCalc_Local calc = lines.posCalcPrefab.AddComponent<PosCalc_Local>();
+        Scenes.Wire(calc);
+        go.SetActive(true);
+        return lines;
     }
 }
