@@ -12,19 +12,6 @@ public static class Monsters
 
     public const int Damage = 10;
 
-    // The project's layer collision matrix, as far as the monsters rest on it: finders see only the player's hit
-    // box; the player's body passes through monster bodies and is stopped by their blockers.
-    public static void LayerCollisions()
-    {
-        int finder = LayerMask.NameToLayer("PlayerFinder");
-        for (int i = 0; i < 32; i++)
-            Physics2D.IgnoreLayerCollision(finder, i, i != LayerMask.NameToLayer("Player_Hit"));
-        foreach (string player in new[] { "Player_Physics", "Player_Physics_Evade" })
-            foreach (string monster in new[] { "Monster_Physics", "Monster_Physics_Evade" })
-                Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer(player), LayerMask.NameToLayer(monster), true);
-        Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("Player_Physics_Evade"), LayerMask.NameToLayer("Blocker_Evadeable"), true);
-    }
-
     public static MonsterBase Build(string name, Vector3 position, Kind kind)
     {
         return Build<MonsterBase>(name, position, kind);
@@ -48,7 +35,6 @@ public static class Monsters
 
     static T Fill<T>(GameObject go, Kind kind) where T : MonsterBase
     {
-        LayerCollisions();
         go.layer = LayerMask.NameToLayer("ObjMon_Hit");
         BoxCollider2D hit = go.AddComponent<BoxCollider2D>();
         hit.isTrigger = true;

@@ -32,18 +32,14 @@ public static class Stage
         cam.AddComponent<Camera>();
         cam.AddComponent<ProCamera2D>();
         ProCamera2DShake shake = cam.AddComponent<ProCamera2DShake>();
-        shake.ShakePresets.Add(Preset("SmallShake"));
-        shake.ShakePresets.Add(Preset("BigShake"));
+        foreach (string preset in new[] { "SmallShake", "BigShake" })
+        {
+            shake.ShakePresets.Add(ScriptableObject.CreateInstance<ShakePreset>());
+            shake.ShakePresets[shake.ShakePresets.Count - 1].name = preset;
+        }
         cam.AddComponent<ProCameraController>();
         cam.AddComponent<CameraShakeManager>();
         cam.SetActive(true);
-    }
-
-    static ShakePreset Preset(string name)
-    {
-        ShakePreset preset = ScriptableObject.CreateInstance<ShakePreset>();
-        preset.name = name;
-        return preset;
     }
 
     public static GameObject Ground(string name, Vector3 position, Vector2 size)

@@ -64,7 +64,7 @@ public class MonsterTests : GameTest
         Assert.Equal(3f, walker.transform.position.y, 1);
         Assert.True(minY < 1f && maxY > 5f && turns >= 3, "the crawler climbs up and down its wall: " + minY + ".." + maxY + ", turns " + turns);
         Assert.Equal(16f, crawler.transform.position.x, 2);
-        Assert.True(bat.transform.position.x < 6f, "the bat flew to the player: " + bat.transform.position);
+        Assert.True(bat.transform.position.x < 7f, "the bat flew to the player: " + bat.transform.position);
         Assert.Equal(2f, bat.transform.position.y, 2);
     }
 

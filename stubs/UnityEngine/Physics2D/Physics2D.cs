@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Physics2D, RaycastHit2D, Collision2D and LayerMask: queries answer from the enabled
 // colliders of active in-scene objects (axis-aligned boxes); the step, run by EngineLoop after FixedUpdate,
-// moves the bodies and sends the trigger and collision messages, leaving out pairs of layers the collision matrix ignores.
+// moves the bodies and sends the trigger and collision messages; layers set to ignore each other in the layer
+// collision matrix (IgnoreLayerCollision) neither block nor touch.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -75,8 +76,7 @@ namespace UnityEngine
 
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
-        // The project's layer collision matrix: pairs of layers whose colliders neither block each other nor
-        // send trigger or collision messages (queries are filtered by their layer mask only, as in Unity).
+        // The layer collision matrix (a project setting): pairs of layers whose colliders neither block nor touch.
         static readonly bool[,] ignoredLayers = new bool[32, 32];
 
         public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
@@ -85,7 +85,6 @@ namespace UnityEngine
             ignoredLayers[layer1, layer2] = ignore;
             ignoredLayers[layer2, layer1] = ignore;
         }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignoredLayers[layer1, layer2]; }
 
         static bool Ignored(Collider2D a, Collider2D b) { return ignoredLayers[a.gameObject.layer, b.gameObject.layer]; }
 
@@ -215,9 +214,9 @@ namespace UnityEngine
                     if (bodies[i] == body) own.Add(i);
                     else others.Add(i);
                 }
-                float allowed = Sweep(own, others, all, boxes, 0f, dx, true);
+                float allowed = Sweep(all, boxes, own, others, dx, 0f, true);
                 if (allowed != dx) { dx = allowed; v.x = 0f; }
-                allowed = Sweep(own, others, all, boxes, dx, dy, false);
+                allowed = Sweep(all, boxes, own, others, dy, dx, false);
                 if (allowed != dy) { dy = allowed; v.y = 0f; }
             }
             body.velocity = v;
@@ -229,7 +228,7 @@ namespace UnityEngine
 
         // How far the boxes can move along one axis before a face meets another box; boxes already
         // overlapping on that axis don't block.
-        static float Sweep(List<int> own, List<int> others, List<Collider2D> all, Box2D[] boxes, float movedX, float d, bool alongX)
+        static float Sweep(List<Collider2D> all, Box2D[] boxes, List<int> own, List<int> others, float d, float movedX, bool alongX)
         {
             if (d == 0f) return 0f;
             float allowed = d;
