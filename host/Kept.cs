@@ -185,6 +185,7 @@ public static class Kept
             mover.Tr_GroundChecker[i] = mover._GroundChecker[i].transform;
         }
         mover._GroundChecker[0].b_isMainChecker = true;
+        mover._GroundChecker[0].tag = "MainGroundChecker";
         mover._WallChecker = new WallChecker[3];
         mover.Tr_WallChecker = new Transform[3];
         for (int i = 0; i < 3; i++)

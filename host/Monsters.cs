@@ -76,6 +76,12 @@ public static class Monsters
         BoxCollider2D blocker = Part<BoxCollider2D>("PlayerBlocker", go, "Blocker");
         blocker.size = new Vector2(0.8f, 0.9f);
         mover.PlayerBlocker = new[] { blocker.gameObject };
+        MonsterBlocker_HeadChecker head = Part<MonsterBlocker_HeadChecker>("HeadChecker", go, "Default");
+        head.mymonster = monster;
+        head.transform.localPosition = new Vector3(0f, 0.6f, 0f);
+        BoxCollider2D headBox = head.gameObject.AddComponent<BoxCollider2D>();
+        headBox.isTrigger = true;
+        headBox.size = new Vector2(0.9f, 0.4f);
         mover.b_isFlying = kind == Kind.Flying;
         mover.b_isMoveByWall = wall;
         mover.b_isFacingRight = true;
@@ -137,6 +143,18 @@ public static class Monsters
         effector.anim_Dead = Anims("Dead");
         effector.sfx_Dead.str_FmodSFX_Loc = "event:/SFX/Monster/Dead";
         return monster;
+    }
+
+    // A weak spot of the monster away from its body: a hit there hurts the monster.
+    public static MonsterDamagedArea WeakSpot(MonsterBase monster, Vector2 position)
+    {
+        MonsterDamagedArea area = Part<MonsterDamagedArea>("WeakSpot", monster.gameObject, "ObjMon_Hit");
+        area.transform.localPosition = position;
+        area.MyMonsterBase = monster;
+        BoxCollider2D box = area.gameObject.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(0.4f, 0.4f);
+        return area;
     }
 
     // A child with a component, on a layer.

@@ -1,8 +1,9 @@
 using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 
-// A stage scene: its camera rig, the ground, and the StartPosSetter with its start positions (each a
-// SceneMover whose player comes out at StartPos and walks to TargetPos before taking input).
+// A stage scene: its camera rig, the ground, the scene's object poolers (monsters, bullets), and the StartPosSetter
+// with its start positions (each a SceneMover whose player comes out at StartPos and walks to TargetPos before taking
+// input).
 public static class Stage
 {
     public static readonly Vector3 StartPosition = new Vector3(0f, 0f, 0f);
@@ -12,6 +13,10 @@ public static class Stage
     {
         BuildCamera();
         Ground("Ground", new Vector3(0f, -1f, 0f), new Vector2(200f, 2f));
+        GameObject pools = Scenes.Inactive("ObjectPooler", null);
+        pools.AddComponent<ObjectPooler_Scene>();
+        pools.AddComponent<ObjectPooler_Monster>();
+        pools.SetActive(true);
         GameObject root = Scenes.Inactive("StartPosSetter", null);
         StartPosSetter setter = root.AddComponent<StartPosSetter>();
         Scenes.Wire(setter);

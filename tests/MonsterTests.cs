@@ -107,4 +107,99 @@ public class MonsterTests : GameTest
         EngineLoop.Run(5);
         Assert.Equal(hp - 2 * Monsters.Damage, data.n_CurrentHP);
     }
+
+    static PlayerData Data { get { return Singleton<StaticDataManager>.Instance.playerstatusdata; } }
+
+    // The player's ground attack (X) and its clip's hit.
+    static void Strike()
+    {
+        Press(KeyCode.X);
+        Player._Attacker.BasicLandAttack();
+    }
+
+    [Fact]
+    public void ThePlayersStrikeHurtsAMonsterKnocksItBackFlashesItAndSparks()
+    {
+        NewGame();
+        Player._Status.SetAbility(5, true);
+        MonsterBase slime = Monsters.Build("Slime", Player.transform.position + new Vector3(1.5f, 0.5f, 0f), Monsters.Kind.Chaser);
+        float x = slime.transform.position.x;
+        Strike();
+        Assert.True(Player._Attacker.b_isLandAttacking);
+        EngineLoop.Run(2);
+        Assert.True(slime.n_CurHP < slime.n_MaxHP, "the strike hurt the slime");
+        Assert.Equal(MonsterBase.E_Action.e_Damaged, slime.e_CurrentAction);
+        Assert.False(slime.b_isPlaying, "knocked back, it can't act");
+        slime._Effector.DamageColor();
+        Assert.Equal(Color.red, slime._Effector._SpriteRenderer[0].color);
+        TempDamagedEffect spark = UnityEngine.Object.FindObjectOfType<TempDamagedEffect>();
+        Assert.True(spark.anim.GetCurrentAnimatorStateInfo(0).IsName("Hit"), "the hit spark plays");
+        EngineLoop.Run(15);
+        Assert.Equal(Color.white, slime._Effector._SpriteRenderer[0].color);
+        Assert.True(slime.transform.position.x > x + 1f, "knocked back away from the player: " + slime.transform.position);
+        Assert.True(RunUntil(() => slime.b_isPlaying, 60), "then it acts again");
+    }
+
+    [Fact]
+    public void AKilledMonsterDropsByItsRatesGivesManaDustAndIsGoneAfterItsDeadTime()
+    {
+        NewGame();
+        Player._Status.SetAbility(5, true);
+        Player._Status.SetAbility(7, true);
+        MonsterBase slime = Monsters.Build("Slime", Player.transform.position + new Vector3(1.5f, 0.5f, 0f), Monsters.Kind.Chaser);
+        slime.dropitem = new[]
+        {
+            new DropItem { e_DropItem = new[] { EDropItem.Coin_1, EDropItem.Coin_1, EDropItem.Coin_5 }, f_DropRate = 100f },
+            new DropItem { e_DropItem = new[] { EDropItem.RestoreMP }, f_DropRate = 0f },
+        };
+        slime.n_CurHP = 5;
+        Strike();
+        EngineLoop.Run(2);
+        Assert.True(slime.b_isDead);
+        Assert.Equal(MonsterBase.E_Action.e_Dead, slime.e_CurrentAction);
+        Assert.True(slime.PhysicsCol.isTrigger);
+        Assert.False(slime._Mover.PlayerBlocker[0].activeSelf);
+        ObjectPooler_DropItem drops = Singleton<ObjectPooler_DropItem>.Instance;
+        Assert.Equal(2, Array.FindAll(drops.Coin_1, c => c.activeSelf).Length);
+        Assert.Single(Array.FindAll(drops.Coin_5, c => c.activeSelf));
+        Assert.Empty(Array.FindAll(drops.RestoreMP, c => c.activeSelf));
+
+        Assert.Equal(slime.n_MPRecovery, Data.n_DirtManaCount);
+        BoomAndTracking[] dust = Array.FindAll(UnityEngine.Object.FindObjectsOfType<BoomAndTracking>(), b => b.isDirtMana);
+        Assert.Equal(slime.n_MPRecovery, dust.Length);
+        // A puff the dust's particle system emits flies to the player, where it clears.
+        dust[0].GetComponent<ParticleSystem>().SetParticles(new[] { new ParticleSystem.Particle { position = dust[0].transform.position, startColor = Color.white } }, 1);
+        Assert.True(RunUntil(() => Array.Exists(UnityEngine.Object.FindObjectsOfType<BoomAndTracking>(), b => b.isTrackingToManaBar), 30), "the dust reached the player and clears toward the mana bar");
+
+        Assert.True(slime.gameObject.activeSelf);
+        Assert.True(RunUntil(() => !slime.gameObject.activeSelf, 60), "it is removed after its dead time");
+    }
+
+    [Fact]
+    public void AMonstersBlockerStopsThePlayerGivesWayUnderTheirFeetAndGoesWithItsDeathAndItsWeakSpotHurtsIt()
+    {
+        NewGame();
+        MonsterBase slime = Monsters.Build("Slime", Player.transform.position + new Vector3(3f, 0.5f, 0f), Monsters.Kind.Patrol);
+        slime._Mover.movepattern[0].f_MoveSpeedX = 0f;
+        slime.b_Blocked_Attack = true;
+        MonsterDamagedArea spot = Monsters.WeakSpot(slime, new Vector2(0f, 1.3f));
+        Press(KeyCode.RightArrow, 60);
+        Assert.True(Player.transform.position.x < slime.transform.position.x - 0.5f, "the blocker stopped the player: " + Player.transform.position);
+
+        Player.transform.position = slime.transform.position + new Vector3(0f, 0.7f, 0f);
+        EngineLoop.Run(2);
+        Assert.False(slime._Mover.PlayerBlocker[0].activeSelf, "on its head the blocker gives way");
+        Assert.True(RunUntil(() => Player.transform.position.y < 0.1f, 60), "and the player drops past the slime");
+        Assert.True(slime._Mover.PlayerBlocker[0].activeSelf);
+
+        Player.transform.position = slime.transform.position + new Vector3(-2f, -0.5f, 0f);
+        World.Swing(spot.transform.position, 10);
+        EngineLoop.Run(2);
+        Assert.Equal(slime.n_MaxHP - 10, slime.n_CurHP);
+        World.Swing(slime.transform.position, slime.n_CurHP);
+        EngineLoop.Run(2);
+        Assert.True(slime.b_isDead);
+        Press(KeyCode.RightArrow, 40);
+        Assert.True(Player.transform.position.x > slime.transform.position.x + 1f, "dead, it lets the player through: " + Player.transform.position);
+    }
 }
