@@ -29,7 +29,7 @@ public static class Monsters
     public static GameObject Prefab(string name, Kind kind)
     {
         GameObject go = EngineLoop.CreatePrefab(name);
-        Fill<MonsterBase>(go, kind);
+        Fill<MonsterBase>(go, kind).b_isPoolMonster = true;
         return go;
     }
 
@@ -143,6 +143,144 @@ public static class Monsters
         effector.anim_Dead = Anims("Dead");
         effector.sfx_Dead.str_FmodSFX_Loc = "event:/SFX/Monster/Dead";
         return monster;
+    }
+
+    // A spawner (MonsterSpawner with its ObjectPooler_Scene) placing copies of a monster prefab at its spawn
+    // points (children of the spawner), each with its tag when one is given.
+    public static MonsterSpawner Spawner(GameObject prefab, Vector3[] points, string[] tags)
+    {
+        GameObject go = Scenes.Inactive("MonsterSpawner", null);
+        go.AddComponent<ObjectPooler_Scene>();
+        MonsterSpawner spawner = go.AddComponent<MonsterSpawner>();
+        MonsterSpawner.SpawnPosData[] places = new MonsterSpawner.SpawnPosData[points.Length];
+        for (int i = 0; i < points.Length; i++)
+        {
+            places[i].Tr_SpawnPos = Scenes.Inactive("SpawnPos" + i, go.transform).transform;
+            places[i].Tr_SpawnPos.position = points[i];
+            places[i].b_CanSpawn = true;
+        }
+        spawner.spawndata = new[]
+        {
+            new MonsterSpawner.SpawnerData
+            {
+                MonsterToSpawn = prefab, SpawnPosData = places,
+                SpawnByTag = System.Array.ConvertAll(tags, t => t != null), str_Tag = tags,
+            },
+        };
+        go.SetActive(true);
+        return spawner;
+    }
+
+    // A summoning bullet: a BulletBase whose child BulletShooter ("Summoner", off until the bullet's clip turns it
+    // on) summons a monster where it is.
+    public static GameObject SummonBullet(GameObject monster, bool eventMonster)
+    {
+        GameObject go = EngineLoop.CreatePrefab("SummonBullet");
+        BulletBase bullet = Bullet(go, 0f, 1f);
+        BulletShooter shooter = Part<BulletShooter>("Summoner", go, "Default");
+        shooter.b_isBulletsChild = true;
+        shooter.BulletPrefab = new[] { monster };
+        shooter.AngleData.n_Branch = 1;
+        shooter.b_isEventMonster = eventMonster;
+        shooter.gameObject.SetActive(false);
+        return go;
+    }
+
+    // A monster that summons: its attack turns on a BulletShooter firing summoning bullets; while it has fewer
+    // than `most` summons out its summoning action is on (MonsterModule_Summon), or for a totem its finder.
+    public static T Summoner<T>(string name, Vector3 position, GameObject summoned, int most) where T : MonsterBase
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        go.transform.position = position;
+        T monster = Fill<T>(go, Kind.Patrol);
+        monster._Mover.movepattern[0].f_MoveSpeedX = 0f;
+        BulletShooter shooter = Part<BulletShooter>("SummonShooter", go, "Default");
+        shooter.b_isSummonBullet = true;
+        shooter.monster = monster;
+        shooter.BulletPrefab = new[] { SummonBullet(summoned, false) };
+        shooter.AngleData.n_Branch = 1;
+        shooter.transform.localPosition = new Vector3(-2f, 0f, 0f);
+        shooter.gameObject.SetActive(false);
+        monster._Attacker.monsterattack[0].attackprocess[1].Go_Attacker = shooter.gameObject;
+        monster._Attacker.monsterattack[0].attackprocess[1].f_AttackTime = 0.1f;
+        monster.actiondata[1].col_FindPlayerArea.GetComponent<BoxCollider2D>().size = new Vector2(16f, 4f);
+        Monster_SummonTotem totem = monster as Monster_SummonTotem;
+        if (totem != null)
+        {
+            totem.SummonMonster = summoned;
+            totem.n_WhenSummonMonster = most;
+            totem.e_whenSummon = Monster_SummonTotem.e_WhenSummonMonster.LessThan;
+            totem.BlockedFinder = monster.actiondata[1].col_FindPlayerArea.gameObject;
+        }
+        else
+        {
+            monster.actiondata[1].b_UseEnablebySummon = true;
+            MonsterModule_Summon module = go.AddComponent<MonsterModule_Summon>();
+            module.SummonMonster = go;
+            module.n_WhenSummonMonster = most;
+            module.ActionToEnable = new[] { 1 };
+            module.e_whenSummon = MonsterModule_Summon.e_WhenSummonMonster.LessThan;
+        }
+        go.SetActive(true);
+        return monster;
+    }
+
+    // An arena: Event_MonsterDead watching the monsters of a tag and its waves; when all are dead it sets its
+    // event monster flag and its Event_DisableObj turns off the walls and opens the boss block.
+    public static Event_MonsterDead Arena(string tag, int eventNo, Event_MonsterDead.MonsterWave[] waves, GameObject[] walls, Event_BossBlock block)
+    {
+        GameObject go = Scenes.Inactive("Event_MonsterDead", null);
+        Event_MonsterDead arena = go.AddComponent<Event_MonsterDead>();
+        arena.str_TargetsTag = tag;
+        arena.b_UseMonsterWave = waves.Length > 0;
+        arena.monsterwave = waves;
+        arena.n_StaticEventMonsterActiveNo = eventNo;
+        arena.b_StaticEventMonsterActive = true;
+        Event_DisableObj disabler = go.AddComponent<Event_DisableObj>();
+        disabler.disableEvent = new[]
+        {
+            new Event_DisableObj.DisableEvent
+            {
+                DisableObject = walls, e_DisableType = Event_DisableObj.EventDisableType.MonsterDead,
+                n_Event_MonsterDead = eventNo, b_EventActive = false, BossBlocker = block,
+            },
+        };
+        arena.Disabler = new[] { disabler };
+        go.SetActive(true);
+        return arena;
+    }
+
+    // A boss block: Event_BossBlock moving its wall (a switched Platform_Moving) from open to closed and back.
+    public static Event_BossBlock BossBlock(int eventNo, Vector3 open, Vector3 closed)
+    {
+        Platform_Moving wall = World.MovingPlatform("BossWall", Platform_Moving.E_Platform_MovingType.e_Switch, open, closed);
+        wall.f_MoveTime = 0.5f;
+        wall.gameObject.SetActive(true);
+        GameObject go = Scenes.Inactive("Event_BossBlock", null);
+        Event_BossBlock block = go.AddComponent<Event_BossBlock>();
+        block.n_EventMonster = eventNo;
+        block.Blocker = new[] { wall };
+        block.SFX_StartSoundLoc = "event:/SFX/Object/BossBlock_Close";
+        block.SFX_EndSoundLoc = "event:/SFX/Object/BossBlock_Open";
+        go.SetActive(true);
+        return block;
+    }
+
+    // A bullet on a prefab or object: a gravity-free body with a trigger on the Attack layer.
+    static BulletBase Bullet(GameObject go, float speed, float moveTime)
+    {
+        go.layer = LayerMask.NameToLayer("Attack");
+        Rigidbody2D body = go.AddComponent<Rigidbody2D>();
+        body.gravityScale = 0f;
+        CircleCollider2D col = go.AddComponent<CircleCollider2D>();
+        col.isTrigger = true;
+        col.radius = 0.2f;
+        BulletBase bullet = go.AddComponent<BulletBase>();
+        bullet.f_MoveSpeed = speed;
+        bullet.f_MoveTime = moveTime;
+        bullet.f_DestroyTime = 0.1f;
+        bullet.b_isGoRight = true;
+        return bullet;
     }
 
     // A weak spot of the monster away from its body: a hit there hurts the monster.

@@ -301,7 +301,9 @@ namespace UnityEngine
             Deliver(c.b, c.a, message, c.trigger);
         }
 
-        // To the behaviours of the collider's object and of its body's object, if they are still in the scene.
+        // To the behaviours of the collider's object and of its body's object, if they are still in the scene and
+        // active; a contact ended by turning a collider's object off still calls its Exit (as with Unity's default
+        // Physics2D.callbacksOnDisable).
         static void Deliver(Collider2D own, Collider2D other, string message, bool trigger)
         {
             object arg = other;
@@ -319,7 +321,7 @@ namespace UnityEngine
 
         static void DeliverTo(GameObject go, string message, object arg)
         {
-            if (go == null || !go.InScene || !go.activeInHierarchy) return;
+            if (go == null || !go.InScene || (!go.activeInHierarchy && !message.EndsWith("Exit2D"))) return;
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour && !c.destroyed) EngineLoop.Message(c, message, arg);
         }

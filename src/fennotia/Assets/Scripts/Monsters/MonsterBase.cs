@@ -1768,8 +1768,8 @@ public class MonsterBase : MonoBehaviour
         float rand = Random.Range(0, 100);
         if (Singleton<PlayerBase>.Instance._Attacker.b_CanActiveSkill && n_MPRecovery > 0)
         {
-            n_MPRecovery = Singleton<PlayerBase>.Instance._Status.AddCurMPbyMonster(n_MPRecovery);
-            Singleton<ParticleManager>.Instance.OnDirtManaParticle(transform.position, n_MPRecovery);
+            int n_MP = Singleton<PlayerBase>.Instance._Status.AddCurMPbyMonster(n_MPRecovery);
+            Singleton<ParticleManager>.Instance.OnDirtManaParticle(transform.position, n_MP);
         }
         //소환된 몬스터는 죽어도 아이템이 나오지 않음
         if (WhoSummonedMe == null)

@@ -1,0 +1,102 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Spawners, summoners and arenas: where monsters come from and what their deaths set off.
+public class SpawnTests : GameTest
+{
+    static PlayerData Data { get { return Singleton<StaticDataManager>.Instance.playerstatusdata; } }
+
+    // Runs frames playing the clips' events: a summoner's attack clip turns its shooter on, a summoning bullet's
+    // clip hatches its summoner.
+    static bool RunUntil(Func<bool> done, int frames, params MonsterBase[] summoners)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+        {
+            MonsterBase.E_Action[] before = Array.ConvertAll(summoners, m => m.e_CurrentAction);
+            EngineLoop.Step();
+            for (int m = 0; m < summoners.Length; m++)
+                if (before[m] != summoners[m].e_CurrentAction && summoners[m].e_CurrentAction == MonsterBase.E_Action.e_Attacking)
+                    summoners[m]._Attacker.BasicAttack();
+            foreach (BulletBase bullet in UnityEngine.Object.FindObjectsOfType<BulletBase>())
+            {
+                Transform hatch = bullet.transform.Find("Summoner");
+                if (hatch != null && !hatch.gameObject.activeSelf) hatch.gameObject.SetActive(true);
+            }
+        }
+        return done();
+    }
+
+    static GameObject[] Summoned() { return GameObject.FindGameObjectsWithTag("SummonedMonster"); }
+
+    [Fact]
+    public void ASpawnerPlacesItsMonstersWithTheirSpawnIdsTagsAndTeleportPoints()
+    {
+        NewGame();
+        GameObject imp = Monsters.Prefab("Imp", Monsters.Kind.Patrol);
+        imp.GetComponent<MonsterAttacker>().monsterattack[0].attackprocess[0].b_UseScenePosition = true;
+        imp.GetComponent<MonsterAttacker>().monsterattack[0].attackprocess[0].b_UseTeleportToFarthest = true;
+        MonsterSpawner spawner = Monsters.Spawner(imp, new[] { new Vector3(20f, 0.5f, 0f), new Vector3(26f, 0.5f, 0f) }, new[] { null, "EventMonster" });
+        MonsterSetTelPos tel = spawner.spawndata[0].SpawnPosData[1].Tr_SpawnPos.gameObject.AddComponent<MonsterSetTelPos>();
+        tel.TR_SceneTelPos = new[] { Stage.Entrance("TelNear", null, new Vector3(24f, 0.5f, 0f), Vector3.zero), Stage.Entrance("TelFar", null, new Vector3(30f, 0.5f, 0f), Vector3.zero) };
+        EngineLoop.Run(20);
+        Assert.Null(spawner.spawndata[0].SpawnPosData[0].SpawnedMonster);
+        EngineLoop.Run(20);
+        Assert.True(spawner.b_SpawnFinished);
+        Assert.Equal(1, spawner.n_Chapter);
+        MonsterBase first = spawner.spawndata[0].SpawnPosData[0].SpawnedMonster, second = spawner.spawndata[0].SpawnPosData[1].SpawnedMonster;
+        Assert.True(first.gameObject.activeSelf && second.gameObject.activeSelf);
+        Assert.Equal(new[] { 0, 1 }, new[] { first.MySpawnID, second.MySpawnID });
+        Assert.InRange(first.transform.position.x, 19.5f, 20.5f);
+        Assert.Same(spawner.spawndata[0].SpawnPosData[1].Tr_SpawnPos, second.transform.parent);
+        Assert.Equal("Untagged", first.tag);
+        Assert.Equal("EventMonster", second.tag);
+        Assert.False(second.b_isPlaying, "an event monster waits for its event");
+
+        second._Attacker.Teleport();
+        Assert.Equal(30f, second.transform.position.x, 2);
+    }
+
+    [Fact]
+    public void ASummonerKeepsToItsCountOfSummonsWhichGiveManaButNoLootAndComeBackFromThePool()
+    {
+        NewGame();
+        Player._Status.SetAbility(7, true);
+        Data.b_SpecificEnabled[3].b_Enabled = true;
+        Player._Status.CheckSpecific();
+        GameObject imp = Monsters.Prefab("Imp", Monsters.Kind.Patrol);
+        imp.GetComponent<MonsterMover>().movepattern[0].f_MoveSpeedX = 0f;
+        imp.GetComponent<MonsterBase>().f_DeadTime = 0.2f;
+        imp.GetComponent<MonsterBase>().dropitem = new[] { new DropItem { e_DropItem = new[] { EDropItem.Coin_5 }, f_DropRate = 100f } };
+        MonsterBase shaman = Monsters.Summoner<MonsterBase>("Shaman", Player.transform.position + new Vector3(6f, 0.5f, 0f), imp, 2);
+        MonsterModule_Summon module = shaman.GetComponent<MonsterModule_Summon>();
+
+        Assert.True(RunUntil(() => module.n_CurrentSummonedMonster == 2, 400, shaman), "it summons two imps");
+        Assert.Equal(2, Summoned().Length);
+        Assert.True(Array.TrueForAll(Summoned(), s => s.GetComponent<MonsterBase>().WhoSummonedMe == shaman));
+        Assert.False(shaman.actiondata[1].b_isEnabledbySummon);
+        RunUntil(() => false, 300, shaman);
+        Assert.Equal(2, Summoned().Length);
+
+        int mana = Data.n_DirtManaCount;
+        MonsterBase victim = Summoned()[0].GetComponent<MonsterBase>();
+        World.Swing(victim.transform.position, 100);
+        EngineLoop.Run(2);
+        Assert.Equal(1, module.n_CurrentSummonedMonster);
+        Assert.Equal(mana + 4, Data.n_DirtManaCount);
+        Assert.Empty(Array.FindAll(Singleton<ObjectPooler_DropItem>.Instance.Coin_5, c => c.activeSelf));
+
+        Assert.True(RunUntil(() => module.n_CurrentSummonedMonster == 2, 400, shaman), "it summons again");
+        Assert.True(victim.gameObject.activeSelf && !victim.b_isDead, "the pooled imp came back");
+        World.Swing(victim.transform.position, 100);
+        EngineLoop.Run(2);
+        Assert.Equal(mana + 8, Data.n_DirtManaCount);
+
+        Monster_SummonTotem totem = Monsters.Summoner<Monster_SummonTotem>("Totem", Player.transform.position + new Vector3(-6f, 0.5f, 0f), imp, 3);
+        Assert.True(RunUntil(() => totem.n_CurrentSummonedMonster == 1, 200, totem));
+        GameObject own = Array.Find(Summoned(), s => s.GetComponent<MonsterBase>().WhoSummonedMe == totem);
+        World.Swing(own.transform.position, 100);
+        EngineLoop.Run(2);
+        Assert.Equal(0, totem.n_CurrentSummonedMonster);
+    }
+}
