@@ -176,7 +176,7 @@ public static class Monsters
     public static GameObject SummonBullet(GameObject monster, bool eventMonster)
     {
         GameObject go = EngineLoop.CreatePrefab("SummonBullet");
-        BulletBase bullet = Bullet(go, 0f, 1f);
+        Bullet(go, 0f, 3f);
         BulletShooter shooter = Part<BulletShooter>("Summoner", go, "Default");
         shooter.b_isBulletsChild = true;
         shooter.BulletPrefab = new[] { monster };
@@ -223,6 +223,15 @@ public static class Monsters
         }
         go.SetActive(true);
         return monster;
+    }
+
+    // A summoning egg lying on the stage, off until an arena's wave turns it on; its clip hatches an event monster.
+    public static GameObject Egg(GameObject monster, Vector3 position)
+    {
+        GameObject egg = Object.Instantiate(SummonBullet(monster, true));
+        egg.SetActive(false);
+        egg.transform.position = position;
+        return egg;
     }
 
     // An arena: Event_MonsterDead watching the monsters of a tag and its waves; when all are dead it sets its

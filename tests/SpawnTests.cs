@@ -99,4 +99,63 @@ public class SpawnTests : GameTest
         EngineLoop.Run(2);
         Assert.Equal(0, totem.n_CurrentSummonedMonster);
     }
+
+    static void Hatch(GameObject egg) { egg.transform.Find("Summoner").gameObject.SetActive(true); }
+
+    static MonsterBase Kill(GameObject monster)
+    {
+        World.Swing(monster.transform.position, 100);
+        EngineLoop.Run(2);
+        return monster.GetComponent<MonsterBase>();
+    }
+
+    [Fact]
+    public void AnArenaRunsItsWavesInTurnAndWhenAllAreDeadSetsItsEventOpensItsBlockAndDropsItsWalls()
+    {
+        NewGame();
+        GameObject imp = Monsters.Prefab("Imp", Monsters.Kind.Patrol);
+        imp.GetComponent<MonsterMover>().movepattern[0].f_MoveSpeedX = 0f;
+        MonsterBase guard = Monsters.Build("Guard", new Vector3(12f, 0.5f, 0f), Monsters.Kind.Patrol);
+        guard.tag = "EventMonster";
+        GameObject[] eggs = { Monsters.Egg(imp, new Vector3(14f, 0.5f, 0f)), Monsters.Egg(imp, new Vector3(16f, 0.5f, 0f)) };
+        Event_BossBlock block = Monsters.BossBlock(5, new Vector3(20f, 6f, 0f), new Vector3(20f, 1.5f, 0f));
+        GameObject wall = Stage.Ground("ArenaWall", new Vector3(-4f, 3f, 0f), new Vector2(1f, 6f));
+        Event_MonsterDead arena = Monsters.Arena("EventMonster", 5, new[]
+        {
+            new Event_MonsterDead.MonsterWave { n_WaveCount = 1, monstersummonbullets = new[] { eggs[0] }, f_SummonedTime = 1f },
+            new Event_MonsterDead.MonsterWave { n_WaveCount = 1, monstersummonbullets = new[] { eggs[1] }, f_SummonedTime = 0.2f },
+        }, new[] { wall }, block);
+        EngineLoop.Run(2);
+        block.StartBlockEvent_Start();
+        EngineLoop.Run(60);
+        Assert.Equal(1.5f, block.Blocker[0].transform.position.y, 1);
+        Assert.Single(arena.Monster);
+
+        Kill(guard.gameObject);
+        Assert.True(eggs[0].activeSelf, "the first wave's egg comes");
+        Assert.False(eggs[1].activeSelf);
+        EngineLoop.Run(58);
+        Hatch(eggs[0]);
+        GameObject first = GameObject.FindGameObjectWithTag("EventMonster");
+        EngineLoop.Run(10);
+        Assert.Equal(new[] { first }, arena.Monster.ToArray());
+
+        Kill(first);
+        Assert.True(eggs[1].activeSelf, "then the second wave's");
+        EngineLoop.Run(10);
+        Hatch(eggs[1]);
+        GameObject second = GameObject.FindGameObjectWithTag("EventMonster");
+        EngineLoop.Run(10);
+        Assert.Equal(new[] { second }, arena.Monster.ToArray());
+
+        Kill(second);
+        EngineLoop.Run(60);
+        Assert.True(wall.activeSelf);
+        Assert.False(Singleton<StaticDataManager>.Instance.n_EventMonsterActive[5]);
+        EngineLoop.Run(62);
+        Assert.True(Singleton<StaticDataManager>.Instance.n_EventMonsterActive[5], "all dead, the arena sets its event");
+        Assert.False(wall.activeSelf);
+        EngineLoop.Run(60);
+        Assert.Equal(6f, block.Blocker[0].transform.position.y, 1);
+    }
 }

@@ -117,8 +117,8 @@ public class Event_MonsterDead : Singleton<Event_MonsterDead>
             {
                 if (b_UseMonsterWave)
                 {
-                    WaveSet();
                     Invoke("FindMonster", monsterwave[n_CurrentWaveCount].f_SummonedTime + 0.1f);
+                    WaveSet();
                     
                     b_MonsterAllDead = false;
                 }
