@@ -80,7 +80,7 @@ public class SpawnTests : GameTest
 
         int mana = Data.n_DirtManaCount;
         MonsterBase victim = Summoned()[0].GetComponent<MonsterBase>();
-        World.Swing(victim.transform.position, 100);
+        victim.Damaged(Player.transform.position, 100, false);
         EngineLoop.Run(2);
         Assert.Equal(1, module.n_CurrentSummonedMonster);
         Assert.Equal(mana + 4, Data.n_DirtManaCount);
@@ -88,14 +88,13 @@ public class SpawnTests : GameTest
 
         Assert.True(RunUntil(() => module.n_CurrentSummonedMonster == 2, 400, shaman), "it summons again");
         Assert.True(victim.gameObject.activeSelf && !victim.b_isDead, "the pooled imp came back");
-        World.Swing(victim.transform.position, 100);
+        victim.Damaged(Player.transform.position, 100, false);
         EngineLoop.Run(2);
         Assert.Equal(mana + 8, Data.n_DirtManaCount);
 
         Monster_SummonTotem totem = Monsters.Summoner<Monster_SummonTotem>("Totem", Player.transform.position + new Vector3(-6f, 0.5f, 0f), imp, 3);
         Assert.True(RunUntil(() => totem.n_CurrentSummonedMonster == 1, 200, totem));
-        GameObject own = Array.Find(Summoned(), s => s.GetComponent<MonsterBase>().WhoSummonedMe == totem);
-        World.Swing(own.transform.position, 100);
+        Array.Find(Summoned(), s => s.GetComponent<MonsterBase>().WhoSummonedMe == totem).GetComponent<MonsterBase>().Damaged(Player.transform.position, 100, false);
         EngineLoop.Run(2);
         Assert.Equal(0, totem.n_CurrentSummonedMonster);
     }
