@@ -275,6 +275,87 @@ public static class Monsters
         return block;
     }
 
+    // A pooled bullet: it flies along its right, hurts and knocks back the player it touches (MonsterAttackBase)
+    // and breaks on the player, walls and the ground; a weaving one carries its sprite on a TrigonometricMove.
+    public static GameObject BulletPrefab(string name, float speed, bool weaving)
+    {
+        GameObject go = EngineLoop.CreatePrefab(name);
+        GameObject sprite = Scenes.Inactive("Sprite", go.transform);
+        BulletBase bullet = Bullet(go, speed, 3f);
+        bullet._Sprite = sprite.AddComponent<SpriteRenderer>();
+        bullet.b_CanReflect = true;
+        bullet.destroytype = new BulletBase.DestroyType { b_Player = true, b_Wall = true, b_Ground = true };
+        MonsterAttackBase attack = go.AddComponent<MonsterAttackBase>();
+        attack.n_Damage = Damage;
+        attack.b_UseKnockBackPower = true;
+        attack.f_KnockBackPowerX = 1f;
+        attack.f_KnockBackTime = 0.1f;
+        if (weaving)
+        {
+            TrigonometricMove weave = sprite.AddComponent<TrigonometricMove>();
+            weave.e_type = TrigonometricMove.TrigonometricType.e_Cos;
+            weave.v_Trigonometric = new Vector2(10f, 0.5f);
+        }
+        return go;
+    }
+
+    // A turret: a BulletShooter firing one bullet along its turn each time it is turned on (off until then).
+    public static BulletShooter Shooter(string name, Vector3 position, float turn, GameObject bullet)
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        go.transform.position = position;
+        BulletShooter shooter = go.AddComponent<BulletShooter>();
+        shooter.BulletPrefab = new[] { bullet };
+        shooter.AngleData.n_Branch = 1;
+        shooter.f_OriginalRot_Z = turn;
+        return shooter;
+    }
+
+    // An area turning its shooters on while the player's hit box (or something special) is in it.
+    public static LayerTriggeredShooter TriggeredShooter(Vector3 position, Vector2 size, bool special, params BulletShooter[] shooters)
+    {
+        GameObject go = Scenes.Inactive("LayerTriggeredShooter", null);
+        go.transform.position = position;
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = size;
+        LayerTriggeredShooter trigger = go.AddComponent<LayerTriggeredShooter>();
+        trigger.triggeredtype.b_Player = !special;
+        trigger.triggeredtype.b_SpecialReceiver = special;
+        trigger.Shooter = System.Array.ConvertAll(shooters, s => s.gameObject);
+        go.SetActive(true);
+        return trigger;
+    }
+
+    // A volley: MassiveBulletShooter over its shooters, set off by its MassiveBulletTrigger coming on.
+    public static MassiveBulletTrigger Volley(MassiveBulletShooter.e_MsvShoot what, int[] order, float delay, params BulletShooter[] shooters)
+    {
+        GameObject go = Scenes.Inactive("MassiveBulletShooter", null);
+        MassiveBulletShooter volley = go.AddComponent<MassiveBulletShooter>();
+        volley.bulletshooter = shooters;
+        volley.WhatTypeToShoot = what;
+        volley.n_Type_Inorder = order;
+        volley.f_DelayTime = delay;
+        MassiveBulletTrigger trigger = Part<MassiveBulletTrigger>("Trigger", go, "Default");
+        trigger.msvshooter = volley;
+        trigger.gameObject.SetActive(false);
+        go.SetActive(true);
+        return trigger;
+    }
+
+    // The umbrella held out before the player: bullets that touch it break.
+    public static BulletUmbrella Umbrella(Vector3 position)
+    {
+        GameObject go = Scenes.Inactive("Umbrella", null);
+        go.transform.position = position;
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(0.4f, 2f);
+        BulletUmbrella umbrella = go.AddComponent<BulletUmbrella>();
+        go.SetActive(true);
+        return umbrella;
+    }
+
     // A bullet on a prefab or object: a gravity-free body with a trigger on the Attack layer.
     static BulletBase Bullet(GameObject go, float speed, float moveTime)
     {
