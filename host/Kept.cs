@@ -52,7 +52,7 @@ public static class Kept
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);
-        Menus.SettingPage(menu.mainMenuObj.transform, menu.ui_MenuKeyExplain);
+        InGameMenu.Build(menu);
         Scenes.Make<StaticDataManager>("StaticDataManager", t);
         root.SetActive(true);
     }
@@ -128,7 +128,11 @@ public static class Kept
         attacker.WeaponData = Weapons();
         status.f_EvadeTime = 1f;
         status.n_PotionRestoreAmount = 50;
+        GameObject wallMask = new GameObject("WallMaskEffector");
+        wallMask.transform.SetParent(go.transform, false);
+        effector.wallMaskEffector = wallMask.AddComponent<WallMaskEffector>();
         foreach (MonoBehaviour mb in new MonoBehaviour[] { player, mover, attacker, status, effector }) Scenes.Wire(mb);
+        mover.CurrentCarryObject = mover.tmpGameObjToCarryObjsOriginalParent = null;
         player.gameObject.SetActive(true);
     }
 
