@@ -403,7 +403,7 @@ public class KeyMappingManager : Singleton<KeyMappingManager>
         SetKeyMap_Map(KeyCode.Tab);
         SetKeyMap_Cancel(KeyCode.Escape);
         SetKeyMap_PrevWeapon(KeyCode.Q);
-        SetKeyMap_NextWeapon(KeyCode.E);
+        SetKeyMap_NextWeapon(KeyCode.W);
         SetKeyMap_Weapon1(KeyCode.Alpha1);
         SetKeyMap_Weapon2(KeyCode.Alpha2);
         SetKeyMap_Weapon3(KeyCode.Alpha3);
