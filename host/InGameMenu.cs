@@ -76,11 +76,34 @@ public static class InGameMenu
         options.obj_UI = new[] { list, setting.gameObject, controls.gameObject };
         options.ui_setting = setting;
         setting.dropdown_Lang.gameObject.AddComponent<OptionDropdownLangChecker>();
+        Layout(setting);
         options.ui_txtforoption = Labels("OptionListText", list.transform, "OptionsUI/jsonSettingName", 0, 7);
         options.selecter = Menus.Selecter("OptionSelecter", list.transform,
             new[] { Menus.Button("Settings", list.transform, options.OnUI_on1off0) },
             new[] { Menus.Button("Controls", list.transform, controls.KeyboardSetting) });
         return options;
+    }
+
+    // The settings page's layout: each drop-down's back sized by UI_RectSizeChanger and put in its place by the
+    // drop-down's UI_PositionSet when shown; the row list held at its anchor by UI_SettingTemplatePosAnchor.
+    static void Layout(UI_Setting setting)
+    {
+        setting.dropdown_Lang.obj_Dropdown_Back = DropDownBack(setting.dropdown_Lang.posset, setting.dropdown_Lang.txt_Items.Length);
+        setting.dropdown_Resol.obj_Dropdown_Back = DropDownBack(setting.dropdown_Resol.posset, setting.dropdown_Resol.txt_Items.Length);
+        UI_SettingTemplatePosAnchor anchor = setting.SettingSelecter.gameObject.AddComponent<UI_SettingTemplatePosAnchor>();
+        anchor.rect = (RectTransform)setting.SettingSelecter.transform;
+        anchor.v_Pos = new Vector2(-300f, 120f);
+    }
+
+    static GameObject DropDownBack(UI_PositionSet posset, int items)
+    {
+        GameObject back = Menus.UI("DropdownBack", posset.transform.parent);
+        back.SetActive(false);
+        UI_RectSizeChanger size = back.AddComponent<UI_RectSizeChanger>();
+        size.rect = (RectTransform)back.transform;
+        size.v_Size = new Vector2(320f, 60f * items);
+        posset.PosSet = new[] { new ItemPos { obj = size.rect, pos = new Vector2(0f, -30f * items) } };
+        return back;
     }
 
     // The controls page: the key rows (21 actions, KeyMappingManager.setKey order) in three columns of seven, and

@@ -47,7 +47,9 @@ public static class Kept
         Scenes.Make<PlayerForceMove>("PlayerForceMove", t);
         Scenes.Make<TeleportMover>("TeleportMover", t);
         BuildStatusUI(t);
-        Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
+        PopUpUICanvas popUp = Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
+        popUp.saveImg = Menus.UI<SaveImgAnim>("SaveImg", popUp.transform);
+        popUp.saveImg.obj_SaveImg.SetActive(false);
         Scenes.Make<WorldMapUI>("WorldMapUI", t);
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);
         menu.mainMenuObj.SetActive(false);

@@ -58,4 +58,76 @@ public class OptionTests : GameTest
         LangSetter_PosDifference logo = Object.FindObjectOfType<LangSetter_PosDifference>();
         Assert.True(logo.LangSetedObject[1].activeSelf && !logo.LangSetedObject[0].activeSelf);
     }
+
+    static float Bus(string path)
+    {
+        float volume;
+        FMODUnity.RuntimeManager.GetBus(path).getVolume(out volume);
+        return volume;
+    }
+
+    [Fact]
+    public void VolumesResolutionFullScreenAndVSyncSetInTheInGameMenuAreAppliedLaidOutAndRestored()
+    {
+        NewGame();
+        Singleton<StaticDataManager>.Instance.SetPlayerDataAbility(3, true);
+        Press(KeyCode.Escape);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.Z);
+        Press(KeyCode.Z);
+        UI_Setting setting = Singleton<UI_Setting>.Instance;
+        OptionManager options = Singleton<OptionManager>.Instance;
+        ScreenResolutionManager screen = Singleton<ScreenResolutionManager>.Instance;
+        Assert.True(setting.gameObject.activeInHierarchy);
+        Assert.Equal(new Vector3(-300f, 120f, 0f), setting.SettingSelecter.transform.localPosition);
+
+        Press(KeyCode.Z);
+        for (int i = 0; i < 3; i++) Press(KeyCode.LeftArrow);
+        Press(KeyCode.Escape);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.Z);
+        for (int i = 0; i < 2; i++) Press(KeyCode.LeftArrow);
+        Press(KeyCode.Escape);
+        Assert.Equal(0.7f, options.bgmSoundScale, 3);
+        Assert.Equal(0.8f, options.sfxSoundScale, 3);
+        Assert.Equal(0.7f, Bus("bus:/BGM"), 3);
+        Assert.Equal(0.7f, Bus("bus:/AMB"), 3);
+        Assert.Equal(0.8f, Bus("Bus:/"), 3);
+
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.Z);
+        EngineLoop.Run(30);
+        RectTransform back = (RectTransform)setting.dropdown_Resol.obj_Dropdown_Back.transform;
+        Assert.Equal(new Vector2(320f, 300f), back.sizeDelta);
+        Assert.Equal(new Vector3(0f, -150f, 0f), back.localPosition);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.Z);
+        Assert.Equal(2, screen.CurrentResolution);
+        Assert.Equal(1366, Screen.width);
+        Assert.Equal(768, Screen.height);
+        Assert.Equal("1366 / 768", setting.dropdown_Resol.txt_Selected.text);
+        if (setting.b_Actived_BGM) Press(KeyCode.Escape);
+
+        for (int i = 0; i < 4; i++) Press(KeyCode.DownArrow);
+        Press(KeyCode.Z);
+        Press(KeyCode.LeftArrow);
+        Press(KeyCode.Escape);
+        Assert.False(Screen.fullScreen || screen.isFullScreen);
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.Z);
+        setting.VSyncToggle[0].isOn = false;
+        setting.VSyncToggle[1].isOn = true;
+        Press(KeyCode.Escape);
+        Assert.False(screen.isVSync);
+
+        Restart();
+        Assert.Equal(0.7f, Singleton<OptionManager>.Instance.bgmSoundScale, 3);
+        Assert.Equal(0.8f, Singleton<OptionManager>.Instance.sfxSoundScale, 3);
+        screen = Singleton<ScreenResolutionManager>.Instance;
+        Assert.Equal(2, screen.CurrentResolution);
+        Assert.False(screen.isFullScreen || screen.isVSync);
+        Screen.SetResolution(1920, 1080, true);
+    }
 }

@@ -42,5 +42,13 @@ namespace BayatGames.SaveGameFree
         }
 
         public static bool Exists(string identifier) { return File.Exists(PathOf(identifier)); }
+
+        /// <summary>Deletes every save in the folder (PlayerPrefs' file, which Unity keeps elsewhere, stays).</summary>
+        public static void DeleteAll()
+        {
+            foreach (string file in Directory.GetFiles(Application.persistentDataPath))
+                if (Path.GetFileName(file) != "PlayerPrefs.json") File.Delete(file);
+            foreach (string dir in Directory.GetDirectories(Application.persistentDataPath)) Directory.Delete(dir, true);
+        }
     }
 }

@@ -357,6 +357,7 @@ public class StaticDataManager : Singleton<StaticDataManager>
         else
         {
             InitSaveData();
+            maindata[0] = new SaveData { b_isNewGame = saveBase.b_IsNewGame, n_PlayTime = saveBase.i_PlayTime, str_SavedScene = saveBase.str_SaveScene };
             Save_SaveBase();
         }
     }

@@ -129,6 +129,9 @@ public class MainMenu : MonoBehaviour
     public void DeleteSlot(int _Slot)
     {
         b_DeleteSelected = false;
+        BayatGames.SaveGameFree.SaveGame.DeleteAll();
+        Singleton<StaticDataManager>.Instance.InitalAll();
+        Singleton<StaticDataManager>.Instance.Save_SaveOptionSetting();
 
         loadpanelOn();
     }
