@@ -47,7 +47,9 @@ public static class Kept
         StatusUI status = Scenes.Make<StatusUI>("StatusUI", t);
         status.sprite_Weapon = Scenes.Blanks("Weapon", 8);
         status.spr_Potion = Scenes.Blanks("Potion", 4);
-        Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
+        PopUpUICanvas popUp = Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
+        popUp.saveImg = Menus.UI<SaveImgAnim>("SaveImg", popUp.transform);
+        popUp.saveImg.obj_SaveImg.SetActive(false);
         Scenes.Make<WorldMapUI>("WorldMapUI", t);
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);
         menu.mainMenuObj.SetActive(false);
@@ -89,7 +91,7 @@ public static class Kept
         mover.DamagedCollider = Child<CapsuleCollider2D>("DamagedCollider", go, "Player_Hit");
         mover.MainCollider_Box.gameObject.SetActive(false);
         mover.CliffCollider.gameObject.SetActive(false);
-        player.NPCChecker = Child<PlayerNPCChecker>("NPCChecker", go, "Player_Operator");
+        player.NPCChecker = Child<PlayerNPCChecker>("NPCChecker", mover.DamagedCollider.gameObject, "Player_Operator");
         BoxCollider2D npcArea = player.NPCChecker.gameObject.AddComponent<BoxCollider2D>();
         npcArea.isTrigger = true;
         CoinCollecter collecter = Child<CoinCollecter>("CoinCollecter", go, "Player_Operator");
@@ -111,7 +113,7 @@ public static class Kept
         mover.Tr_GroundChecker = new Transform[5];
         for (int i = 0; i < 5; i++)
         {
-            mover._GroundChecker[i] = Sensor<GroundChecker>("GroundChecker" + i, go);
+            mover._GroundChecker[i] = Sensor<GroundChecker>("GroundChecker" + i, go, "GroundChecker");
             mover.Tr_GroundChecker[i] = mover._GroundChecker[i].transform;
         }
         mover._GroundChecker[0].b_isMainChecker = true;
@@ -119,7 +121,7 @@ public static class Kept
         mover.Tr_WallChecker = new Transform[3];
         for (int i = 0; i < 3; i++)
         {
-            mover._WallChecker[i] = Sensor<WallChecker>("WallChecker" + i, go);
+            mover._WallChecker[i] = Sensor<WallChecker>("WallChecker" + i, go, "Player_Operator");
             mover.Tr_WallChecker[i] = mover._WallChecker[i].transform;
         }
         mover._GroundRayCaster = new[] { Ray<GroundRayCastScript>("GroundRay0", go, 0.3f), Ray<GroundRayCastScript>("GroundRay1", go, 0.3f) };
@@ -233,7 +235,7 @@ public static class Kept
         GameObject wallMask = new GameObject("WallMaskEffector");
         wallMask.transform.SetParent(go.transform, false);
         effector.wallMaskEffector = wallMask.AddComponent<WallMaskEffector>();
-        mover.FootPos = Point("FootPos", go, 0f, 0f);
+        mover.FootPos = Point("FootPos", go, 0f, 0.1f);
         mover.HeadPos = Point("HeadPos", go, 0f, 1.7f);
         foreach (MonoBehaviour mb in new MonoBehaviour[] { player, mover, attacker, status, effector }) Scenes.Wire(mb);
         // What the mover and attacker hold while playing (a carried object, a jump attack's hit box) starts empty.
@@ -263,10 +265,11 @@ public static class Kept
         return go.transform;
     }
 
-    // A sensor is a unit trigger box: its transform's scale is its size (SetPlayerCol sets it per form).
-    static T Sensor<T>(string name, GameObject parent) where T : Component
+    // A sensor is a unit trigger box: its transform's scale is its size (SetPlayerCol sets it per form). Ground
+    // checkers are on their own layer, which the platforms look for (Platform_Base).
+    static T Sensor<T>(string name, GameObject parent, string layer) where T : Component
     {
-        T sensor = Child<T>(name, parent, "GroundChecker");
+        T sensor = Child<T>(name, parent, layer);
         sensor.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         return sensor;
     }
@@ -336,7 +339,7 @@ public static class Kept
     // the foot rays down from just above the feet.
     static PlayerMover.PlayerColliders Body(string name, float width, float height)
     {
-        float half = width * 0.5f, wallX = 2f * (half - 0.05f);
+        float half = width * 0.5f, wallX = width + 0.4f;
         return new PlayerMover.PlayerColliders
         {
             Name = name,

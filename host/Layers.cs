@@ -9,7 +9,14 @@ public static class Layers
         // The player's body passes through the platforms it may pass (Platform_Base switches a thin platform to
         // Platform_PlayerPass while the player jumps up through it or drops down from it).
         Ignore("Platform_PlayerPass", "Player_Physics", "Player_Physics_Evade", "Player_Physics_PassPlatform");
+        // The player's ground checkers meet only what they stand on (GroundChecker reads these layers).
+        for (int layer = 0; layer < 32; layer++)
+            if (System.Array.IndexOf(Standable, LayerMask.LayerToName(layer)) < 0) Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("GroundChecker"), layer);
+        // The zones that look for the player (PlayerFinder) look for its hit box, not its wall, NPC and coin sensors.
+        Ignore("PlayerFinder", "Player_Operator");
     }
+
+    static readonly string[] Standable = { "Platform", "Platform_PlayerPass", "Object", "Monster_Physics", "Monster_Physics_Evade" };
 
     static void Ignore(string layer, params string[] others)
     {

@@ -31,7 +31,13 @@ public static class Stage
         cam.transform.position = new Vector3(0f, 0f, -10f);
         cam.AddComponent<Camera>();
         cam.AddComponent<ProCamera2D>();
-        cam.AddComponent<ProCamera2DShake>();
+        ProCamera2DShake shake = cam.AddComponent<ProCamera2DShake>();
+        foreach (string presetName in new[] { "SmallShake", "BigShake" })
+        {
+            ShakePreset preset = ScriptableObject.CreateInstance<ShakePreset>();
+            preset.name = presetName;
+            shake.ShakePresets.Add(preset);
+        }
         cam.AddComponent<ProCameraController>();
         cam.AddComponent<CameraShakeManager>();
         cam.SetActive(true);
