@@ -32,11 +32,10 @@ public static class Stage
         cam.AddComponent<Camera>();
         cam.AddComponent<ProCamera2D>();
         ProCamera2DShake shake = cam.AddComponent<ProCamera2DShake>();
-        foreach (string presetName in new[] { "SmallShake", "BigShake" })
+        foreach (string preset in new[] { "SmallShake", "BigShake" })
         {
-            ShakePreset preset = ScriptableObject.CreateInstance<ShakePreset>();
-            preset.name = presetName;
-            shake.ShakePresets.Add(preset);
+            shake.ShakePresets.Add(ScriptableObject.CreateInstance<ShakePreset>());
+            shake.ShakePresets[shake.ShakePresets.Count - 1].name = preset;
         }
         cam.AddComponent<ProCameraController>();
         cam.AddComponent<CameraShakeManager>();
