@@ -54,7 +54,9 @@ public static class Kept
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);
         Menus.SettingPage(menu.mainMenuObj.transform, menu.ui_MenuKeyExplain);
-        Scenes.Make<StaticDataManager>("StaticDataManager", t).n_EventObjectActive = new int[200];
+        StaticDataManager data = Scenes.Make<StaticDataManager>("StaticDataManager", t);
+        data.n_EventObjectActive = new int[200];
+        data.Immotal = false;
         root.SetActive(true);
     }
 
@@ -328,7 +330,7 @@ public static class Kept
             f_RollingReservedTime = 0.1f,
             f_DashCooltime = 0.6f, f_SpeDashCooltimeReduce = 0.2f, f_DashSpeed = 18f, f_SpeDashSpeedAdd = 4f, f_DashTime = 0.25f, f_DashReservedTime = 0.1f,
             f_WallHoldFallingSpeed = 0.1f, f_MaxWallFallingSpeed = 3f, f_WallHoldTime = 0.3f, f_WallJumpMovingTime = 0.2f,
-            f_WaterMovingSpeed = 5f, f_WaterJumpSpeed = 12f, f_WaterJumpUpDecreaseRate = 0.8f, f_CarryObjectSpeed = 3f,
+            f_WaterMovingSpeed = speed - 1f, f_WaterJumpSpeed = jump - 4f, f_WaterJumpUpDecreaseRate = 0.8f, f_CarryObjectSpeed = 3f,
         };
     }
 

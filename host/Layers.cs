@@ -12,8 +12,9 @@ public static class Layers
         // The player's ground checkers meet only what they stand on (GroundChecker reads these layers).
         for (int layer = 0; layer < 32; layer++)
             if (System.Array.IndexOf(Standable, LayerMask.LayerToName(layer)) < 0) Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("GroundChecker"), layer);
-        // The zones that look for the player (PlayerFinder) look for its hit box, not its wall, NPC and coin sensors.
-        Ignore("PlayerFinder", "Player_Operator");
+        // The areas that look for the player (PlayerFinder) see only its hit box.
+        for (int i = 0; i < 32; i++)
+            Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("PlayerFinder"), i, i != LayerMask.NameToLayer("Player_Hit"));
     }
 
     static readonly string[] Standable = { "Platform", "Platform_PlayerPass", "Object", "Monster_Physics", "Monster_Physics_Evade" };

@@ -42,4 +42,78 @@ public static class StagePieces
         go.SetActive(true);
         return zone;
     }
+
+    // Water the player walks on as Aide (tag Water on the Platform layer), by its top's middle.
+    public static Platform_Base Water(string name, float x, float top, float width)
+    {
+        Platform_Base water = Block(name, x - width * 0.5f, top - 1f, width, 1f);
+        water.tag = "Water";
+        return water;
+    }
+
+    // A stone Aide pushes or carries (Object_Moveable on the Object layer), standing on the ground at x: ground
+    // checkers under it, wall checkers at its sides, player finders around it.
+    public static Object_Moveable Stone(string name, float x, float ground)
+    {
+        GameObject go = Scenes.Inactive(name, Scenes.Inactive("Objects", null).transform);
+        go.SetActive(false);
+        go.layer = LayerMask.NameToLayer("Object");
+        go.tag = "Object_Moveable";
+        go.transform.position = new Vector3(x, ground + 0.6f, 0f);
+        go.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+        go.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.2f);
+        go.AddComponent<Animator>();
+        Object_Moveable stone = go.AddComponent<Object_Moveable>();
+        stone.OriginalPos = go.transform.position;
+        stone.groundchecker = new[] { Part<GroundChecker>("GroundChecker0", go, "GroundChecker", 0f, -0.6f, 0.4f, 0.1f),
+            Part<GroundChecker>("GroundChecker1", go, "GroundChecker", 0.5f, -0.6f, 0.1f, 0.1f), Part<GroundChecker>("GroundChecker2", go, "GroundChecker", -0.5f, -0.6f, 0.1f, 0.1f) };
+        stone.wallchecker = new[] { Part<WallChecker>("WallChecker0", go, "Player_Operator", 0.65f, 0f, 0.1f, 0.8f),
+            Part<WallChecker>("WallChecker1", go, "Player_Operator", -0.65f, 0f, 0.1f, 0.8f) };
+        stone.playerchecker = new[] { Part<PlayerFinder>("PlayerFinder", go, "PlayerFinder", 0f, 0f, 6f, 2f) };
+        stone.DamageNeedle = new[] { new GameObject("DamageNeedle") };
+        stone.DamageNeedle[0].transform.SetParent(go.transform, false);
+        stone.SFX_SlideObj = new GameObject("SFX_Slide");
+        stone.SFX_SlideObj.transform.SetParent(go.transform, false);
+        stone.SFX_SlideObj.SetActive(false);
+        go.SetActive(true);
+        go.transform.parent.gameObject.SetActive(true);
+        return stone;
+    }
+
+    // Spikes: an obstacle on the ground that hurts and knocks back the player walking into them.
+    public static ObstacleBase Spikes(string name, float x, float ground, int damage)
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        go.transform.position = new Vector3(x, ground + 0.25f, 0f);
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(1f, 0.5f);
+        ObstacleBase spikes = go.AddComponent<ObstacleBase>();
+        spikes.n_Damage = damage;
+        go.SetActive(true);
+        return spikes;
+    }
+
+    // A floor that hurts the player standing on it (Platform_Base with damage over time), by its top's middle.
+    public static Platform_Base DamageFloor(string name, float x, float top, float width, int damage)
+    {
+        Platform_Base floor = Block(name, x - width * 0.5f, top - 1f, width, 1f);
+        floor.b_UseDamage = true;
+        floor.n_Damage = damage;
+        floor.f_DOTDelay = 0.5f;
+        return floor;
+    }
+
+    // A part of a piece with a trigger box of the given size at the given offset.
+    static T Part<T>(string name, GameObject parent, string layer, float x, float y, float width, float height) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        go.transform.localPosition = new Vector3(x, y, 0f);
+        go.layer = LayerMask.NameToLayer(layer);
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(width, height);
+        return go.AddComponent<T>();
+    }
 }
