@@ -47,13 +47,17 @@ public static class Kept
         Scenes.Make<PlayerForceMove>("PlayerForceMove", t);
         Scenes.Make<TeleportMover>("TeleportMover", t);
         BuildStatusUI(t);
-        Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
+        PopUpUICanvas popUp = Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
+        popUp.saveImg = Menus.UI<SaveImgAnim>("SaveImg", popUp.transform);
+        popUp.saveImg.obj_SaveImg.SetActive(false);
         Scenes.Make<WorldMapUI>("WorldMapUI", t);
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);
         Menus.SettingPage(menu.mainMenuObj.transform, menu.ui_MenuKeyExplain);
-        Scenes.Make<StaticDataManager>("StaticDataManager", t).n_EventObjectActive = new int[200];
+        StaticDataManager data = Scenes.Make<StaticDataManager>("StaticDataManager", t);
+        data.n_EventObjectActive = new int[200];
+        data.Immotal = false;
         root.SetActive(true);
     }
 
@@ -157,7 +161,7 @@ public static class Kept
         mover.DamagedCollider = Child<CapsuleCollider2D>("DamagedCollider", go, "Player_Hit");
         mover.MainCollider_Box.gameObject.SetActive(false);
         mover.CliffCollider.gameObject.SetActive(false);
-        player.NPCChecker = Child<PlayerNPCChecker>("NPCChecker", go, "Player_Operator");
+        player.NPCChecker = Child<PlayerNPCChecker>("NPCChecker", mover.DamagedCollider.gameObject, "Player_Operator");
         BoxCollider2D npcArea = player.NPCChecker.gameObject.AddComponent<BoxCollider2D>();
         npcArea.isTrigger = true;
         CoinCollecter collecter = Child<CoinCollecter>("CoinCollecter", go, "Player_Operator");
@@ -179,7 +183,7 @@ public static class Kept
         mover.Tr_GroundChecker = new Transform[5];
         for (int i = 0; i < 5; i++)
         {
-            mover._GroundChecker[i] = Sensor<GroundChecker>("GroundChecker" + i, go);
+            mover._GroundChecker[i] = Sensor<GroundChecker>("GroundChecker" + i, go, "GroundChecker");
             mover.Tr_GroundChecker[i] = mover._GroundChecker[i].transform;
         }
         mover._GroundChecker[0].b_isMainChecker = true;
@@ -187,7 +191,7 @@ public static class Kept
         mover.Tr_WallChecker = new Transform[3];
         for (int i = 0; i < 3; i++)
         {
-            mover._WallChecker[i] = Sensor<WallChecker>("WallChecker" + i, go);
+            mover._WallChecker[i] = Sensor<WallChecker>("WallChecker" + i, go, "Player_Operator");
             mover.Tr_WallChecker[i] = mover._WallChecker[i].transform;
         }
         mover._GroundRayCaster = new[] { Ray<GroundRayCastScript>("GroundRay0", go, 0.3f), Ray<GroundRayCastScript>("GroundRay1", go, 0.3f) };
@@ -301,7 +305,7 @@ public static class Kept
         GameObject wallMask = new GameObject("WallMaskEffector");
         wallMask.transform.SetParent(go.transform, false);
         effector.wallMaskEffector = wallMask.AddComponent<WallMaskEffector>();
-        mover.FootPos = Point("FootPos", go, 0f, 0f);
+        mover.FootPos = Point("FootPos", go, 0f, 0.1f);
         mover.HeadPos = Point("HeadPos", go, 0f, 1.7f);
         foreach (MonoBehaviour mb in new MonoBehaviour[] { player, mover, attacker, status, effector }) Scenes.Wire(mb);
         // What the mover and attacker hold while playing (a carried object, a jump attack's hit box) starts empty.
@@ -331,10 +335,11 @@ public static class Kept
         return go.transform;
     }
 
-    // A sensor is a unit trigger box: its transform's scale is its size (SetPlayerCol sets it per form).
-    static T Sensor<T>(string name, GameObject parent) where T : Component
+    // A sensor is a unit trigger box: its transform's scale is its size (SetPlayerCol sets it per form). Ground
+    // checkers are on their own layer, which the platforms look for (Platform_Base).
+    static T Sensor<T>(string name, GameObject parent, string layer) where T : Component
     {
-        T sensor = Child<T>(name, parent, "GroundChecker");
+        T sensor = Child<T>(name, parent, layer);
         sensor.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
         return sensor;
     }
@@ -394,7 +399,7 @@ public static class Kept
             f_RollingReservedTime = 0.1f,
             f_DashCooltime = 0.6f, f_SpeDashCooltimeReduce = 0.2f, f_DashSpeed = 18f, f_SpeDashSpeedAdd = 4f, f_DashTime = 0.25f, f_DashReservedTime = 0.1f,
             f_WallHoldFallingSpeed = 0.1f, f_MaxWallFallingSpeed = 3f, f_WallHoldTime = 0.3f, f_WallJumpMovingTime = 0.2f,
-            f_WaterMovingSpeed = 5f, f_WaterJumpSpeed = 12f, f_WaterJumpUpDecreaseRate = 0.8f, f_CarryObjectSpeed = 3f,
+            f_WaterMovingSpeed = speed - 1f, f_WaterJumpSpeed = jump - 4f, f_WaterJumpUpDecreaseRate = 0.8f, f_CarryObjectSpeed = 3f,
         };
     }
 
@@ -404,7 +409,7 @@ public static class Kept
     // the foot rays down from just above the feet.
     static PlayerMover.PlayerColliders Body(string name, float width, float height)
     {
-        float half = width * 0.5f, wallX = 2f * (half - 0.05f);
+        float half = width * 0.5f, wallX = width + 0.4f;
         return new PlayerMover.PlayerColliders
         {
             Name = name,
