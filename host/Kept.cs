@@ -47,7 +47,7 @@ public static class Kept
         status.sprite_Weapon = Scenes.Blanks("Weapon", 8);
         status.spr_Potion = Scenes.Blanks("Potion", 4);
         Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
-        Scenes.Make<WorldMapUI>("WorldMapUI", t);
+        World.WorldMap(Scenes.Make<WorldMapUI>("WorldMapUI", t));
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);

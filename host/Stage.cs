@@ -22,6 +22,9 @@ public static class Stage
         setter.b_LookRight = new[] { true };
         setter.b_UsePlayerMoveToTarget = new[] { true };
         root.SetActive(true);
+        SceneNumber number = Scenes.Make<SceneNumber>("SceneNumber", null);
+        number.sceneNumber = World.MapNumber(name);
+        number.gameObject.SetActive(true);
     }
 
     public static void BuildCamera()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 // The world's objects as a stage scene holds them: drop items and their pool, breakables and switches,
 // platforms, hazards, secret areas, doors and exits, warp gates and the world map, camera zones and scenery.
@@ -207,6 +208,106 @@ public static class World
             moving.Tr_MoveToThisPos[i].position = points[i];
         }
         return moving;
+    }
+
+    // The map number of a stage scene ("ChX_Y" is map X*100+Y; 0 for other scenes), as its SceneNumber holds it.
+    public static int MapNumber(string scene)
+    {
+        string[] parts = scene.Replace("Ch", "").Split('_');
+        int chapter, stage;
+        if (parts.Length != 2 || !int.TryParse(parts[0], out chapter) || !int.TryParse(parts[1], out stage)) return 0;
+        return chapter * 100 + stage;
+    }
+
+    // The maps of the world map, left to right: Ch1_1 to Ch1_3 (maps 101 to 103), each a tile that shows
+    // when visited, as a box or (with the chapter's detail map bought) in detail; the player teleports
+    // between them. Map 102 has a secret area and a wall Aide breaks (object 700) drawn on its detail.
+    public static readonly string[] MapScenes = { "Ch1_1", "Ch1_2", "Ch1_3" };
+
+    public static void WorldMap(WorldMapUI ui)
+    {
+        SpriteManager sprites = Scenes.Make<SpriteManager>("SpriteManager", ui.transform.parent);
+        sprites.spr_WorldMap_AideWall = Scenes.Blank("AideWall");
+        sprites.spr_WorldMap_AideBrokenWall = Scenes.Blank("AideBrokenWall");
+        ui.worldMapObj.SetActive(false);
+        ui.n_MaxMapCount = MapScenes.Length;
+        ui.mapInfos = new MapInfomation[MapScenes.Length];
+        for (int i = 0; i < MapScenes.Length; i++)
+        {
+            MapInfomation map = ui.mapInfos[i] = Menus.UI<MapInfomation>("Map" + MapScenes[i], ui.worldMapObj.transform);
+            map.mapNumber = MapNumber(MapScenes[i]);
+            map.SceneName = MapScenes[i];
+            map.isTeleportPossible = true;
+            map.leftTeleportMap = map.leftMap = i > 0 ? MapNumber(MapScenes[i - 1]) : 0;
+            map.rightTeleportMap = map.rightMap = i < MapScenes.Length - 1 ? MapNumber(MapScenes[i + 1]) : 0;
+            map.mainImg.transform.SetParent(map.imgsObj.transform, false);
+            map.nonDetailObj.transform.SetParent(map.imgsObj.transform, false);
+            map.detailObj.transform.SetParent(map.imgsObj.transform, false);
+            map.detailSprite = Scenes.Blank("Detail" + MapScenes[i]);
+            map.boxSprite = Scenes.Blank("Box" + MapScenes[i]);
+            map.boxOutline = Menus.UI<BoxMapOutline>("Outline", map.nonDetailObj.transform);
+            map.boxOutline.img_Outlines = new[] { Menus.UI<Image>("Outline0", map.boxOutline.transform), Menus.UI<Image>("Outline1", map.boxOutline.transform) };
+            map.ia_SecretAreaIndex = i == 1 ? new[] { 1 } : new int[0];
+            map.secretAreaImgs = i == 1 ? new[] { Menus.UI<Image>("SecretArea1", map.detailObj.transform) } : new Image[0];
+            map.ia_AideWallIndex = i == 1 ? new[] { 700 } : new int[0];
+            map.img_AideWall = i == 1 ? new[] { Menus.UI<Image>("AideWall700", map.detailObj.transform) } : new Image[0];
+        }
+        UI_SymbolMap symbols = Scenes.Make<UI_SymbolMap>("UI_SymbolMap", ui.transform.parent);
+        symbols.SymbolMap.SetActive(false);
+        symbols.str_MoveSceneName = MapScenes;
+        symbols.n_StartPos = new int[MapScenes.Length];
+        symbols.b_Actived = new bool[MapScenes.Length];
+    }
+
+    // The world map's player marker: PosCalc_Local maps the player's place in a stage (from its lower left
+    // corner, over its size) onto the 1920x1080 map.
+    public static PosCalc_Local MapMarker(Vector3 lowerLeft, Vector2 size)
+    {
+        GameObject area = Scenes.Inactive("MapArea", null);
+        area.transform.position = lowerLeft;
+        area.transform.localScale = new Vector3(size.x, size.y, 1f);
+        PosCalc_Local calc = area.AddComponent<PosCalc_Local>();
+        Scenes.Wire(calc);
+        calc.upRightEnd.localPosition = new Vector3(1f, 1f, 0f);
+        return calc;
+    }
+
+    // A warp gate: with the player in front of it, Up opens it (if its map was visited), and its "Open" clip
+    // opens the world map (OpenCanvas, called as the clip's event).
+    public static WarpGate Gate(string name, Vector3 position, params int[] mapIndexes)
+    {
+        GameObject go = Thing(name, "Object", position);
+        WarpGate gate = go.AddComponent<WarpGate>();
+        gate._Anim = go.AddComponent<Animator>();
+        gate.n_mapInfos = mapIndexes;
+        gate.n_MapStartPos = new int[mapIndexes.Length];
+        gate.sfx_DoorOpen = new SFX_Manager.SFXData { str_SFXName = "DoorOpen", str_FmodSFX_Loc = "event:/SFX/GAME OBJECTS/sfx_dungeon_door_open" };
+        gate.finder = Finder(go.transform, new Vector2(2f, 2f));
+        gate.keyexplainbox = KeyBox(go.transform, KEY.UP);
+        return gate;
+    }
+
+    // A player finder area on the PlayerFinder layer: b_isPlayerOn while the player's hit box is in it.
+    public static PlayerFinder Finder(Transform parent, Vector2 size)
+    {
+        GameObject go = new GameObject("PlayerFinder");
+        go.transform.SetParent(parent, false);
+        go.layer = LayerMask.NameToLayer("PlayerFinder");
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = size;
+        area.isTrigger = true;
+        return go.AddComponent<PlayerFinder>();
+    }
+
+    // The key hint shown over a door or gate while the player is in front of it.
+    public static KeyExplainBox KeyBox(Transform parent, KEY key)
+    {
+        GameObject go = new GameObject("KeyExplainBox");
+        go.transform.SetParent(parent, false);
+        KeyExplainBox box = go.AddComponent<KeyExplainBox>();
+        box.key = key;
+        Scenes.Wire(box);
+        return box;
     }
 
     // One of the player's attack hit boxes, taken from the player's pool (ObjectPooler_Player; one is made
