@@ -310,6 +310,166 @@ public static class World
         return box;
     }
 
+    // Parallax backgrounds: MoveBackGroundX puts itself under the main camera and shifts each layer against
+    // the camera's move by its offset.
+    public static MoveBackGroundX Parallax(params float[] offsets)
+    {
+        GameObject go = Scenes.Inactive("Background", null);
+        MoveBackGroundX parallax = go.AddComponent<MoveBackGroundX>();
+        parallax.layerTrans = Sprites(go.transform, "Layer", offsets.Length);
+        parallax.layer_Xoffset = offsets;
+        parallax.use_Y_Axis = new bool[offsets.Length];
+        parallax.layer_Yoffset = new float[offsets.Length];
+        return parallax;
+    }
+
+    static Transform[] Sprites(Transform parent, string name, int count)
+    {
+        Transform[] layers = new Transform[count];
+        for (int i = 0; i < count; i++)
+        {
+            layers[i] = new GameObject(name + i).transform;
+            layers[i].SetParent(parent, false);
+            layers[i].gameObject.AddComponent<SpriteRenderer>().sprite = Scenes.Blank(name + i);
+        }
+        return layers;
+    }
+
+    // Clouds scrolling left: each piece that passes the end goes back behind the last one.
+    public static MoveScroll Scroll(int pieces, float width, float speed)
+    {
+        GameObject go = Scenes.Inactive("Clouds", null);
+        MoveScroll scroll = go.AddComponent<MoveScroll>();
+        scroll.trans = Sprites(go.transform, "Cloud", pieces);
+        for (int i = 0; i < pieces; i++) scroll.trans[i].localPosition = new Vector3(i * width, 0f, 0f);
+        scroll.speed = speed;
+        scroll.localOffsetX = width;
+        scroll.endXLocalPosition = -width;
+        return scroll;
+    }
+
+    // A background sprite walking left and right between two x positions (BM_HorizontalMover, turning round
+    // and flipping at each end) and one rising and falling (BM_VerticalMover).
+    public static BM_HorizontalMover Walker(float startX, float endX, float speed)
+    {
+        GameObject go = Thing("Walker", "Default", new Vector3(startX, 3f, 0f));
+        BM_HorizontalMover mover = go.AddComponent<BM_HorizontalMover>();
+        mover.sprr = go.AddComponent<SpriteRenderer>();
+        mover.isRotation = true;
+        mover.isFlip = true;
+        mover.moveDirection = endX < startX ? E_Horizontal.Left : E_Horizontal.Right;
+        mover.startPostion_X = startX;
+        mover.endPostion_X = endX;
+        mover.moveSpeed = speed;
+        return mover;
+    }
+
+    public static BM_VerticalMover Floater(float startY, float endY, float speed)
+    {
+        GameObject go = Thing("Floater", "Default", new Vector3(0f, startY, 0f));
+        BM_VerticalMover mover = go.AddComponent<BM_VerticalMover>();
+        mover.isRepeat = true;
+        mover.moveDirection = endY > startY ? E_Vertical.Up : E_Vertical.Down;
+        mover.startPostion_Y = startY;
+        mover.endPostion_Y = endY;
+        mover.moveSpeed = speed;
+        return mover;
+    }
+
+    // A light that blinks a word in Morse code: dots and lines on, gaps off, a longer wait between letters.
+    public static MorseCode Morse(string word)
+    {
+        GameObject go = Scenes.Inactive("MorseLight", null);
+        MorseCode morse = go.AddComponent<MorseCode>();
+        morse.obj = new GameObject("Light");
+        morse.obj.transform.SetParent(go.transform, false);
+        morse.morseChar = word;
+        return morse;
+    }
+
+    // A hanging chain whose end is pushed every autoForceDelay seconds.
+    public static ChainObject Chain(float power, float delay)
+    {
+        GameObject go = Scenes.Inactive("Chain", null);
+        ChainObject chain = go.AddComponent<ChainObject>();
+        GameObject end = new GameObject("ChainEnd");
+        end.transform.SetParent(go.transform, false);
+        chain.addforceBody = end.AddComponent<Rigidbody2D>();
+        chain.addforceBody.gravityScale = 0f;
+        chain.isAutoForce = true;
+        chain.power = power;
+        chain.autoForceDelay = delay;
+        return chain;
+    }
+
+    // Two backdrops passing each other round (MakingRotation): the one past the offset goes behind the other.
+    public static MakingRotation Rotation(float offset, float speed)
+    {
+        GameObject go = Scenes.Inactive("Rotation", null);
+        MakingRotation rotation = go.AddComponent<MakingRotation>();
+        Transform[] pair = Sprites(go.transform, "Backdrop", 2);
+        rotation.first = pair[0];
+        rotation.second = pair[1];
+        rotation.second.localPosition = new Vector3(-offset, 0f, 0f);
+        rotation.offset = offset;
+        rotation.moveSpeed = speed;
+        return rotation;
+    }
+
+    // A flickering burn (BurnControl over 2DxFX's burn effect): its values swing between their bounds.
+    public static BurnControl Burn()
+    {
+        GameObject go = Scenes.Inactive("Burn", null);
+        go.AddComponent<SpriteRenderer>();
+        BurnControl burn = go.AddComponent<BurnControl>();
+        burn.burn = go.AddComponent<_2dxFX_BurnFX>();
+        burn.minDestroyedValue = 0.2f;
+        burn.maxDestroyedValue = 0.4f;
+        burn.DestroyedSpeed = 0.5f;
+        burn.minSeed = 0f;
+        burn.maxSeed = 1f;
+        burn.SeedSpeed = 1f;
+        burn.burn.Destroyed = 0.3f;
+        burn.burn.Seed = 0.5f;
+        return burn;
+    }
+
+    // A floor of one chapter's material (a Platform_Base the footsteps read) and the player's footstep sound:
+    // a trigger at the player's feet keeping one FMOD instance, its ground_type set by the floor it touches.
+    public static Platform_Base Floor(string name, Vector3 position, Vector2 size, E_PlatformMaterial material)
+    {
+        GameObject go = Thing(name, "Platform", position);
+        go.tag = "Ground";
+        go.AddComponent<BoxCollider2D>().size = size;
+        Platform_Base floor = go.AddComponent<Platform_Base>();
+        floor.PlatformMaterial = material;
+        return floor;
+    }
+
+    public static FMod_FootStep FootSteps(PlayerBase player)
+    {
+        GameObject go = new GameObject("FootSteps");
+        go.SetActive(false);
+        go.transform.SetParent(player.transform, false);
+        go.layer = LayerMask.NameToLayer("GroundChecker");
+        BoxCollider2D feet = go.AddComponent<BoxCollider2D>();
+        feet.size = new Vector2(0.5f, 0.2f);
+        feet.isTrigger = true;
+        FMod_FootStep steps = go.AddComponent<FMod_FootStep>();
+        steps.InputFootSteps = "event:/SFX/Player/FootSteps";
+        return steps;
+    }
+
+    // A footstep dust effect whose colour follows the scene's chapter.
+    public static PlayerEff_FootStep FootDust(params EffColorSet[] colors)
+    {
+        GameObject go = Scenes.Inactive("FootDust", null);
+        PlayerEff_FootStep dust = go.AddComponent<PlayerEff_FootStep>();
+        dust.particle = go.AddComponent<ParticleSystem>();
+        dust.effcolorset = colors;
+        return dust;
+    }
+
     // One of the player's attack hit boxes, taken from the player's pool (ObjectPooler_Player; one is made
     // when the player has none) and swung at a place: for its life time it damages what its area touches.
     public static AttackHitBox Swing(Vector3 position, int damage)
