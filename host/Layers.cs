@@ -9,6 +9,8 @@ public static class Layers
         // The player's body passes through the platforms it may pass (Platform_Base switches a thin platform to
         // Platform_PlayerPass while the player jumps up through it or drops down from it).
         Ignore("Platform_PlayerPass", "Player_Physics", "Player_Physics_Evade", "Player_Physics_PassPlatform");
+        // Areas that look for the player (PlayerFinder) see only its hit box, not its body, sensors or operators.
+        Ignore("PlayerFinder", "Player_Physics", "Player_Physics_Evade", "Player_Physics_PassPlatform", "Player_Operator", "GroundChecker");
     }
 
     static void Ignore(string layer, params string[] others)
