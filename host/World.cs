@@ -105,14 +105,8 @@ public static class World
         floor.f_DestroyTime = 0.5f;
         Obj_BrokenFloor broken = go.AddComponent<Obj_BrokenFloor>();
         broken.obj = floor;
-        GameObject top = new GameObject("PlayerFinder");
-        top.transform.SetParent(go.transform, false);
-        top.transform.localPosition = new Vector3(0f, 0.5f, 0f);
-        top.layer = LayerMask.NameToLayer("PlayerFinder");
-        BoxCollider2D area = top.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(width, 0.6f);
-        area.isTrigger = true;
-        broken.finder = top.AddComponent<PlayerFinder>();
+        broken.finder = Finder(go.transform, new Vector2(width, 0.6f));
+        broken.finder.transform.localPosition = new Vector3(0f, 0.5f, 0f);
         return broken;
     }
 
@@ -468,36 +462,5 @@ public static class World
         dust.particle = go.AddComponent<ParticleSystem>();
         dust.effcolorset = colors;
         return dust;
-    }
-
-    // One of the player's attack hit boxes, taken from the player's pool (ObjectPooler_Player; one is made
-    // when the player has none) and swung at a place: for its life time it damages what its area touches.
-    public static AttackHitBox Swing(Vector3 position, int damage)
-    {
-        if (ObjectPooler_Player.current == null)
-        {
-            GameObject pool = Scenes.Inactive("ObjectPooler_Player", null);
-            pool.AddComponent<ObjectPooler_Player>().AttackPrefab = new[] { HitBoxPrefab() };
-            pool.SetActive(true);
-        }
-        GameObject go = ObjectPooler_Player.current.GetObject((AttackType)0);
-        go.transform.position = position;
-        AttackHitBox hit = go.GetComponent<AttackHitBox>();
-        hit.n_Damage = damage;
-        go.SetActive(true);
-        return hit;
-    }
-
-    static GameObject HitBoxPrefab()
-    {
-        GameObject go = EngineLoop.CreatePrefab("AttackHitBox");
-        AttackHitBox hit = go.AddComponent<AttackHitBox>();
-        hit._Animator = go.AddComponent<Animator>();
-        hit.Layer_AttackAble = LayerMask.GetMask("ObjMon_Hit", "Attack");
-        hit.f_LifeTime = 0.2f;
-        hit.DamageArea = new GameObject("DamageArea").transform;
-        hit.DamageArea.SetParent(go.transform, false);
-        hit.DamageArea.localScale = new Vector3(1.5f, 1f, 1f);
-        return go;
     }
 }

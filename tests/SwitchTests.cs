@@ -1,23 +1,17 @@
 using UnityEngine;
 using Xunit;
 
-public class SwitchTests : GameTest
+public class SwitchTests : WorldTest
 {
     static Object_Base BridgeSwitch(out GameObject bridge)
     {
         bridge = World.Thing("Bridge", "Platform", Player.transform.position + new Vector3(6f, 2f, 0f));
         bridge.AddComponent<BoxCollider2D>();
-        Object_Base sw = World.Switch("Switch", Player.transform.position + new Vector3(2f, 0.5f, 0f), bridge);
+        Object_Base sw = World.Switch("Switch", Player.transform.position + new Vector3(1.8f, 0.75f, 0f), bridge);
         World.SceneItems(World.CratePrefab(1), new Vector3[0], 10, new[] { sw }, 40).gameObject.SetActive(true);
         sw.gameObject.SetActive(true);
         EngineLoop.Run(40);
         return sw;
-    }
-
-    static void ReloadScene()
-    {
-        SceneLoader.loadScene(ActiveScene);
-        EngineLoop.Step();
     }
 
     [Fact]
@@ -28,8 +22,7 @@ public class SwitchTests : GameTest
         Object_Base sw = BridgeSwitch(out bridge);
         Assert.False(bridge.activeSelf);
 
-        World.Swing(sw.transform.position, 10);
-        EngineLoop.Run(20);
+        Attack();
         Assert.True(sw.b_isSwitchOn);
         Assert.True(bridge.activeSelf);
         Assert.True(sw._Anim.GetCurrentAnimatorStateInfo(0).IsName("On"));
@@ -39,8 +32,7 @@ public class SwitchTests : GameTest
         Assert.True(sw.b_isSwitchOn, "the saved state is restored");
         Assert.True(bridge.activeSelf);
 
-        World.Swing(sw.transform.position, 10);
-        EngineLoop.Run(20);
+        Attack();
         Assert.False(bridge.activeSelf);
         ReloadScene();
         sw = BridgeSwitch(out bridge);
@@ -106,7 +98,7 @@ public class SwitchTests : GameTest
         Vector3 at = Player.transform.position;
         Platform_Moving lift = World.MovingPlatform("Lift", Platform_Moving.E_Platform_MovingType.e_Switch, at + new Vector3(6f, 1f, 0f), at + new Vector3(6f, 5f, 0f), at + new Vector3(10f, 5f, 0f));
         lift.gameObject.SetActive(true);
-        Object_Base sw = World.Switch("LiftSwitch", at + new Vector3(2f, 0.5f, 0f), lift.gameObject);
+        Object_Base sw = World.Switch("LiftSwitch", at + new Vector3(1.8f, 0.75f, 0f), lift.gameObject);
         sw.b_UseSwitchActive = false;
         sw.b_UseSwitchSave = false;
         sw.b_UseSwitchMovePlatform = true;
@@ -116,8 +108,8 @@ public class SwitchTests : GameTest
         EngineLoop.Run(90);
         Assert.Equal(at.y + 1f, lift.transform.position.y, 2);
 
-        World.Swing(sw.transform.position, 10);
-        EngineLoop.Run(120);
+        Attack();
+        EngineLoop.Run(80);
         Assert.Equal(at + new Vector3(6f, 5f, 0f), lift.transform.position);
         Assert.True(sw.b_isSwitchOn);
     }

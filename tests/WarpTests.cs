@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class WarpTests : GameTest
+public class WarpTests : WorldTest
 {
     static WorldMapUI Map { get { return Singleton<WorldMapUI>.Instance; } }
     static UserData_WorldMap Visits { get { return Singleton<UserData_WorldMap>.Instance; } }
@@ -12,13 +12,6 @@ public class WarpTests : GameTest
         gate.gameObject.SetActive(true);
         EngineLoop.Run(5);
         return gate;
-    }
-
-    static void RunUntilPlayable(string scene)
-    {
-        for (int i = 0; i < 300 && ActiveScene != scene; i++) EngineLoop.Step();
-        EngineLoop.Run(2);
-        for (int i = 0; i < 300 && !Player.b_CanGetInput; i++) EngineLoop.Step();
     }
 
     [Fact]
