@@ -50,7 +50,7 @@ public static class Kept
         PopUpUICanvas popUp = Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
         popUp.saveImg = Menus.UI<SaveImgAnim>("SaveImg", popUp.transform);
         popUp.saveImg.obj_SaveImg.SetActive(false);
-        Scenes.Make<WorldMapUI>("WorldMapUI", t);
+        World.WorldMap(Scenes.Make<WorldMapUI>("WorldMapUI", t));
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);
