@@ -106,4 +106,86 @@ public class SaveTests : GameTest
         Assert.Equal(saved, Data.maindata[0].n_PlayTime);
         Assert.Equal(saved, Data.PlayTime);
     }
+
+    [Fact]
+    public void AnAutoSaveCheckpointRefillsRecordsTheSceneAndStartAndWritesEverySaveFile()
+    {
+        NewGame();
+        Event_PlayerForceChanger checkpoint = StagePieces.FormChangeZone("Checkpoint", 6f, 2f, Player._Mover.playertype, true);
+        Player._Status.SetCurrentHP(40);
+        Player._Status.SetCurrentPotion(1);
+        SaveImgAnim saveMark = Singleton<PopUpUICanvas>.Instance.saveImg;
+        Input.SetKey(KeyCode.RightArrow, true);
+        for (int i = 0; i < 240 && !saveMark.b_isOn; i++) EngineLoop.Step();
+        Input.SetKey(KeyCode.RightArrow, false);
+        Assert.True(checkpoint.b_Used && saveMark.obj_SaveImg.activeSelf, "walking in saves and shows the save mark");
+        PlayerData data = Data.playerstatusdata;
+        Assert.Equal(data.n_MaxHP, data.n_CurrentHP);
+        Assert.Equal(data.Item_Importantdata[0].n_MaxItem, data.Item_Importantdata[0].n_CurrentItem);
+        foreach (string file in new[] { "SaveBase", "SavePassive", "SaveShopitem", "SaveCoin", "SaveMapitem", "SaveFugitive", "SaveMapvisit", "SaveObject", "SaveOptionSetting", "NPC", "NPC_0", "QuestTarget" })
+            Assert.True(BayatGames.SaveGameFree.SaveGame.Exists(file), file);
+
+        Restart();
+        Assert.Equal(Scenes.FirstStage, Data.maindata[0].str_SavedScene);
+        Assert.False(Data.maindata[0].b_isNewGame);
+        Assert.Equal(checkpoint.n_SaveStartPos, Data.n_StartPos);
+    }
+
+    [Fact]
+    public void WhatASaveWritesIsWhatTheNextStartReadsBack()
+    {
+        NewGame();
+        PlayerData data = Data.playerstatusdata;
+        Data.SetPlayerDataAbility(7, true);
+        Data.SetPlayerDataSpecific(3, true);
+        data.n_CurrentSpecificPoint = 2;
+        data.Item_Importantdata[2].b_ItemEnabled = true;
+        data.item_Flowerdata[1].b_ItemEnabled = true;
+        data.b_WeaponEnabled[3].b_Enabled = true;
+        data.n_CurrentWeapon = 3;
+        data.n_CurrentCoin = 55;
+        Data.SD_MonsterTrue(4);
+        Singleton<ItemSellerData>.Instance.SetPotionLevel(1);
+        Singleton<ItemSellerData>.Instance.SetHPLevel(2);
+        Singleton<ItemSellerData>.Instance.SetMPLevel(1);
+        bool[] maps = Singleton<MapSellerManager>.Instance.GetChapterDetailMaps();
+        maps[1] = true;
+        Singleton<MapSellerManager>.Instance.SetChapterDetailMaps(maps);
+        UserData_WorldMap world = Singleton<UserData_WorldMap>.Instance;
+        world.SetRunnerFugitive(new[] { 4 });
+        world.SetRunnerReceive(new[] { 2 });
+        world.SetRunnerTalk(new[] { 7 });
+        world.SetLoadVisitMap(new[] { 1, 3 });
+        world.SetSecretArea(new[] { 2 });
+        Singleton<ObjectManager>.Instance.SetDestroyObjectData(new[] { 11 });
+        Singleton<ObjectManager>.Instance.SetUseTombsData(new[] { 5 });
+        Singleton<Manager_NPCProgress>.Instance.NpcProgress[5].n_NPCProgress = 2;
+        Singleton<Manager_NPCProgress>.Instance.NpcProgress[5].b_isFirstMeet = false;
+        Singleton<QuestLineManager>.Instance.SetTargetScene(3);
+        Data.SaveData(Data.n_CurrentSlot);
+
+        Restart();
+        data = Data.playerstatusdata;
+        Assert.True(data.b_AbilityEnabled[7].b_Enabled && !data.b_AbilityEnabled[8].b_Enabled);
+        Assert.True(data.b_SpecificEnabled[3].b_Enabled && !data.b_SpecificEnabled[4].b_Enabled);
+        Assert.Equal(2, data.n_CurrentSpecificPoint);
+        Assert.True(data.Item_Importantdata[2].b_ItemEnabled && data.item_Flowerdata[1].b_ItemEnabled && data.b_WeaponEnabled[3].b_Enabled);
+        Assert.Equal(3, data.n_CurrentWeapon);
+        Assert.Equal(55, data.n_CurrentCoin);
+        Assert.True(Data.n_EventMonsterActive[4]);
+        Assert.Equal(new[] { 1, 2, 1 }, new[] { Singleton<ItemSellerData>.Instance.GetPotionLevel(), Singleton<ItemSellerData>.Instance.GetHPLevel(), Singleton<ItemSellerData>.Instance.GetMPLevel() });
+        Assert.Equal(140, data.n_MaxHP);
+        Assert.Equal(maps, Singleton<MapSellerManager>.Instance.GetChapterDetailMaps());
+        world = Singleton<UserData_WorldMap>.Instance;
+        Assert.Equal(new[] { 4 }, world.GetRunnerFugitive());
+        Assert.Equal(new[] { 2 }, world.GetRunnerReceive());
+        Assert.Equal(new[] { 7 }, world.GetRunnerTalk());
+        Assert.Equal(new[] { 1, 3 }, world.GetSaveVisitMap());
+        Assert.Equal(new[] { 2 }, world.GetSecretArea());
+        Assert.Equal(new[] { 11 }, Singleton<ObjectManager>.Instance.GetDestroyObjects());
+        Assert.Equal(new[] { 5 }, Singleton<ObjectManager>.Instance.GetUseSPTombs());
+        Assert.Equal(2, Singleton<Manager_NPCProgress>.Instance.NpcProgress[5].n_NPCProgress);
+        Assert.False(Singleton<Manager_NPCProgress>.Instance.NpcProgress[5].b_isFirstMeet);
+        Assert.Equal(3, Singleton<QuestLineManager>.Instance.GetTargetScene());
+    }
 }
