@@ -8,6 +8,9 @@ public class PauseMenuTests : GameTest
     {
         NewGame();
         Singleton<StaticDataManager>.Instance.SetPlayerDataAbility(3, true);
+        Platform_Moving platform = World.MovingPlatform("Lift", Platform_Moving.E_Platform_MovingType.e_Always, new Vector3(10f, 2f, 0f), new Vector3(10f, 6f, 0f));
+        platform.gameObject.SetActive(true);
+        EngineLoop.Run(20);
         UIMainMenu menu = Singleton<UIMainMenu>.Instance;
         StopManager stop = Singleton<StopManager>.Instance;
 
@@ -15,9 +18,10 @@ public class PauseMenuTests : GameTest
         Assert.True(menu.isOn && menu.mainMenuObj.activeSelf, "Escape opens the in-game menu");
         Assert.True(stop.b_Stoped);
         Assert.False(Player.b_isPlaying);
-        float x = Player.transform.position.x;
+        float x = Player.transform.position.x, lift = platform.transform.position.y;
         Press(KeyCode.RightArrow, 30);
         Assert.Equal(x, Player.transform.position.x, 3);
+        Assert.Equal(lift, platform.transform.position.y, 3);
 
         Press(KeyCode.Escape);
         EngineLoop.Run(10);
@@ -26,6 +30,7 @@ public class PauseMenuTests : GameTest
         Assert.True(Player.b_isPlaying);
         Press(KeyCode.RightArrow, 30);
         Assert.True(Player.transform.position.x > x + 2f, "after the menu closes the player moves again");
+        Assert.NotEqual(lift, platform.transform.position.y);
 
         Press(KeyCode.Escape);
         Press(KeyCode.DownArrow);
