@@ -68,7 +68,14 @@ namespace UnityEngine
             foreach (Object o in EngineLoop.FindAll(typeof(T), false)) list.Add((T)o);
             return list.ToArray();
         }
-        public static Object[] FindObjectsOfType(Type type) { return new List<Object>(EngineLoop.FindAll(type, false)).ToArray(); }
+        // As Unity's, the array is made of the type asked for (callers cast it: "as KeyExplainBox[]").
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>(EngineLoop.FindAll(type, false));
+            Object[] array = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(array);
+            return array;
+        }
     }
 
     [Flags]
