@@ -40,7 +40,7 @@ public static class Kept
         Scenes.Make<ObjectManager>("ObjectManager", t);
         Scenes.Make<StopManager>("StopManager", t);
         Scenes.Make<TimeManager>("TimeManager", t);
-        Scenes.Make<ParticleManager>("ParticleManager", t);
+        Monsters.Particles(Scenes.Make<ParticleManager>("ParticleManager", t));
         World.DropPool(Scenes.Make<ObjectPooler_DropItem>("ObjectPooler_DropItem", t));
         Scenes.Make<Dialog_EffectLibrary>("Dialog_EffectLibrary", t);
         Scenes.Make<BossMonsterCountManager>("BossMonsterCountManager", t);
@@ -187,6 +187,7 @@ public static class Kept
             mover.Tr_GroundChecker[i] = mover._GroundChecker[i].transform;
         }
         mover._GroundChecker[0].b_isMainChecker = true;
+        mover._GroundChecker[0].tag = "MainGroundChecker";
         mover._WallChecker = new WallChecker[3];
         mover.Tr_WallChecker = new Transform[3];
         for (int i = 0; i < 3; i++)
