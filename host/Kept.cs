@@ -50,7 +50,9 @@ public static class Kept
         PopUpUICanvas popUp = Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
         popUp.saveImg = Menus.UI<SaveImgAnim>("SaveImg", popUp.transform);
         popUp.saveImg.obj_SaveImg.SetActive(false);
-        World.WorldMap(Scenes.Make<WorldMapUI>("WorldMapUI", t));
+        WorldMapUI worldMap = Scenes.Make<WorldMapUI>("WorldMapUI", t);
+        World.WorldMap(worldMap);
+        Menus.WarpMapTexts(worldMap.worldMapObj.transform);
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);

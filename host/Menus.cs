@@ -105,4 +105,10 @@ public static class Menus
             new[] { Button("VSync", t, setting.SetActive_VSync) });
         return setting;
     }
+
+    // The world map's labels (warp gate, warp, zoom, move, close), which UI_WarpMap_TextSet sets when the map shows.
+    public static UI_WarpMap_TextSet WarpMapTexts(Transform worldMap)
+    {
+        return UI<UI_WarpMap_TextSet>("WarpMapTexts", worldMap);
+    }
 }

@@ -57,6 +57,9 @@ public class OptionTests : GameTest
         Assert.Equal("Options", TitleLabel(2));
         LangSetter_PosDifference logo = Object.FindObjectOfType<LangSetter_PosDifference>();
         Assert.True(logo.LangSetedObject[1].activeSelf && !logo.LangSetedObject[0].activeSelf);
+        GameObject worldMap = Singleton<WorldMapUI>.Instance.worldMapObj;
+        worldMap.SetActive(true);
+        Assert.Equal("Warp", worldMap.GetComponentInChildren<UI_WarpMap_TextSet>().txt_Warp.text);
     }
 
     static float Bus(string path)
