@@ -76,7 +76,7 @@ public static class Monsters
         BoxCollider2D blocker = Part<BoxCollider2D>("PlayerBlocker", go, "Blocker");
         blocker.size = new Vector2(0.8f, 0.9f);
         mover.PlayerBlocker = new[] { blocker.gameObject };
-        MonsterBlocker_HeadChecker head = Part<MonsterBlocker_HeadChecker>("HeadChecker", go, "Default");
+        MonsterBlocker_HeadChecker head = Part<MonsterBlocker_HeadChecker>("HeadChecker", go, "Monster_Physics");
         head.mymonster = monster;
         head.transform.localPosition = new Vector3(0f, 0.6f, 0f);
         BoxCollider2D headBox = head.gameObject.AddComponent<BoxCollider2D>();
