@@ -101,11 +101,10 @@ public class SpawnTests : GameTest
 
     static void Hatch(GameObject egg) { egg.transform.Find("Summoner").gameObject.SetActive(true); }
 
-    static MonsterBase Kill(GameObject monster)
+    static void Kill(GameObject monster)
     {
-        World.Swing(monster.transform.position, 100);
+        monster.GetComponent<MonsterBase>().Damaged(Player.transform.position, 100, false);
         EngineLoop.Run(2);
-        return monster.GetComponent<MonsterBase>();
     }
 
     [Fact]
