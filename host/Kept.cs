@@ -43,7 +43,7 @@ public static class Kept
         Monsters.Particles(Scenes.Make<ParticleManager>("ParticleManager", t));
         World.DropPool(Scenes.Make<ObjectPooler_DropItem>("ObjectPooler_DropItem", t));
         Scenes.Make<Dialog_EffectLibrary>("Dialog_EffectLibrary", t);
-        Scenes.Make<BossMonsterCountManager>("BossMonsterCountManager", t);
+        Scenes.Make<BossMonsterCountManager>("BossMonsterCountManager", t).bosscountmgr = new BossCountMgr[3];
         Scenes.Make<PlayerForceMove>("PlayerForceMove", t);
         Scenes.Make<TeleportMover>("TeleportMover", t);
         BuildStatusUI(t);

@@ -356,6 +356,138 @@ public static class Monsters
         return umbrella;
     }
 
+    // A boss room: the boss (a boss class tagged BossMonster, with its HP bar for the passive, its dead saver and
+    // its rage black-out), the intro at the room's door (Event_BossAnim: a trigger meeting the player's hit box,
+    // its animator, a camera point and the name banner), the boss block, and the screen effects bosses use.
+    public static Event_BossAnim BossRoom<T>(int bossNo, Vector3 door, Vector3 position) where T : MonsterBase
+    {
+        BossEffects();
+        T boss = Build<T>("Boss" + bossNo, position, Kind.Chaser);
+        boss.tag = "BossMonster";
+        boss.b_isBossMonster = true;
+        boss.n_MaxHP = boss.n_CurHP = 100;
+        boss.n_MPRecovery = 10;
+        boss.b_isBossDeadEff = true;
+        boss.f_DeadTime = 3f;
+        boss.bossdeadsaver = boss.gameObject.AddComponent<BossDeadSaver>();
+        boss.bossdeadsaver.n_EventMonsterNo = 10 + bossNo;
+        boss.f_ShowBossHPTime = 2f;
+        boss.b_CanShowBossHP = true;
+        boss.ShowBossHP = Part<ShowBossHP>("ShowBossHP", boss.gameObject, "Default");
+        boss.ShowBossHP.transform.localPosition = new Vector3(0f, 1.5f, 0f);
+        boss.ShowBossHP.CurrentHP = Scenes.Inactive("CurrentHP", boss.ShowBossHP.transform);
+        boss._Effector.anim_Speacial = new[] { Anims("Intro")[0], Anims("Roar")[0] };
+        boss._Effector.bossBlackOut = Part<BossRageEffectBlackOut>("BlackOut", boss.gameObject, "Default");
+        boss._Effector.bossBlackOut.sprr_BlackOut = boss._Effector.bossBlackOut.gameObject.AddComponent<SpriteRenderer>();
+
+        GameObject go = Scenes.Inactive("Event_BossAnim" + bossNo, null);
+        go.layer = LayerMask.NameToLayer("PlayerFinder");
+        go.transform.position = door;
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.isTrigger = true;
+        area.size = new Vector2(1f, 4f);
+        Event_BossAnim intro = go.AddComponent<Event_BossAnim>();
+        intro._Anim = go.AddComponent<Animator>();
+        intro.n_BossCountNo = bossNo;
+        intro.str_AnimName_First = "Boss" + bossNo + "_First";
+        intro.str_AnimName_After = new[] { "Boss" + bossNo + "_After1", "Boss" + bossNo + "_After2" };
+        intro.str_TargetsTag = "BossMonster";
+        intro.Monster = new System.Collections.Generic.List<MonsterBase> { boss };
+        intro.CamPos = new[] { Scenes.Inactive("CamPos", go.transform) };
+        intro.CamPos[0].transform.position = (door + position) * 0.5f;
+        intro.sfx_ForAnim = new[] { new SFX_Manager.SFXData { str_FmodSFX_Loc = "event:/SFX/Boss/Intro" } };
+        intro.namecontroller = NameBanner(bossNo, go.transform);
+        intro.BossBlockEvent = BossBlock(10 + bossNo, door + new Vector3(-2f, 6f, 0f), door + new Vector3(-2f, 1.5f, 0f));
+        go.SetActive(true);
+        return intro;
+    }
+
+    // A firefly of chapter 3: a flying Ch3_FireFly moving like a platform (Platform_Moving) to and fro.
+    public static Ch3_FireFly FireFly(Vector3 from, Vector3 to)
+    {
+        GameObject go = Scenes.Inactive("FireFly", null);
+        go.transform.position = from;
+        Ch3_FireFly fly = Fill<Ch3_FireFly>(go, Kind.Flying);
+        fly._Mover.b_MoveLikesPlatform = true;
+        Platform_Moving moving = go.AddComponent<Platform_Moving>();
+        moving.e_platformmovingtype = Platform_Moving.E_Platform_MovingType.e_Always;
+        moving.b_UseAccelation = true;
+        moving.f_MoveTime = 1f;
+        moving.Tr_MoveToThisPos = new[] { Scenes.Inactive("FireFlyFrom", null).transform, Scenes.Inactive("FireFlyTo", null).transform };
+        moving.Tr_MoveToThisPos[0].position = from;
+        moving.Tr_MoveToThisPos[1].position = to;
+        go.SetActive(true);
+        return fly;
+    }
+
+    // An ogre's clip effects (OrgeEffect): its feet and hand points, the step particle, the dust animation.
+    public static OrgeEffect Ogre(MonsterBase boss)
+    {
+        OrgeEffect ogre = boss.gameObject.AddComponent<OrgeEffect>();
+        ogre.particlePos = new[] { Scenes.Inactive("Hand", boss.transform).transform, Scenes.Inactive("Foot", boss.transform).transform };
+        ogre.particlePos[0].localPosition = new Vector3(1.5f, -0.3f, 0f);
+        ogre.particlePos[1].localPosition = new Vector3(0.5f, -0.5f, 0f);
+        ogre.bigStepParticle = Particle("BigStep");
+        GameObject dust = Scenes.Inactive("Dust", null);
+        ogre.anim_Particle_1 = dust.AddComponent<Animator>();
+        ogre.particle_1_Layer = dust.AddComponent<SpriteRendererLayerChange>();
+        ogre.particle_1_Layer.renderers = new[] { dust.AddComponent<SpriteRenderer>() };
+        dust.SetActive(true);
+        return ogre;
+    }
+
+    static BossNameController NameBanner(int bossNo, Transform parent)
+    {
+        GameObject go = Menus.UI("BossName", parent);
+        go.SetActive(false);
+        BossNameController banner = go.AddComponent<BossNameController>();
+        banner.n_BossNo = bossNo;
+        banner.txt = Menus.UI<TMPro.TextMeshProUGUI>("Name", go.transform);
+        banner.img_NameBox_L = Menus.UI<UnityEngine.UI.Image>("NameBox_L", go.transform);
+        banner.img_NameBox_M = Menus.UI<UnityEngine.UI.Image>("NameBox_M", go.transform);
+        banner.img_NameBox_R = Menus.UI<UnityEngine.UI.Image>("NameBox_R", go.transform);
+        banner.txt.fontSize = 40f;
+        banner.f_MinMidLength = 300f;
+        banner.FadeInSpeed = 2f;
+        banner.FadeOutSpeed = 2f;
+        go.SetActive(true);
+        return banner;
+    }
+
+    // The screen effects of boss fights, once a scene: camera masks, heat wave and shock wave, the roar waves
+    // (RoarManager with a RoarData per boss), the bosses' dead particles.
+    static void BossEffects()
+    {
+        if (Object.FindObjectOfType<RoarManager>() != null) return;
+        GameObject go = Scenes.Inactive("BossEffects", null);
+        CameraEffectManager camera = go.AddComponent<CameraEffectManager>();
+        camera.obj_TopMask = Scenes.Inactive("TopMask", go.transform);
+        camera.obj_BotMask = Scenes.Inactive("BotMask", go.transform);
+        camera.obj_TopMask.SetActive(false);
+        camera.obj_BotMask.SetActive(false);
+        go.AddComponent<CameraHeatWave>().obj_HeatWave = Scenes.Inactive("HeatWave", go.transform);
+        go.GetComponent<CameraHeatWave>().obj_HeatWave.SetActive(false);
+        go.AddComponent<ShockWaveEffect>().f_BaseWaveSpeed = 1f;
+        RoarManager roar = go.AddComponent<RoarManager>();
+        roar.roarDatas = new RoarData[3];
+        for (int i = 0; i < roar.roarDatas.Length; i++)
+        {
+            roar.roarDatas[i] = ScriptableObject.CreateInstance<RoarData>();
+            roar.roarDatas[i].offsetPos = new Vector3(0f, 1f, 0f);
+            roar.roarDatas[i].duration = 1f;
+            roar.roarDatas[i].eachDelay = 0.25f;
+            roar.roarDatas[i].strength = 30f;
+        }
+        roar.roarEffects = new RoarEffect[4];
+        for (int i = 0; i < roar.roarEffects.Length; i++)
+        {
+            roar.roarEffects[i] = Part<RoarEffect>("RoarEffect" + i, go, "Default");
+            roar.roarEffects[i].gameObject.SetActive(false);
+        }
+        go.AddComponent<BossParticleManager>().bossDeadParticle = new[] { Particle("BossDead0"), Particle("BossDead1"), Particle("BossDead2") };
+        go.SetActive(true);
+    }
+
     // A bullet on a prefab or object: a gravity-free body with a trigger on the Attack layer.
     static BulletBase Bullet(GameObject go, float speed, float moveTime)
     {
