@@ -367,6 +367,7 @@ public static class Monsters
         boss.b_isBossMonster = true;
         boss.n_MaxHP = boss.n_CurHP = 100;
         boss.n_MPRecovery = 10;
+        boss.b_UseCustomKnockBack = true;
         boss.b_isBossDeadEff = true;
         boss.f_DeadTime = 3f;
         boss.bossdeadsaver = boss.gameObject.AddComponent<BossDeadSaver>();
