@@ -294,6 +294,9 @@ public static class Kept
         effector.SFX_WaterMoveAudioLoc = new string[4];
         effector.TwinkleColor = new Color(1f, 1f, 1f, 0.3f);
         effector.f_TwinkleTime = 0.2f;
+        effector.f_ChangeSpeed = 2f;
+        effector.BackLight = Point("BackLight", go, 0f, 1f).gameObject;
+        effector.BackLight.transform.localScale = new Vector3(4f, 3f, 1f);
         effector.particlePos = new[] { Point("FootFront", go, 0.2f, 0f), Point("FootBack", go, -0.2f, 0f) };
         effector.botPos = Point("BotPos", go, 0f, 0f);
         effector.jumpTrail = new GameObject("JumpTrail");

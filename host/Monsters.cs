@@ -26,6 +26,43 @@ public static class Monsters
         return monster;
     }
 
+    // A monster with a close range of its own (action 2: a stomp, attack pattern 1), which Monster_ForceAction
+    // makes it turn to at once when the player comes that close.
+    public static MonsterBase Stomper(string name, Vector3 position)
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        go.transform.position = position;
+        MonsterBase monster = Fill<MonsterBase>(go, Kind.Chaser);
+        monster.actiondata = new[]
+        {
+            monster.actiondata[0], monster.actiondata[1],
+            new MonsterBase.ActionData
+            {
+                col_FindPlayerArea = Finder("CloseArea", go, new Vector2(1.4f, 2f)),
+                patterndata = new[] { new MonsterBase.PatternData { e_PatternType = MonsterBase.E_PatternType.Attack, n_PatternNo = 1, n_PatternPercent = 100 } },
+            },
+        };
+        monster._Attacker.monsterattack = new[]
+        {
+            monster._Attacker.monsterattack[0],
+            new MonsterAttacker.MonsterAttack
+            {
+                str_AttackName = "Stomp", f_EndPatternTime = 1f,
+                attackprocess = new[]
+                {
+                    new MonsterAttacker.AttackProcess { str_ProcessName = "Ready", str_ProcessAnimName = "StompReady", f_Process_Time = 0.3f, blockertype = BlockerType.Blocker },
+                    new MonsterAttacker.AttackProcess { str_ProcessName = "Stomp", str_ProcessAnimName = "Stomp", f_Process_Time = 0.3f, blockertype = BlockerType.Blocker },
+                    new MonsterAttacker.AttackProcess { str_ProcessName = "End", str_ProcessAnimName = "StompEnd", f_Process_Time = 0.3f, blockertype = BlockerType.Blocker },
+                },
+            },
+        };
+        Monster_ForceAction force = go.AddComponent<Monster_ForceAction>();
+        force.b_UseForceAction = true;
+        force.n_CheckAction = 2;
+        go.SetActive(true);
+        return monster;
+    }
+
     public static GameObject Prefab(string name, Kind kind)
     {
         GameObject go = EngineLoop.CreatePrefab(name);

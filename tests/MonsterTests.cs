@@ -68,6 +68,23 @@ public class MonsterTests : GameTest
         Assert.Equal(2f, bat.transform.position.y, 2);
     }
 
+    [Fact]
+    public void ThePlayerComingCloseForcesAMonsterFromItsBiteToItsStompAtOnce()
+    {
+        NewGame();
+        MonsterBase ogre = Monsters.Stomper("Ogre", Player.transform.position + new Vector3(1.8f, 0.5f, 0f));
+        Assert.True(RunUntil(() => ogre.e_CurrentAction == MonsterBase.E_Action.e_AttackReady, 30));
+        Assert.Equal(0, ogre._Attacker.n_CurrentAttackPattern);
+        Assert.True(ogre._Effector._Anim.GetCurrentAnimatorStateInfo(0).IsName("AttackReady"));
+        EngineLoop.Run(5);
+        Player.transform.position = ogre.transform.position + new Vector3(-0.6f, -0.5f, 0f);
+        EngineLoop.Run(3);
+        Assert.Equal(2, ogre.n_CurrentAction);
+        Assert.Equal(1, ogre._Attacker.n_CurrentAttackPattern);
+        Assert.True(RunUntil(() => ogre.e_CurrentAction == MonsterBase.E_Action.e_Attacking, 30));
+        Assert.True(ogre._Effector._Anim.GetCurrentAnimatorStateInfo(0).IsName("Stomp"), "it stomps instead of biting");
+    }
+
     // The attack clip's events: the hit box comes on and the camera shakes.
     static void AttackClip(MonsterBase monster)
     {
@@ -210,5 +227,46 @@ public class MonsterTests : GameTest
         Assert.True(slime.b_isDead);
         Press(KeyCode.RightArrow, 40);
         Assert.True(Player.transform.position.x > slime.transform.position.x + 1f, "dead, it lets the player through: " + Player.transform.position);
+    }
+
+    static MonsterModule_Sight Sight(float x)
+    {
+        MonsterBase monster = Monsters.Build("Lamp", Player.transform.position + new Vector3(x, 0.5f, 0f), Monsters.Kind.Patrol);
+        return monster.gameObject.AddComponent<MonsterModule_Sight>();
+    }
+
+    static void Kill(MonsterModule_Sight sight)
+    {
+        sight.GetComponent<MonsterBase>().Damaged(Player.transform.position, 100, false);
+    }
+
+    [Fact]
+    public void AMonstersDeathWidensNarrowsOrSwitchesThePlayersLightByItsSightModule()
+    {
+        NewGame();
+        Transform light = Player._Effector.BackLight.transform;
+        MonsterModule_Sight widen = Sight(6f), narrow = Sight(-6f), lamp = Sight(10f);
+        widen.b_UseChange = true;
+        widen.SightToChange = new Vector2(8f, 6f);
+        narrow.b_UseAdd = true;
+        narrow.SightToAdd = new Vector2(-3f, -2f);
+        lamp.b_UseOnOff = true;
+        lamp.b_SightToOnOff = true;
+        EngineLoop.Run(2);
+        Assert.Equal(4f, light.localScale.x);
+
+        Kill(widen);
+        EngineLoop.Run(60);
+        Assert.True(light.localScale.x >= 8f && light.localScale.y >= 6f, "the light widened: " + light.localScale);
+        float wide = light.localScale.x;
+        Kill(narrow);
+        EngineLoop.Run(60);
+        Assert.True(light.localScale.x <= wide - 3f && light.localScale.x > 4f, "and narrowed by the other: " + light.localScale);
+
+        Kill(lamp);
+        EngineLoop.Run(30);
+        Assert.False(Singleton<FadeCanvas>.Instance.b_StartOperation, "the screen goes dark");
+        EngineLoop.Run(32);
+        Assert.Equal(Vector3.one * 3.05f, Player._Effector.lightMask.transform.localScale);
     }
 }
