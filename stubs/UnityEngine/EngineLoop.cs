@@ -142,10 +142,15 @@ namespace UnityEngine
             return list;
         }
 
+        // As Unity's behaviour lists: a behaviour enabled during a pass joins it from the next pass on, one disabled
+        // during it is left out at once.
         static void Broadcast(string message)
         {
+            List<MonoBehaviour> enabled = new List<MonoBehaviour>();
             foreach (MonoBehaviour mb in LiveBehaviours())
-                if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Message(mb, message);
+                if (mb.started && mb.isActiveAndEnabled) enabled.Add(mb);
+            foreach (MonoBehaviour mb in enabled)
+                if (!mb.destroyed && mb.isActiveAndEnabled) Message(mb, message);
         }
 
         /// <summary>Sends a Unity message (the most-derived method of that name) to every live behaviour of the scene.</summary>
