@@ -54,7 +54,7 @@ public static class Kept
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);
-        Menus.SettingPage(menu.mainMenuObj.transform, menu.ui_MenuKeyExplain);
+        InGameMenu.Build(menu);
         StaticDataManager data = Scenes.Make<StaticDataManager>("StaticDataManager", t);
         data.n_EventObjectActive = new int[200];
         data.Immotal = false;

@@ -110,6 +110,15 @@ public class MonsterTests : GameTest
 
     static PlayerData Data { get { return Singleton<StaticDataManager>.Instance.playerstatusdata; } }
 
+    // A hit box of the player's pool, struck at a point with a damage.
+    static void Swing(Vector3 position, int damage)
+    {
+        GameObject go = ObjectPooler_Player.current.GetObject((AttackType)0);
+        go.transform.position = position;
+        go.GetComponent<AttackHitBox>().n_Damage = damage;
+        go.SetActive(true);
+    }
+
     // The player's ground attack (X) and its clip's hit.
     static void Strike()
     {
@@ -193,10 +202,10 @@ public class MonsterTests : GameTest
         Assert.True(slime._Mover.PlayerBlocker[0].activeSelf);
 
         Player.transform.position = slime.transform.position + new Vector3(-2f, -0.5f, 0f);
-        World.Swing(spot.transform.position, 10);
+        Swing(spot.transform.position, 10);
         EngineLoop.Run(2);
         Assert.Equal(slime.n_MaxHP - 10, slime.n_CurHP);
-        World.Swing(slime.transform.position, slime.n_CurHP);
+        Swing(slime.transform.position, slime.n_CurHP);
         EngineLoop.Run(2);
         Assert.True(slime.b_isDead);
         Press(KeyCode.RightArrow, 40);
