@@ -55,6 +55,7 @@ public static class Kept
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);
         InGameMenu.Build(menu);
+        MenuPages.Pages(menu);
         StaticDataManager data = Scenes.Make<StaticDataManager>("StaticDataManager", t);
         data.n_EventObjectActive = new int[200];
         data.Immotal = false;

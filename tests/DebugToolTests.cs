@@ -5,10 +5,16 @@ using Xunit;
 public class DebugToolTests : GameTest
 {
     [Fact]
-    public void StaticDebugsButtonsGoToASceneAndAddCoins()
+    public void StaticDebugsButtonsSetMonstersHPKillThemAddCoinsAndGoToAScene()
     {
         NewGame();
         StaticDebug debug = MenuPages.Debugger();
+        MonsterBase[] monsters = { Monsters.Build("Slime0", new Vector3(15f, 0.5f, 0f), Monsters.Kind.Patrol), Monsters.Build("Slime1", new Vector3(20f, 0.5f, 0f), Monsters.Kind.Patrol) };
+        EngineLoop.Step();
+        debug.ChangeMonsterHP(0.5f);
+        Assert.Equal(monsters[0].n_MaxHP / 2, monsters[0].n_CurHP);
+        debug.KillAll();
+        Assert.True(monsters[0].b_isDead && monsters[1].b_isDead);
         debug.CoinUp();
         Assert.Equal(100, Singleton<StaticDataManager>.Instance.playerstatusdata.n_CurrentCoin);
         Assert.Equal("100", Singleton<StatusUI>.Instance.txt_Coin.text);

@@ -234,7 +234,7 @@ public class UI_PassiveSkill : MonoBehaviour
                         }
                     }
                 }
-                else
+                else if (passive[selecter.n_Selected_Y * 3 + selecter.n_Selected_X].b_AblRequired == false)
                 {
                     passive[selecter.n_Selected_Y * 3 + selecter.n_Selected_X].b_RootComplete = true;
                     AllConditionSatisfied();
