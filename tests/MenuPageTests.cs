@@ -11,12 +11,18 @@ public class MenuPageTests : GameTest
         StaticDataManager data = Singleton<StaticDataManager>.Instance;
         data.SetPlayerDataAbility(3, true);
         data.SetPlayerDataAbility(13, true);
-        data.playerstatusdata.Item_Importantdata[(int)ItemName.Emotion].b_ItemEnabled = true;
-        Player._Status.AddCurrentSpecificPoint(1);
         UI_Ingame ingame = Singleton<UIMainMenu>.Instance.ui_Ingame;
         GameObject[] pages = ingame.obj_UI;
-
         Press(KeyCode.Escape);
+        Assert.False(ingame.obj_Btn[InGameMenu.PassiveButton].activeSelf || ingame.selecter.b_Actived[3], "no points, no skill: no passive row");
+        Assert.False(ingame.obj_Btn[InGameMenu.PlateButton].activeSelf || ingame.selecter.b_Actived[5], "no plate yet");
+        Press(KeyCode.Escape);
+        EngineLoop.Run(10);
+
+        data.playerstatusdata.Item_Importantdata[(int)ItemName.Emotion].b_ItemEnabled = true;
+        Player._Status.AddCurrentSpecificPoint(1);
+        Press(KeyCode.Escape);
+        Assert.True(ingame.obj_Btn[InGameMenu.PassiveButton].activeSelf && ingame.obj_Btn[InGameMenu.PlateButton].activeSelf);
         Assert.True(pages[InGameMenu.MainPage].activeSelf);
         Press(KeyCode.Z);
         Assert.True(pages[InGameMenu.InventoryPage].activeSelf && !pages[InGameMenu.MainPage].activeSelf);
@@ -24,6 +30,12 @@ public class MenuPageTests : GameTest
         Assert.True(ingame.ui_inventory.selecter_Inventory.gameObject.activeSelf);
         Press(KeyCode.Escape);
         Assert.True(pages[InGameMenu.MainPage].activeSelf && !pages[InGameMenu.InventoryPage].activeSelf);
+
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.Z);
+        Assert.True(pages[InGameMenu.OptionPage].activeSelf);
+        Press(KeyCode.Escape);
+        Assert.True(pages[InGameMenu.MainPage].activeSelf && !pages[InGameMenu.OptionPage].activeSelf);
 
         for (int i = 0; i < 3; i++) Press(KeyCode.DownArrow);
         Press(KeyCode.Z);
