@@ -13,6 +13,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Application.persistentDataPath = saveFolder;
+        UnityEngine.Random.InitState(1);
     }
 
     protected static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
