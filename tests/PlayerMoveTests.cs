@@ -223,4 +223,35 @@ public class PlayerMoveTests : PlayerTest
         EngineLoop.Run(40);
         Assert.Equal(new Vector2(0f, -Mover.f_LookDownAmount), ProCamera2D.Instance.CameraTargets[0].TargetOffset);
     }
+
+    [Fact]
+    public void AMoveDoesNothingUntilItsAbilityIsGained()
+    {
+        NewGame();
+        Tap(KeyCode.Z);
+        Assert.False(Mover.b_isJumping);
+        Tap(KeyCode.LeftShift);
+        Assert.False(Mover.b_isRolling);
+        Tap(KeyCode.F);
+        Assert.Equal(PlayerMover.PlayerType.Lilly, Mover.playertype);
+
+        Status.SetAbilityTrue(Jump);
+        StagePieces.ThinPlatform("Thin", Position.x, 2f, 4f);
+        Player.transform.position += Vector3.up * 2.5f;
+        EngineLoop.Step();
+        Assert.True(RunUntil(() => Mover.b_isLanded));
+        Hold(KeyCode.DownArrow);
+        Tap(KeyCode.Z);
+        Release(KeyCode.DownArrow);
+        EngineLoop.Run(10);
+        Assert.True(Mover.b_isLanded && Position.y == 2f);
+        Hold(KeyCode.Z);
+        Assert.True(RunUntil(() => Mover.b_isFalling));
+        Release(KeyCode.Z);
+        EngineLoop.Step();
+        Tap(KeyCode.Z);
+        Assert.False(Mover.b_isDoubleJumping);
+        Tap(KeyCode.LeftShift);
+        Assert.False(Mover.b_isDashing);
+    }
 }
