@@ -15,6 +15,11 @@ public static class Layers
         // The areas that look for the player (PlayerFinder) see only its hit box.
         for (int i = 0; i < 32; i++)
             Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("PlayerFinder"), i, i != LayerMask.NameToLayer("Player_Hit"));
+        // The player's body passes through monster bodies and is stopped by their blockers, a Blocker_Evadeable one
+        // only while not rolling or dashing.
+        Ignore("Monster_Physics", "Player_Physics", "Player_Physics_Evade");
+        Ignore("Monster_Physics_Evade", "Player_Physics", "Player_Physics_Evade");
+        Ignore("Blocker_Evadeable", "Player_Physics_Evade");
     }
 
     static readonly string[] Standable = { "Platform", "Platform_PlayerPass", "Object", "Monster_Physics", "Monster_Physics_Evade" };
