@@ -39,6 +39,22 @@ public class PlayerCombatTests : PlayerTest
     }
 
     [Fact]
+    public void AStrikeOnAMonsterTakesItsDamageFromTheComboStepAndPushesThePlayerBack()
+    {
+        NewGameWith(LandAttack);
+        MonsterBase slime = Monsters.Build("Slime", Position + new Vector3(1.5f, 0.5f, 0f), Monsters.Kind.Chaser);
+        WeaponData.LandAttackInfo first = Attacker.WeaponData[(int)e_WeaponType.Sythe].LandAttackData[0];
+        Tap(KeyCode.X);
+        Attacker.BasicLandAttack();
+        EngineLoop.Step();
+        Assert.Equal(slime.n_MaxHP - first.n_ComboAttackDamage, slime.n_CurHP);
+        Assert.True(RunUntil(() => Attacker.b_KnockBacked_Attack, 5));
+        EngineLoop.Step();
+        Assert.Equal(-first.f_PlayerKnockBackPowerX, Mover._Velocity.x);
+        Assert.True(RunUntil(() => !Attacker.b_KnockBacked_Attack, 30));
+    }
+
+    [Fact]
     public void XInTheAirJumpAttacksCUsesTheSkillAideChargesAHeldXAndAHeldCGlidesWithTheUmbrella()
     {
         NewGameWith(Jump, JumpAttack, ActiveSkill, ChangeForm, BreakWall);
