@@ -53,7 +53,9 @@ public static class Kept
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);
         Menus.SettingPage(menu.mainMenuObj.transform, menu.ui_MenuKeyExplain);
-        Scenes.Make<StaticDataManager>("StaticDataManager", t).n_EventObjectActive = new int[200];
+        StaticDataManager data = Scenes.Make<StaticDataManager>("StaticDataManager", t);
+        data.n_EventObjectActive = new int[200];
+        data.Immotal = false;
         root.SetActive(true);
     }
 

@@ -463,4 +463,55 @@ public static class World
         dust.effcolorset = colors;
         return dust;
     }
+
+    // A platform that crumbles: once the player has landed on it, it warns, vanishes (dropping the player) and
+    // comes back after f_DisAppearedTime.
+    public static Platform_Disappeared CrumblingPlatform(string name, Vector3 position)
+    {
+        GameObject go = Thing(name, "Platform", position);
+        go.tag = "Ground";
+        go.AddComponent<BoxCollider2D>().size = new Vector2(3f, 0.5f);
+        go.AddComponent<Animator>();
+        go.AddComponent<Platform_Base>();
+        Platform_Disappeared crumbling = go.AddComponent<Platform_Disappeared>();
+        crumbling.b_isAppered = true;
+        crumbling.E_disappeartype = Platform_Moving.E_Platform_MovingType.e_OnlyPlayerOn;
+        crumbling.f_AppearedTime = 1f;
+        crumbling.f_DisAppearedTime = 2f;
+        crumbling.animName_Appeared = "Appeared";
+        crumbling.animName_Alert = "Alert";
+        crumbling.animName_DisAppeared = "DisAppeared";
+        crumbling.animName_Recreate = "Recreate";
+        crumbling.sfx_Alert = new[] { new SFX_Manager.SFXData { str_FmodSFX_Loc = "event:/SFX/Object/Platform_Crack" } };
+        return crumbling;
+    }
+
+    // A stair going up from start to end: Platform_StairUpDownCalc keeps it solid (Platform) under a player
+    // standing on its slope and passable (Platform_PlayerPass) otherwise.
+    public static Platform_StairUpDownCalc Stair(string name, Vector3 start, Vector3 end)
+    {
+        GameObject go = Thing(name, "Platform_PlayerPass", (start + end) * 0.5f);
+        go.tag = "Stair";
+        go.AddComponent<BoxCollider2D>().size = new Vector2(end.x - start.x, 0.3f);
+        Platform_Base platform = go.AddComponent<Platform_Base>();
+        platform.PlaformType = E_PlatformType.Stair;
+        Platform_StairUpDownCalc stair = go.AddComponent<Platform_StairUpDownCalc>();
+        stair.platformbase = platform;
+        stair.StairStartPos = new GameObject(name + "_Start").transform;
+        stair.StairStartPos.position = start;
+        stair.StairEndPos = new GameObject(name + "_End").transform;
+        stair.StairEndPos.position = end;
+        stair.StairPoint = new GameObject(name + "_Point");
+        return stair;
+    }
+
+    // A floor that hurts whoever stands on it, n_Damage every f_DOTDelay seconds.
+    public static Platform_Base DamageFloor(string name, Vector3 position, float width, int damage, float delay)
+    {
+        Platform_Base floor = Floor(name, position, new Vector2(width, 0.5f), E_PlatformMaterial.Ch1);
+        floor.b_UseDamage = true;
+        floor.n_Damage = damage;
+        floor.f_DOTDelay = delay;
+        return floor;
+    }
 }
