@@ -11,6 +11,8 @@ public static class Layers
         Ignore("Platform_PlayerPass", "Player_Physics", "Player_Physics_Evade", "Player_Physics_PassPlatform");
         // Areas that look for the player (PlayerFinder) see only its hit box, not its body, sensors or operators.
         Ignore("PlayerFinder", "Player_Physics", "Player_Physics_Evade", "Player_Physics_PassPlatform", "Player_Operator", "GroundChecker");
+        // The player's ground sensors feel the ground, not the hazards standing on it.
+        Ignore("GroundChecker", "Obstacle");
     }
 
     static void Ignore(string layer, params string[] others)

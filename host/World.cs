@@ -514,4 +514,131 @@ public static class World
         floor.f_DOTDelay = delay;
         return floor;
     }
+
+    // Spikes (an ObstacleBase trigger): whoever its type lets it hurt takes n_Damage on touching it, the player
+    // at most once every f_KnockBackPlayerCoolTime; a waterfall instead pushes the player away and blocks input.
+    public static ObstacleBase Spikes(string name, Vector3 position, ObstacleType type, int damage)
+    {
+        GameObject go = Thing(name, "Obstacle", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(1.5f, 0.6f);
+        area.isTrigger = true;
+        ObstacleBase spikes = go.AddComponent<ObstacleBase>();
+        spikes.obstacletype = type;
+        spikes.n_Damage = damage;
+        spikes.f_KnockBackPlayerCoolTime = 1f;
+        spikes.b_UseCamShake = true;
+        return spikes;
+    }
+
+    public static ObstacleBase Waterfall(string name, Vector3 position, float push)
+    {
+        ObstacleBase fall = Spikes(name, position, ObstacleType.isWaterfall, 0);
+        fall.GetComponent<BoxCollider2D>().size = new Vector2(1.5f, 4f);
+        fall.f_KnockBackPowerX = push;
+        fall.f_KnockBackTime = 0.3f;
+        GameObject center = new GameObject(name + "_Center");
+        center.transform.SetParent(fall.transform, false);
+        center.transform.localPosition = new Vector3(-1f, 0f, 0f);
+        fall.Tr_KnockBackCenterTransform = center.transform;
+        return fall;
+    }
+
+    // A hazard switched on and off (Object_OnOff): by time (on for f_OnTime, off for f_OffTime), or while the
+    // player is in its areas.
+    public static Object_OnOff OnOff(string name, Object_OnOff.E_OnOffType type, params GameObject[] hazards)
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        go.AddComponent<Animator>();
+        Object_OnOff onoff = go.AddComponent<Object_OnOff>();
+        onoff.e_OnOffType = type;
+        onoff.OnOffObject = hazards;
+        onoff.f_OnTime = 1f;
+        onoff.f_OffTime = 0.5f;
+        onoff.b_ActivePlayerOn = true;
+        onoff.OnOffEffectData = new[]
+        {
+            new Object_OnOff.EffectData { EffectName = "Idle", str_animName = "Idle" },
+            new Object_OnOff.EffectData { EffectName = "On", str_animName = "On" },
+            new Object_OnOff.EffectData { EffectName = "Off", str_animName = "Off" },
+        };
+        return onoff;
+    }
+
+    // A rotating hazard: Object_Rotate turns its center (with its arms) and keeps its platforms level.
+    public static Object_Rotate Rotator(string name, Vector3 position, float speed)
+    {
+        GameObject go = Thing(name, "Default", position);
+        Object_Rotate rotate = go.AddComponent<Object_Rotate>();
+        rotate.Center = new GameObject("Center");
+        rotate.Center.transform.SetParent(go.transform, false);
+        GameObject platform = new GameObject("Platform");
+        platform.transform.SetParent(rotate.Center.transform, false);
+        platform.transform.localPosition = new Vector3(3f, 0f, 0f);
+        rotate.Platform = new[] { platform };
+        rotate.f_RotateSpeed = speed;
+        return rotate;
+    }
+
+    // Looping movers: Obj_CyclelyMove runs right from one mark to the other and starts over; Obj_UpDown goes
+    // up and down, turning every f_MoveTime.
+    public static Obj_CyclelyMove Cycler(string name, Vector3 from, Vector3 to, float speed)
+    {
+        GameObject go = Thing(name, "Obstacle", from);
+        Obj_CyclelyMove cycler = go.AddComponent<Obj_CyclelyMove>();
+        cycler.b_MoveRight = true;
+        cycler.v_MoveSpeed = new Vector3(speed, 0f, 0f);
+        cycler.tr_TargetPos = new Transform[2];
+        cycler.tr_TargetPos[0] = new GameObject(name + "_From").transform;
+        cycler.tr_TargetPos[0].position = from;
+        cycler.tr_TargetPos[1] = new GameObject(name + "_To").transform;
+        cycler.tr_TargetPos[1].position = to;
+        return cycler;
+    }
+
+    public static Obj_UpDown UpDown(string name, Vector3 position, float speed, float time)
+    {
+        GameObject go = Thing(name, "Obstacle", position);
+        Obj_UpDown updown = go.AddComponent<Obj_UpDown>();
+        updown.b_MoveUp = true;
+        updown.v_MoveSpeed = new Vector3(0f, speed, 0f);
+        updown.f_MoveTime = time;
+        return updown;
+    }
+
+    // The death wall: a body that chases the player to the right (faster when far behind) and hurts what it
+    // touches, with its start switch (Alpha0) and a zone that speeds it up while the player is in it.
+    public static SuddenDeathScript DeathWall(string name, Vector3 position)
+    {
+        GameObject go = Thing(name, "Obstacle", position);
+        Rigidbody2D body = go.AddComponent<Rigidbody2D>();
+        body.bodyType = RigidbodyType2D.Kinematic;
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(2f, 10f);
+        area.isTrigger = true;
+        go.AddComponent<ObstacleBase>().n_Damage = 30;
+        SuddenDeathScript wall = go.AddComponent<SuddenDeathScript>();
+        wall.v_MoveSpeed = new Vector2(3f, 0f);
+        wall.v_ApproachSpeed = new Vector2(3f, 0f);
+        wall.f_FarAwayAmount = 10f;
+        wall.f_SlowDownAmount = 4f;
+        wall.f_WavingTime = 0.5f;
+        wall.v_MoveWaving = new Vector2(0f, 0.5f);
+        wall.v_CamOffset = new Vector2(3f, 0f);
+        go.AddComponent<SuddenDeathStart>().suddendeathobj = wall;
+        return wall;
+    }
+
+    public static SuddenDeathSpeedChanger DeathWallSpeedZone(SuddenDeathScript wall, Vector3 position, Vector2 add)
+    {
+        GameObject go = Thing("SpeedZone", "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(4f, 4f);
+        area.isTrigger = true;
+        SuddenDeathSpeedChanger zone = go.AddComponent<SuddenDeathSpeedChanger>();
+        zone.suddendeath = wall;
+        zone.finder = go.AddComponent<PlayerFinder>();
+        zone.v_SpeedToAdd = add;
+        return zone;
+    }
 }
