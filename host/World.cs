@@ -641,4 +641,129 @@ public static class World
         zone.v_SpeedToAdd = add;
         return zone;
     }
+
+    // A secret area (Obj_SetActiver on a player finder): the cover hiding it fades out while the player is
+    // inside and back when they leave; the first entry records the area on the world map. With a wall mask,
+    // the player's mask opens instead and the scene blacks out around it (MaskingManager).
+    public static Obj_SetActiver SecretArea(string name, Vector3 position, int number, bool wallMask)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(4f, 3f);
+        area.isTrigger = true;
+        go.AddComponent<PlayerFinder>();
+        Obj_SetActiver secret = go.AddComponent<Obj_SetActiver>();
+        secret.e_Type = Obj_SetActiver.E_ActiverType.e_PlayerOn;
+        secret.b_IsSecretArea = true;
+        secret.i_SecretAreaNumber = number;
+        secret.b_StartEnabled = true;
+        secret.b_SpriteAlphaChange = true;
+        secret.f_AlphaChangeSpeed = 4f;
+        secret.isHideMask = wallMask;
+        secret.isHideBlackOut = wallMask;
+        secret.hideMaskMaxSize = 5f;
+        GameObject cover = new GameObject(name + "_Cover");
+        cover.transform.SetParent(go.transform, false);
+        cover.AddComponent<SpriteRenderer>();
+        secret.obj = new[] { cover };
+        secret.SFX_Appear = new[] { "event:/SFX/Object/Secret_Close" };
+        secret.SFX_Disappear = new[] { "event:/SFX/Object/Secret_Open" };
+        return secret;
+    }
+
+    // The scene's MaskingManager with its black-out sheet.
+    public static MaskingManager Masking()
+    {
+        MaskingManager masking = Scenes.Make<MaskingManager>("MaskingManager", null);
+        masking.secretBlack = masking.gameObject.AddComponent<SecretBlackOut>();
+        masking.secretBlack.sprr_BlackOut = masking.gameObject.AddComponent<SpriteRenderer>();
+        return masking;
+    }
+
+    // The scene's story gates: its EventDisableManager with an Event_DisableObj of events, each hiding its
+    // objects while the main progress compares to n_DisableNum as its inequality says (showing them otherwise).
+    public static EventDisableManager StoryGates(params Event_DisableObj.DisableEvent[] events)
+    {
+        EventDisableManager manager = Scenes.Make<EventDisableManager>("EventDisableManager", null);
+        Event_DisableObj gates = manager.gameObject.AddComponent<Event_DisableObj>();
+        gates.disableEvent = events;
+        manager.eventDisabler = new[] { gates };
+        return manager;
+    }
+
+    public static Event_DisableObj.DisableEvent ByProgress(int progress, e_InEquality inequality, params GameObject[] objects)
+    {
+        return new Event_DisableObj.DisableEvent { DisableObject = objects, e_DisableType = Event_DisableObj.EventDisableType.Static_Progress, n_DisableNum = progress, e_inequality = inequality };
+    }
+
+    // An area that moves the story on to a progress when the player walks into it.
+    public static EventProgressChanger ProgressArea(string name, Vector3 position, int progress)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(2f, 3f);
+        area.isTrigger = true;
+        go.AddComponent<PlayerFinder>();
+        EventProgressChanger changer = go.AddComponent<EventProgressChanger>();
+        changer.n_ProgressToChange = progress;
+        return changer;
+    }
+
+    // Scenery drawn in front of the player that goes behind them while they stand in its area.
+    public static Obj_SpriteLayerChange LayerArea(string name, Vector3 position, int order, int orderWhileIn)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(2f, 3f);
+        area.isTrigger = true;
+        Obj_SpriteLayerChange change = go.AddComponent<Obj_SpriteLayerChange>();
+        SpriteRenderer sprite = new GameObject(name + "_Sprite").AddComponent<SpriteRenderer>();
+        sprite.transform.SetParent(go.transform, false);
+        sprite.sortingOrder = order;
+        change.spr = new[] { sprite };
+        change.n_ToChangeLayer = new[] { orderWhileIn };
+        return change;
+    }
+
+    // What a cutscene's clips switch through their events: an Obj_SetActiver receiver (its objects shown while
+    // it is activated), an Obj_Disabler sending to its receiver, Obj_SetByAnim, and an object whose
+    // Obj_DisabledSetActiverFalse deactivates a receiver and shows its objects when it goes off.
+    public static Obj_SetActiver Receiver(string name, params GameObject[] objects)
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        Obj_SetActiver receiver = go.AddComponent<Obj_SetActiver>();
+        receiver.e_Type = Obj_SetActiver.E_ActiverType.e_Receiver;
+        receiver.b_SetTrueAtActive = true;
+        receiver.b_SetTrueOnPlayer = true;
+        receiver.obj = objects;
+        return receiver;
+    }
+
+    public static Obj_Disabler Disabler(string name, params GameObject[] objects)
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        Obj_Disabler sender = go.AddComponent<Obj_Disabler>();
+        GameObject target = new GameObject(name + "_Reciever");
+        target.transform.SetParent(go.transform, false);
+        sender.Reciever = target.AddComponent<Obj_Disabler>();
+        sender.Reciever.objs = objects;
+        return sender;
+    }
+
+    public static Obj_SetByAnim SetByAnim(params GameObject[] objects)
+    {
+        GameObject go = Scenes.Inactive("SetByAnim", null);
+        Obj_SetByAnim setter = go.AddComponent<Obj_SetByAnim>();
+        setter.objs = objects;
+        return setter;
+    }
+
+    public static Obj_DisabledSetActiverFalse DisabledSetActiverFalse(Obj_SetActiver receiver, params GameObject[] toEnable)
+    {
+        GameObject go = Scenes.Inactive("Disabler(0)", null);
+        Obj_DisabledSetActiverFalse disabled = go.AddComponent<Obj_DisabledSetActiverFalse>();
+        disabled.setactiver = receiver;
+        disabled.ObjToenable = toEnable;
+        return disabled;
+    }
 }
