@@ -517,7 +517,7 @@ public static class Kept
                 objs[f].transform.SetParent(player, false);
                 objs[f].SetActive(false);
             }
-            effects[i] = new PlayerEffector.EffectData { EffectName = names[i], str_animName = new string[4], sfxdata = new SFX_Manager.SFXData[4], Obj_Effect = objs };
+            effects[i] = new PlayerEffector.EffectData { EffectName = names[i], str_animName = new[] { names[i] + "_Lilly", names[i] + "_Aide", names[i] + "_Umbrella", names[i] + "_Soul" }, sfxdata = new SFX_Manager.SFXData[4], Obj_Effect = objs };
         }
         return effects;
     }

@@ -7,6 +7,9 @@ public static class Stage
 {
     public static readonly Vector3 StartPosition = new Vector3(0f, 0f, 0f);
     public static readonly Vector3 TargetPosition = new Vector3(3f, 0f, 0f);
+    // The second way in, at the stage's east end: the player comes out facing left.
+    public static readonly Vector3 EastStartPosition = new Vector3(40f, 0f, 0f);
+    public static readonly Vector3 EastTargetPosition = new Vector3(37f, 0f, 0f);
 
     public static void Build(string name)
     {
@@ -16,11 +19,11 @@ public static class Stage
         StartPosSetter setter = root.AddComponent<StartPosSetter>();
         Scenes.Wire(setter);
         setter.cameraPosSetter = root.AddComponent<CameraPosSetter>();
-        setter.cameraPosSetter.playerStartPos = new[] { StartPosition };
-        setter.cameraPosSetter.cameraStartPos = new[] { StartPosition };
-        setter.StartPos = new[] { Entrance("StartPos0", root.transform, StartPosition, TargetPosition) };
-        setter.b_LookRight = new[] { true };
-        setter.b_UsePlayerMoveToTarget = new[] { true };
+        setter.cameraPosSetter.playerStartPos = new[] { StartPosition, EastStartPosition };
+        setter.cameraPosSetter.cameraStartPos = new[] { StartPosition, EastStartPosition };
+        setter.StartPos = new[] { Entrance("StartPos0", root.transform, StartPosition, TargetPosition), Entrance("StartPos1", root.transform, EastStartPosition, EastTargetPosition) };
+        setter.b_LookRight = new[] { true, false };
+        setter.b_UsePlayerMoveToTarget = new[] { true, true };
         root.SetActive(true);
         SceneNumber number = Scenes.Make<SceneNumber>("SceneNumber", null);
         number.sceneNumber = World.MapNumber(name);

@@ -766,4 +766,75 @@ public static class World
         disabled.ObjToenable = toEnable;
         return disabled;
     }
+
+    // A scene exit: the player walking into it (while in control) fades out to the next scene's start position.
+    public static SceneMover Exit(string name, Vector3 position, string nextScene, int nextStartPos)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(1f, 3f);
+        area.isTrigger = true;
+        SceneMover exit = go.AddComponent<SceneMover>();
+        exit.PosData.StartPos = go.transform;
+        exit.str_NextSceneName = nextScene;
+        exit.n_NextStartPos = nextStartPos;
+        return exit;
+    }
+
+    // A building's door: with the player in front, Up opens it, and its clip's event (AnimFunc_Active) turns on
+    // the exits inside; they go off again once the door is no longer open.
+    public static BuildingDoorScript Door(string name, Vector3 position, string nextScene, int nextStartPos)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        go.AddComponent<Animator>();
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(2f, 3f);
+        area.isTrigger = true;
+        go.AddComponent<PlayerFinder>();
+        BuildingDoorScript door = go.AddComponent<BuildingDoorScript>();
+        door.KeyExplainBox = KeyBox(go.transform, KEY.UP).gameObject;
+        SceneMover inside = Exit(name + "_Exit", position, nextScene, nextStartPos);
+        inside.transform.SetParent(go.transform, true);
+        inside.gameObject.SetActive(false);
+        door.SceneMover = new[] { inside.gameObject };
+        return door;
+    }
+
+    // Two boundary movers joined to each other inside one scene: operating one fades the player over to the
+    // other's start point, from where they walk (or jump) to its target point.
+    public static BoundaryMover[] BoundaryPair(Vector3 startA, Vector3 targetA, Vector3 startB, Vector3 targetB)
+    {
+        BoundaryMover a = Boundary("BoundaryA", startA, targetA), b = Boundary("BoundaryB", startB, targetB);
+        a.TargetBoundaryMover = b;
+        b.TargetBoundaryMover = a;
+        return new[] { a, b };
+    }
+
+    static BoundaryMover Boundary(string name, Vector3 start, Vector3 target)
+    {
+        GameObject go = Thing(name, "PlayerFinder", start);
+        BoundaryMover mover = go.AddComponent<BoundaryMover>();
+        mover.PosData.StartPos = go.transform;
+        mover.PosData.TargetPos = new GameObject(name + "_Target").transform;
+        mover.PosData.TargetPos.SetParent(go.transform, false);
+        mover.PosData.TargetPos.position = target;
+        mover.PosData.b_UseFadeInOut = true;
+        return mover;
+    }
+
+    // An entrance cutscene on the scene's StartPosSetter (added before it starts): while the main progress is
+    // still `progress`, the player comes in through its clip (the StartPosOperation turning them into their
+    // soul form, held still, with the cutscene's music) instead of walking in; the clip's end calls AnimPlayed.
+    public static void EntranceCutscene(StartPosSetter setter, int progress)
+    {
+        setter.anim = setter.gameObject.AddComponent<Animator>();
+        setter.str_AnimName = "Entrance";
+        setter.e_EventType = CinematicEventType.byMainProgress;
+        setter.e_InEquality = e_InEquality.Same;
+        setter.n_ProgressChecker = progress;
+        CinematicEvent cinematic = setter.gameObject.AddComponent<CinematicEvent>();
+        cinematic.bgmdata = new[] { new BGM_Manager.BGMData { str_FmodBGM_Loc = "event:/BGM/Cutscene" } };
+        setter.startoper = setter.gameObject.AddComponent<StartPosOperation>();
+        setter.startoper.cinem = cinematic;
+    }
 }

@@ -39,7 +39,7 @@ public class Cinematic_SceneOut : MonoBehaviour
     {
         for (int i = 0; i < n_NPCID.Length; i++)
         {
-            if (n_ProgressStart[i] > 0)
+            if (n_ProgressEnd[i] > 0)
             {
                 Singleton<Manager_NPCProgress>.Instance.ChangeNPCProgress_Save(n_NPCID[i], n_ProgressEnd[i]);
             }
