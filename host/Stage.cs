@@ -34,7 +34,7 @@ public static class Stage
     {
         GameObject cam = Scenes.Inactive("Main Camera", null);
         cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0f, 0f, -10f);
+        cam.transform.position = new Vector3(0f, 0f, -20f);
         cam.AddComponent<Camera>();
         cam.AddComponent<ProCamera2D>();
         ProCamera2DShake shake = cam.AddComponent<ProCamera2DShake>();

@@ -837,4 +837,40 @@ public static class World
         setter.startoper = setter.gameObject.AddComponent<StartPosOperation>();
         setter.startoper.cinem = cinematic;
     }
+
+    // A camera zone pointing the camera at its target (instead of the player) while the player is inside.
+    public static ForceCamTargetTrigger CamTargetZone(string name, Vector3 position, Vector3 target)
+    {
+        GameObject go = Thing(name, "Default", position);
+        ForceCamTargetTrigger zone = go.AddComponent<ForceCamTargetTrigger>();
+        zone.finder = Finder(go.transform, new Vector2(4f, 4f));
+        zone.CamTarget = new GameObject(name + "_Target").transform;
+        zone.CamTarget.SetParent(go.transform, false);
+        zone.CamTarget.position = target;
+        return zone;
+    }
+
+    // A camera zone moving the camera's view off the player by an offset while the player is inside.
+    public static CamOffSetChanger CamOffsetZone(string name, Vector3 position, Vector2 offset)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(4f, 4f);
+        area.isTrigger = true;
+        CamOffSetChanger zone = go.AddComponent<CamOffSetChanger>();
+        zone.finder = go.AddComponent<PlayerFinder>();
+        zone.v_OffSetToChange = offset;
+        return zone;
+    }
+
+    // A zoom event: StartZoomIn brings the camera in to f_EndMinSize, StartZoomOut takes it back to f_EndMaxSize.
+    public static Event_ZoomInOut Zoom(float speed, float closest)
+    {
+        GameObject go = Scenes.Inactive("ZoomEvent", null);
+        Event_ZoomInOut zoom = go.AddComponent<Event_ZoomInOut>();
+        zoom.f_ZoomInSpeed = speed;
+        zoom.f_ZoomOutSpeed = speed;
+        zoom.f_EndMinSize = closest;
+        return zoom;
+    }
 }

@@ -19,7 +19,7 @@ public class SceneryTests : GameTest
         follower.AddComponent<PlayerFollowObject>().offsetY = 2f;
         follower.SetActive(true);
 
-        Camera.main.transform.position = new Vector3(10f, 0f, -10f);
+        Camera.main.transform.position = new Vector3(10f, 0f, -20f);
         EngineLoop.Run(60);
         Assert.Same(Camera.main.transform, parallax.transform.parent);
         Assert.Equal(-2f, parallax.layerTrans[0].localPosition.x, 3);
