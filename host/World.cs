@@ -42,7 +42,6 @@ public static class World
         coin.f_GetableTime = 0.3f;
         coin.f_MagneticSpeed = 7.5f;
         coin.v_AddForce = new Vector2(60f, 300f);
-        coin.str_SFX_GetLoc = "event:/SFX/Object/Coin_Get";
         return coin;
     }
 
@@ -262,7 +261,6 @@ public static class World
         area.transform.localScale = new Vector3(size.x, size.y, 1f);
         PosCalc_Local calc = area.AddComponent<PosCalc_Local>();
         Scenes.Wire(calc);
-        calc.upRightEnd.localPosition = new Vector3(1f, 1f, 0f);
         return calc;
     }
 

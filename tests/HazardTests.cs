@@ -38,6 +38,19 @@ public class HazardTests : WorldTest
     }
 
     [Fact]
+    public void MonsterSpikesHurtMonstersAndPlayerOnlySpikesSpareThem()
+    {
+        NewGame();
+        World.Spikes("MonsterSpikes", new Vector3(20f, 0.3f, 0f), ObstacleType.OnlyMonster, 10).gameObject.SetActive(true);
+        World.Spikes("PlayerSpikes", new Vector3(30f, 0.3f, 0f), ObstacleType.OnlyPlayer, 10).gameObject.SetActive(true);
+        MonsterBase caught = Monsters.Build("Caught", new Vector3(20f, 0.5f, 0f), Monsters.Kind.Patrol);
+        MonsterBase spared = Monsters.Build("Spared", new Vector3(30f, 0.5f, 0f), Monsters.Kind.Patrol);
+        EngineLoop.Run(10);
+        Assert.True(caught.n_CurHP < caught.n_MaxHP);
+        Assert.Equal(spared.n_MaxHP, spared.n_CurHP);
+    }
+
+    [Fact]
     public void AWaterfallSweepsThePlayerAwayFromItsCenterAndTakesTheControlsForAMoment()
     {
         NewGame();
