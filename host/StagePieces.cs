@@ -80,30 +80,6 @@ public static class StagePieces
         return stone;
     }
 
-    // Spikes: an obstacle on the ground that hurts and knocks back the player walking into them.
-    public static ObstacleBase Spikes(string name, float x, float ground, int damage)
-    {
-        GameObject go = Scenes.Inactive(name, null);
-        go.transform.position = new Vector3(x, ground + 0.25f, 0f);
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = new Vector2(1f, 0.5f);
-        ObstacleBase spikes = go.AddComponent<ObstacleBase>();
-        spikes.n_Damage = damage;
-        go.SetActive(true);
-        return spikes;
-    }
-
-    // A floor that hurts the player standing on it (Platform_Base with damage over time), by its top's middle.
-    public static Platform_Base DamageFloor(string name, float x, float top, float width, int damage)
-    {
-        Platform_Base floor = Block(name, x - width * 0.5f, top - 1f, width, 1f);
-        floor.b_UseDamage = true;
-        floor.n_Damage = damage;
-        floor.f_DOTDelay = 0.5f;
-        return floor;
-    }
-
     // A part of a piece with a trigger box of the given size at the given offset.
     static T Part<T>(string name, GameObject parent, string layer, float x, float y, float width, float height) where T : Component
     {

@@ -35,7 +35,9 @@ public class PlayerLifeTests : PlayerTest
         NewGame();
         Singleton<StaticDataManager>.Instance.SaveData(0);
         Status.AddBonusHP(1);
-        ObstacleBase spikes = StagePieces.Spikes("Spikes", Position.x + 2f, 0f, 20);
+        ObstacleBase spikes = World.Spikes("Spikes", new Vector3(Position.x + 2f, 0.25f, 0f), ObstacleType.Default, 20);
+        spikes.gameObject.SetActive(true);
+        EngineLoop.Run(70);
         Hold(KeyCode.RightArrow);
         Assert.True(RunUntil(() => Mover.b_isKnockBacking_Damaged, 60));
         Release(KeyCode.RightArrow);
@@ -53,7 +55,7 @@ public class PlayerLifeTests : PlayerTest
 
         Status.SetCurrentHP(10);
         Status.ReduceCurrentMP(40);
-        StagePieces.DamageFloor("Thorns", Position.x + 20f, 0.5f, 4f, 30);
+        World.DamageFloor("Thorns", new Vector3(Position.x + 20f, 0.25f, 0f), 4f, 30, 0.5f).gameObject.SetActive(true);
         Player.transform.position += new Vector3(20f, 1f, 0f);
         Assert.True(RunUntil(() => Status.b_isDead, 120));
         Assert.Equal(0, Data.n_CurrentHP);
