@@ -57,6 +57,7 @@ public static class Kept
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);
         InGameMenu.Build(menu);
+        MenuPages.Pages(menu);
         StaticDataManager data = Scenes.Make<StaticDataManager>("StaticDataManager", t);
         data.n_EventObjectActive = new int[200];
         data.Immotal = false;
@@ -526,7 +527,7 @@ public static class Kept
                 objs[f].transform.SetParent(player, false);
                 objs[f].SetActive(false);
             }
-            effects[i] = new PlayerEffector.EffectData { EffectName = names[i], str_animName = new string[4], sfxdata = new SFX_Manager.SFXData[4], Obj_Effect = objs };
+            effects[i] = new PlayerEffector.EffectData { EffectName = names[i], str_animName = new[] { names[i] + "_Lilly", names[i] + "_Aide", names[i] + "_Umbrella", names[i] + "_Soul" }, sfxdata = new SFX_Manager.SFXData[4], Obj_Effect = objs };
         }
         return effects;
     }

@@ -42,7 +42,6 @@ public static class World
         coin.f_GetableTime = 0.3f;
         coin.f_MagneticSpeed = 7.5f;
         coin.v_AddForce = new Vector2(60f, 300f);
-        coin.str_SFX_GetLoc = "event:/SFX/Object/Coin_Get";
         return coin;
     }
 
@@ -262,7 +261,6 @@ public static class World
         area.transform.localScale = new Vector3(size.x, size.y, 1f);
         PosCalc_Local calc = area.AddComponent<PosCalc_Local>();
         Scenes.Wire(calc);
-        calc.upRightEnd.localPosition = new Vector3(1f, 1f, 0f);
         return calc;
     }
 
@@ -462,5 +460,415 @@ public static class World
         dust.particle = go.AddComponent<ParticleSystem>();
         dust.effcolorset = colors;
         return dust;
+    }
+
+    // A platform that crumbles: once the player has landed on it, it warns, vanishes (dropping the player) and
+    // comes back after f_DisAppearedTime.
+    public static Platform_Disappeared CrumblingPlatform(string name, Vector3 position)
+    {
+        GameObject go = Thing(name, "Platform", position);
+        go.tag = "Ground";
+        go.AddComponent<BoxCollider2D>().size = new Vector2(3f, 0.5f);
+        go.AddComponent<Animator>();
+        go.AddComponent<Platform_Base>();
+        Platform_Disappeared crumbling = go.AddComponent<Platform_Disappeared>();
+        crumbling.b_isAppered = true;
+        crumbling.E_disappeartype = Platform_Moving.E_Platform_MovingType.e_OnlyPlayerOn;
+        crumbling.f_AppearedTime = 1f;
+        crumbling.f_DisAppearedTime = 2f;
+        crumbling.animName_Appeared = "Appeared";
+        crumbling.animName_Alert = "Alert";
+        crumbling.animName_DisAppeared = "DisAppeared";
+        crumbling.animName_Recreate = "Recreate";
+        crumbling.sfx_Alert = new[] { new SFX_Manager.SFXData { str_FmodSFX_Loc = "event:/SFX/Object/Platform_Crack" } };
+        return crumbling;
+    }
+
+    // A stair going up from start to end: Platform_StairUpDownCalc keeps it solid (Platform) under a player
+    // standing on its slope and passable (Platform_PlayerPass) otherwise.
+    public static Platform_StairUpDownCalc Stair(string name, Vector3 start, Vector3 end)
+    {
+        GameObject go = Thing(name, "Platform_PlayerPass", (start + end) * 0.5f);
+        go.tag = "Stair";
+        go.AddComponent<BoxCollider2D>().size = new Vector2(end.x - start.x, 0.3f);
+        Platform_Base platform = go.AddComponent<Platform_Base>();
+        platform.PlaformType = E_PlatformType.Stair;
+        Platform_StairUpDownCalc stair = go.AddComponent<Platform_StairUpDownCalc>();
+        stair.platformbase = platform;
+        stair.StairStartPos = new GameObject(name + "_Start").transform;
+        stair.StairStartPos.position = start;
+        stair.StairEndPos = new GameObject(name + "_End").transform;
+        stair.StairEndPos.position = end;
+        stair.StairPoint = new GameObject(name + "_Point");
+        return stair;
+    }
+
+    // A floor that hurts whoever stands on it, n_Damage every f_DOTDelay seconds.
+    public static Platform_Base DamageFloor(string name, Vector3 position, float width, int damage, float delay)
+    {
+        Platform_Base floor = Floor(name, position, new Vector2(width, 0.5f), E_PlatformMaterial.Ch1);
+        floor.b_UseDamage = true;
+        floor.n_Damage = damage;
+        floor.f_DOTDelay = delay;
+        return floor;
+    }
+
+    // Spikes (an ObstacleBase trigger): whoever its type lets it hurt takes n_Damage on touching it, the player
+    // at most once every f_KnockBackPlayerCoolTime; a waterfall instead pushes the player away and blocks input.
+    public static ObstacleBase Spikes(string name, Vector3 position, ObstacleType type, int damage)
+    {
+        GameObject go = Thing(name, "Obstacle", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(1.5f, 0.6f);
+        area.isTrigger = true;
+        ObstacleBase spikes = go.AddComponent<ObstacleBase>();
+        spikes.obstacletype = type;
+        spikes.n_Damage = damage;
+        spikes.f_KnockBackPlayerCoolTime = 1f;
+        spikes.b_UseCamShake = true;
+        return spikes;
+    }
+
+    public static ObstacleBase Waterfall(string name, Vector3 position, float push)
+    {
+        ObstacleBase fall = Spikes(name, position, ObstacleType.isWaterfall, 0);
+        fall.GetComponent<BoxCollider2D>().size = new Vector2(1.5f, 4f);
+        fall.f_KnockBackPowerX = push;
+        fall.f_KnockBackTime = 0.3f;
+        GameObject center = new GameObject(name + "_Center");
+        center.transform.SetParent(fall.transform, false);
+        center.transform.localPosition = new Vector3(-1f, 0f, 0f);
+        fall.Tr_KnockBackCenterTransform = center.transform;
+        return fall;
+    }
+
+    // A hazard switched on and off (Object_OnOff): by time (on for f_OnTime, off for f_OffTime), or while the
+    // player is in its areas.
+    public static Object_OnOff OnOff(string name, Object_OnOff.E_OnOffType type, params GameObject[] hazards)
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        go.AddComponent<Animator>();
+        Object_OnOff onoff = go.AddComponent<Object_OnOff>();
+        onoff.e_OnOffType = type;
+        onoff.OnOffObject = hazards;
+        onoff.f_OnTime = 1f;
+        onoff.f_OffTime = 0.5f;
+        onoff.b_ActivePlayerOn = true;
+        onoff.OnOffEffectData = new[]
+        {
+            new Object_OnOff.EffectData { EffectName = "Idle", str_animName = "Idle" },
+            new Object_OnOff.EffectData { EffectName = "On", str_animName = "On" },
+            new Object_OnOff.EffectData { EffectName = "Off", str_animName = "Off" },
+        };
+        return onoff;
+    }
+
+    // A rotating hazard: Object_Rotate turns its center (with its arms) and keeps its platforms level.
+    public static Object_Rotate Rotator(string name, Vector3 position, float speed)
+    {
+        GameObject go = Thing(name, "Default", position);
+        Object_Rotate rotate = go.AddComponent<Object_Rotate>();
+        rotate.Center = new GameObject("Center");
+        rotate.Center.transform.SetParent(go.transform, false);
+        GameObject platform = new GameObject("Platform");
+        platform.transform.SetParent(rotate.Center.transform, false);
+        platform.transform.localPosition = new Vector3(3f, 0f, 0f);
+        rotate.Platform = new[] { platform };
+        rotate.f_RotateSpeed = speed;
+        return rotate;
+    }
+
+    // Looping movers: Obj_CyclelyMove runs right from one mark to the other and starts over; Obj_UpDown goes
+    // up and down, turning every f_MoveTime.
+    public static Obj_CyclelyMove Cycler(string name, Vector3 from, Vector3 to, float speed)
+    {
+        GameObject go = Thing(name, "Obstacle", from);
+        Obj_CyclelyMove cycler = go.AddComponent<Obj_CyclelyMove>();
+        cycler.b_MoveRight = true;
+        cycler.v_MoveSpeed = new Vector3(speed, 0f, 0f);
+        cycler.tr_TargetPos = new Transform[2];
+        cycler.tr_TargetPos[0] = new GameObject(name + "_From").transform;
+        cycler.tr_TargetPos[0].position = from;
+        cycler.tr_TargetPos[1] = new GameObject(name + "_To").transform;
+        cycler.tr_TargetPos[1].position = to;
+        return cycler;
+    }
+
+    public static Obj_UpDown UpDown(string name, Vector3 position, float speed, float time)
+    {
+        GameObject go = Thing(name, "Obstacle", position);
+        Obj_UpDown updown = go.AddComponent<Obj_UpDown>();
+        updown.b_MoveUp = true;
+        updown.v_MoveSpeed = new Vector3(0f, speed, 0f);
+        updown.f_MoveTime = time;
+        return updown;
+    }
+
+    // The death wall: a body that chases the player to the right (faster when far behind) and hurts what it
+    // touches, with its start switch (Alpha0) and a zone that speeds it up while the player is in it.
+    public static SuddenDeathScript DeathWall(string name, Vector3 position)
+    {
+        GameObject go = Thing(name, "Obstacle", position);
+        Rigidbody2D body = go.AddComponent<Rigidbody2D>();
+        body.bodyType = RigidbodyType2D.Kinematic;
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(2f, 10f);
+        area.isTrigger = true;
+        go.AddComponent<ObstacleBase>().n_Damage = 30;
+        SuddenDeathScript wall = go.AddComponent<SuddenDeathScript>();
+        wall.v_MoveSpeed = new Vector2(3f, 0f);
+        wall.v_ApproachSpeed = new Vector2(3f, 0f);
+        wall.f_FarAwayAmount = 10f;
+        wall.f_SlowDownAmount = 4f;
+        wall.f_WavingTime = 0.5f;
+        wall.v_MoveWaving = new Vector2(0f, 0.5f);
+        wall.v_CamOffset = new Vector2(3f, 0f);
+        go.AddComponent<SuddenDeathStart>().suddendeathobj = wall;
+        return wall;
+    }
+
+    public static SuddenDeathSpeedChanger DeathWallSpeedZone(SuddenDeathScript wall, Vector3 position, Vector2 add)
+    {
+        GameObject go = Thing("SpeedZone", "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(4f, 4f);
+        area.isTrigger = true;
+        SuddenDeathSpeedChanger zone = go.AddComponent<SuddenDeathSpeedChanger>();
+        zone.suddendeath = wall;
+        zone.finder = go.AddComponent<PlayerFinder>();
+        zone.v_SpeedToAdd = add;
+        return zone;
+    }
+
+    // A secret area (Obj_SetActiver on a player finder): the cover hiding it fades out while the player is
+    // inside and back when they leave; the first entry records the area on the world map. With a wall mask,
+    // the player's mask opens instead and the scene blacks out around it (MaskingManager).
+    public static Obj_SetActiver SecretArea(string name, Vector3 position, int number, bool wallMask)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(4f, 3f);
+        area.isTrigger = true;
+        go.AddComponent<PlayerFinder>();
+        Obj_SetActiver secret = go.AddComponent<Obj_SetActiver>();
+        secret.e_Type = Obj_SetActiver.E_ActiverType.e_PlayerOn;
+        secret.b_IsSecretArea = true;
+        secret.i_SecretAreaNumber = number;
+        secret.b_StartEnabled = true;
+        secret.b_SpriteAlphaChange = true;
+        secret.f_AlphaChangeSpeed = 4f;
+        secret.isHideMask = wallMask;
+        secret.isHideBlackOut = wallMask;
+        secret.hideMaskMaxSize = 5f;
+        GameObject cover = new GameObject(name + "_Cover");
+        cover.transform.SetParent(go.transform, false);
+        cover.AddComponent<SpriteRenderer>();
+        secret.obj = new[] { cover };
+        secret.SFX_Appear = new[] { "event:/SFX/Object/Secret_Close" };
+        secret.SFX_Disappear = new[] { "event:/SFX/Object/Secret_Open" };
+        return secret;
+    }
+
+    // The scene's MaskingManager with its black-out sheet.
+    public static MaskingManager Masking()
+    {
+        MaskingManager masking = Scenes.Make<MaskingManager>("MaskingManager", null);
+        masking.secretBlack = masking.gameObject.AddComponent<SecretBlackOut>();
+        masking.secretBlack.sprr_BlackOut = masking.gameObject.AddComponent<SpriteRenderer>();
+        return masking;
+    }
+
+    // The scene's story gates: its EventDisableManager with an Event_DisableObj of events, each hiding its
+    // objects while the main progress compares to n_DisableNum as its inequality says (showing them otherwise).
+    public static EventDisableManager StoryGates(params Event_DisableObj.DisableEvent[] events)
+    {
+        EventDisableManager manager = Scenes.Make<EventDisableManager>("EventDisableManager", null);
+        Event_DisableObj gates = manager.gameObject.AddComponent<Event_DisableObj>();
+        gates.disableEvent = events;
+        manager.eventDisabler = new[] { gates };
+        return manager;
+    }
+
+    public static Event_DisableObj.DisableEvent ByProgress(int progress, e_InEquality inequality, params GameObject[] objects)
+    {
+        return new Event_DisableObj.DisableEvent { DisableObject = objects, e_DisableType = Event_DisableObj.EventDisableType.Static_Progress, n_DisableNum = progress, e_inequality = inequality };
+    }
+
+    // An area that moves the story on to a progress when the player walks into it.
+    public static EventProgressChanger ProgressArea(string name, Vector3 position, int progress)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(2f, 3f);
+        area.isTrigger = true;
+        go.AddComponent<PlayerFinder>();
+        EventProgressChanger changer = go.AddComponent<EventProgressChanger>();
+        changer.n_ProgressToChange = progress;
+        return changer;
+    }
+
+    // Scenery drawn in front of the player that goes behind them while they stand in its area.
+    public static Obj_SpriteLayerChange LayerArea(string name, Vector3 position, int order, int orderWhileIn)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(2f, 3f);
+        area.isTrigger = true;
+        Obj_SpriteLayerChange change = go.AddComponent<Obj_SpriteLayerChange>();
+        SpriteRenderer sprite = new GameObject(name + "_Sprite").AddComponent<SpriteRenderer>();
+        sprite.transform.SetParent(go.transform, false);
+        sprite.sortingOrder = order;
+        change.spr = new[] { sprite };
+        change.n_ToChangeLayer = new[] { orderWhileIn };
+        return change;
+    }
+
+    // What a cutscene's clips switch through their events: an Obj_SetActiver receiver (its objects shown while
+    // it is activated), an Obj_Disabler sending to its receiver, Obj_SetByAnim, and an object whose
+    // Obj_DisabledSetActiverFalse deactivates a receiver and shows its objects when it goes off.
+    public static Obj_SetActiver Receiver(string name, params GameObject[] objects)
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        Obj_SetActiver receiver = go.AddComponent<Obj_SetActiver>();
+        receiver.e_Type = Obj_SetActiver.E_ActiverType.e_Receiver;
+        receiver.b_SetTrueAtActive = true;
+        receiver.b_SetTrueOnPlayer = true;
+        receiver.obj = objects;
+        return receiver;
+    }
+
+    public static Obj_Disabler Disabler(string name, params GameObject[] objects)
+    {
+        GameObject go = Scenes.Inactive(name, null);
+        Obj_Disabler sender = go.AddComponent<Obj_Disabler>();
+        GameObject target = new GameObject(name + "_Reciever");
+        target.transform.SetParent(go.transform, false);
+        sender.Reciever = target.AddComponent<Obj_Disabler>();
+        sender.Reciever.objs = objects;
+        return sender;
+    }
+
+    public static Obj_SetByAnim SetByAnim(params GameObject[] objects)
+    {
+        GameObject go = Scenes.Inactive("SetByAnim", null);
+        Obj_SetByAnim setter = go.AddComponent<Obj_SetByAnim>();
+        setter.objs = objects;
+        return setter;
+    }
+
+    public static Obj_DisabledSetActiverFalse DisabledSetActiverFalse(Obj_SetActiver receiver, params GameObject[] toEnable)
+    {
+        GameObject go = Scenes.Inactive("Disabler(0)", null);
+        Obj_DisabledSetActiverFalse disabled = go.AddComponent<Obj_DisabledSetActiverFalse>();
+        disabled.setactiver = receiver;
+        disabled.ObjToenable = toEnable;
+        return disabled;
+    }
+
+    // A scene exit: the player walking into it (while in control) fades out to the next scene's start position.
+    public static SceneMover Exit(string name, Vector3 position, string nextScene, int nextStartPos)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(1f, 3f);
+        area.isTrigger = true;
+        SceneMover exit = go.AddComponent<SceneMover>();
+        exit.PosData.StartPos = go.transform;
+        exit.str_NextSceneName = nextScene;
+        exit.n_NextStartPos = nextStartPos;
+        return exit;
+    }
+
+    // A building's door: with the player in front, Up opens it, and its clip's event (AnimFunc_Active) turns on
+    // the exits inside; they go off again once the door is no longer open.
+    public static BuildingDoorScript Door(string name, Vector3 position, string nextScene, int nextStartPos)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        go.AddComponent<Animator>();
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(2f, 3f);
+        area.isTrigger = true;
+        go.AddComponent<PlayerFinder>();
+        BuildingDoorScript door = go.AddComponent<BuildingDoorScript>();
+        door.KeyExplainBox = KeyBox(go.transform, KEY.UP).gameObject;
+        SceneMover inside = Exit(name + "_Exit", position, nextScene, nextStartPos);
+        inside.transform.SetParent(go.transform, true);
+        inside.gameObject.SetActive(false);
+        door.SceneMover = new[] { inside.gameObject };
+        return door;
+    }
+
+    // Two boundary movers joined to each other inside one scene: operating one fades the player over to the
+    // other's start point, from where they walk (or jump) to its target point.
+    public static BoundaryMover[] BoundaryPair(Vector3 startA, Vector3 targetA, Vector3 startB, Vector3 targetB)
+    {
+        BoundaryMover a = Boundary("BoundaryA", startA, targetA), b = Boundary("BoundaryB", startB, targetB);
+        a.TargetBoundaryMover = b;
+        b.TargetBoundaryMover = a;
+        return new[] { a, b };
+    }
+
+    static BoundaryMover Boundary(string name, Vector3 start, Vector3 target)
+    {
+        GameObject go = Thing(name, "PlayerFinder", start);
+        BoundaryMover mover = go.AddComponent<BoundaryMover>();
+        mover.PosData.StartPos = go.transform;
+        mover.PosData.TargetPos = new GameObject(name + "_Target").transform;
+        mover.PosData.TargetPos.SetParent(go.transform, false);
+        mover.PosData.TargetPos.position = target;
+        mover.PosData.b_UseFadeInOut = true;
+        return mover;
+    }
+
+    // An entrance cutscene on the scene's StartPosSetter (added before it starts): while the main progress is
+    // still `progress`, the player comes in through its clip (the StartPosOperation turning them into their
+    // soul form, held still, with the cutscene's music) instead of walking in; the clip's end calls AnimPlayed.
+    public static void EntranceCutscene(StartPosSetter setter, int progress)
+    {
+        setter.anim = setter.gameObject.AddComponent<Animator>();
+        setter.str_AnimName = "Entrance";
+        setter.e_EventType = CinematicEventType.byMainProgress;
+        setter.e_InEquality = e_InEquality.Same;
+        setter.n_ProgressChecker = progress;
+        CinematicEvent cinematic = setter.gameObject.AddComponent<CinematicEvent>();
+        cinematic.bgmdata = new[] { new BGM_Manager.BGMData { str_FmodBGM_Loc = "event:/BGM/Cutscene" } };
+        setter.startoper = setter.gameObject.AddComponent<StartPosOperation>();
+        setter.startoper.cinem = cinematic;
+    }
+
+    // A camera zone pointing the camera at its target (instead of the player) while the player is inside.
+    public static ForceCamTargetTrigger CamTargetZone(string name, Vector3 position, Vector3 target)
+    {
+        GameObject go = Thing(name, "Default", position);
+        ForceCamTargetTrigger zone = go.AddComponent<ForceCamTargetTrigger>();
+        zone.finder = Finder(go.transform, new Vector2(4f, 4f));
+        zone.CamTarget = new GameObject(name + "_Target").transform;
+        zone.CamTarget.SetParent(go.transform, false);
+        zone.CamTarget.position = target;
+        return zone;
+    }
+
+    // A camera zone moving the camera's view off the player by an offset while the player is inside.
+    public static CamOffSetChanger CamOffsetZone(string name, Vector3 position, Vector2 offset)
+    {
+        GameObject go = Thing(name, "PlayerFinder", position);
+        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
+        area.size = new Vector2(4f, 4f);
+        area.isTrigger = true;
+        CamOffSetChanger zone = go.AddComponent<CamOffSetChanger>();
+        zone.finder = go.AddComponent<PlayerFinder>();
+        zone.v_OffSetToChange = offset;
+        return zone;
+    }
+
+    // A zoom event: StartZoomIn brings the camera in to f_EndMinSize, StartZoomOut takes it back to f_EndMaxSize.
+    public static Event_ZoomInOut Zoom(float speed, float closest)
+    {
+        GameObject go = Scenes.Inactive("ZoomEvent", null);
+        Event_ZoomInOut zoom = go.AddComponent<Event_ZoomInOut>();
+        zoom.f_ZoomInSpeed = speed;
+        zoom.f_ZoomOutSpeed = speed;
+        zoom.f_EndMinSize = closest;
+        return zoom;
     }
 }
