@@ -37,10 +37,14 @@ public static class Kept
         Scenes.Make<ObjectManager>("ObjectManager", t);
         Scenes.Make<SceneItemManager>("SceneItemManager", t);
         Scenes.Make<StopManager>("StopManager", t);
+        CameraEffectManager effects = Scenes.Make<CameraEffectManager>("CameraEffectManager", t);
+        effects.obj_TopMask.SetActive(false);
+        effects.obj_BotMask.SetActive(false);
         Scenes.Make<TimeManager>("TimeManager", t);
         Scenes.Make<ParticleManager>("ParticleManager", t);
         Scenes.Make<ObjectPooler_DropItem>("ObjectPooler_DropItem", t);
         Scenes.Make<Dialog_EffectLibrary>("Dialog_EffectLibrary", t);
+        Npcs.DialogUI(t);
         Scenes.Make<BossMonsterCountManager>("BossMonsterCountManager", t);
         Scenes.Make<PlayerForceMove>("PlayerForceMove", t);
         Scenes.Make<TeleportMover>("TeleportMover", t);
@@ -84,7 +88,7 @@ public static class Kept
         mover.MainCollider_Cap = Child<CapsuleCollider2D>("MainCollider_Cap", go, "Player_Physics");
         mover.CliffCollider = Child<BoxCollider2D>("CliffCollider", go, "Player_Physics");
         mover.DamagedCollider = Child<CapsuleCollider2D>("DamagedCollider", go, "Player_Hit");
-        player.NPCChecker = Child<PlayerNPCChecker>("NPCChecker", go, "Player_Operator");
+        player.NPCChecker = Child<PlayerNPCChecker>("NPCChecker", mover.DamagedCollider.gameObject, "Player_Operator");
         CoinCollecter collecter = Child<CoinCollecter>("CoinCollecter", go, "Player_Operator");
         collecter.player = player;
         collecter.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
@@ -120,6 +124,7 @@ public static class Kept
         foreach (GameObject sprite in mover.PlayerSprite) sprite.transform.SetParent(go.transform, false);
         player._Renderer = new[] { mover.PlayerSprite[0].AddComponent<SpriteRenderer>(), mover.PlayerSprite[1].AddComponent<SpriteRenderer>() };
         player.RendererObj = mover.PlayerSprite[0];
+        status.AideSprite = mover.PlayerSprite[1];
         effector.Effdata_BasicMove = Effects(go.transform, "Idle", "Move", "Jump", "Highest", "Fall", "Land", "Roll", "Dash", "WallHold", "WallFall", "WallJump", "DoubleJump", "HighLanding");
         effector.Effdata_AideOnly = Effects(go.transform, 23, "AideMove");
         effector.Effdata_Special = Effects(go.transform, 5, "Special");

@@ -31,7 +31,7 @@ public static class Stage
         cam.transform.position = new Vector3(0f, 0f, -10f);
         cam.AddComponent<Camera>();
         cam.AddComponent<ProCamera2D>();
-        cam.AddComponent<ProCamera2DShake>();
+        cam.AddComponent<ProCamera2DShake>().ShakePresets.AddRange(new[] { ScriptableObject.CreateInstance<ShakePreset>(), ScriptableObject.CreateInstance<ShakePreset>() });
         cam.AddComponent<ProCameraController>();
         cam.AddComponent<CameraShakeManager>();
         cam.SetActive(true);

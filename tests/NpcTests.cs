@@ -1,0 +1,131 @@
+using UnityEngine;
+using Xunit;
+
+// Talking with NPCs: the talk spot, the typed pages, choices, tags, rewards.
+public class NpcTests : GameTest
+{
+    // TEMP: the player's sensors where the prefab has them, until the player build places them.
+    static void StandOnGround()
+    {
+        typeof(PlayerMover).GetMethod("SetPlayerCol", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Player._Mover, new object[] { 0 });
+        EngineLoop.Run(5);
+    }
+
+    static NPC_Base Villager(float x)
+    {
+        NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, x, "NPC_Villager");
+        npc.gameObject.SetActive(true);
+        EngineLoop.Step();
+        return npc;
+    }
+
+    static string Shown(NPC_Base npc, int piece) { return npc.txtscaler._Effector[piece].TxtMeshPro.text; }
+
+    [Fact]
+    public void UpBesideAnNpcWalksToItsTalkSpotTypesItsNamedPagesAndGivesInputBack()
+    {
+        NewGame();
+        StandOnGround();
+        Singleton<OptionManager>.Instance.langType = LangType.Eng;
+        NPC_Base npc = Villager(1f);
+
+        Press(KeyCode.UpArrow);
+        Assert.True(Player.b_isNPCDialog);
+        for (int i = 0; i < 180 && !npc.b_isOnDialog; i++) EngineLoop.Step();
+        Assert.True(npc.b_isOnDialog, "the talk starts at the talk spot");
+        Assert.InRange(Player.transform.position.x, -0.7f, -0.3f);
+        Assert.True(Player._Mover.b_isFacingRight, "the player faces the NPC");
+        Assert.Equal("Villager", npc.txtscaler._NameEffector.TxtMeshPro.text);
+
+        EngineLoop.Run(3);
+        Assert.True(Shown(npc, 0).Length > 0 && Shown(npc, 0).Length < "Hello, traveller.".Length, "the page is typed out letter by letter");
+        EngineLoop.Run(60);
+        Assert.Equal("Hello, traveller.", Shown(npc, 0));
+        Assert.Equal("Is this your first time here?", Shown(npc, 1));
+
+        Press(KeyCode.Z);
+        EngineLoop.Run(60);
+        Assert.Equal("Take care out there.", Shown(npc, 0));
+        Press(KeyCode.Z);
+        Assert.False(npc.b_isOnDialog);
+        Assert.False(Player.b_isNPCDialog);
+        Assert.False(Singleton<ObjectPooler_DialogManager>.Instance.txtBoxScaler[0].gameObject.activeSelf, "the box is put back");
+        float x = Player.transform.position.x;
+        Press(KeyCode.LeftArrow, 20);
+        Assert.True(Player.transform.position.x < x - 1f, "the player takes input again");
+    }
+
+    [Fact]
+    public void AForcedTalkStartsByItselfAndWalksThePlayerBackAfterwards()
+    {
+        NewGame();
+        StandOnGround();
+        NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 8f, "NPC_Villager");
+        npc.progressdata[0].b_isForceDialog = true;
+        NPC_ForceDialog force = npc.gameObject.AddComponent<NPC_ForceDialog>();
+        force.b_IsRepeatable = true;
+        force.b_UsePlayerPosSet = true;
+        npc.gameObject.SetActive(true);
+
+        Press(KeyCode.RightArrow, 30);
+        for (int i = 0; i < 180 && !npc.b_isOnDialog; i++) EngineLoop.Step();
+        Assert.True(npc.b_isOnDialog, "walking into the NPC's range starts its talk");
+        Assert.True(force.b_Used);
+        Press(KeyCode.Z);
+        Press(KeyCode.Z);
+        Press(KeyCode.Z);
+        Press(KeyCode.Z);
+        Assert.False(npc.b_isOnDialog);
+        for (int i = 0; i < 180 && !Player.b_CanGetInput; i++) EngineLoop.Step();
+        Assert.True(Player.b_CanGetInput);
+        Assert.InRange(Player.transform.position.x, 3.7f, 4.0f);
+        Assert.False(force.b_Used, "it can start again");
+    }
+
+    [Fact]
+    public void ABoxInFrontOfAnNpcBlocksTalkingUntilItIsGone()
+    {
+        NewGame();
+        StandOnGround();
+        NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 8f, "NPC_Villager");
+        Npcs.Blocker(npc);
+        npc.gameObject.SetActive(true);
+        GameObject box = Scenes.Inactive("Box", null);
+        box.layer = LayerMask.NameToLayer("Object");
+        box.transform.position = new Vector3(9.5f, 0.5f, 0f);
+        box.AddComponent<BoxCollider2D>();
+        box.SetActive(true);
+
+        Press(KeyCode.RightArrow, 25);
+        Press(KeyCode.UpArrow);
+        EngineLoop.Run(60);
+        Assert.False(npc.b_isOnDialog, "the box keeps the NPC from hearing the player");
+        Assert.False(Player.b_isNPCDialog);
+
+        box.SetActive(false);
+        EngineLoop.Run(3);
+        Press(KeyCode.UpArrow);
+        for (int i = 0; i < 180 && !npc.b_isOnDialog; i++) EngineLoop.Step();
+        Assert.True(npc.b_isOnDialog);
+    }
+
+    [Fact]
+    public void TheTextReaderReadsEachLineOfTheNpcsDialogFile()
+    {
+        NewGame();
+        NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 8f, "NPC_Villager");
+        NPC_TextReader reader = npc.gameObject.AddComponent<NPC_TextReader>();
+        reader.str_FileName = "NPC_Villager";
+        int errors = 0;
+        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Error || type == LogType.Exception) errors++; };
+        Application.logMessageReceived += count;
+        npc.gameObject.SetActive(true);
+        Application.logMessageReceived -= count;
+
+        Assert.Equal(0, errors);
+        Assert.Equal(5, reader.l_Dialog.Count);
+        Assert.Equal(2, reader.l_Dialog[3].num);
+        Assert.Equal(2, reader.l_Dialog[3].npc_num);
+        Assert.Equal("Take care out there.", reader.l_Dialog[1].eng);
+    }
+}
