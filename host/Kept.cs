@@ -44,7 +44,6 @@ public static class Kept
         Scenes.Make<ParticleManager>("ParticleManager", t);
         Scenes.Make<ObjectPooler_DropItem>("ObjectPooler_DropItem", t);
         Scenes.Make<Dialog_EffectLibrary>("Dialog_EffectLibrary", t);
-        Npcs.DialogUI(t);
         Scenes.Make<BossMonsterCountManager>("BossMonsterCountManager", t);
         Scenes.Make<PlayerForceMove>("PlayerForceMove", t);
         Scenes.Make<TeleportMover>("TeleportMover", t);

@@ -13,7 +13,9 @@ public static class Npcs
     // The kept dialog UI: ObjectPooler_DialogManager with its boxes, Dialog_NameManager, the tag table.
     public static void DialogUI(Transform parent)
     {
-        ObjectPooler_DialogManager pooler = Scenes.Make<ObjectPooler_DialogManager>("ObjectPooler_DialogManager", parent);
+        GameObject go = Scenes.Inactive("ObjectPooler_DialogManager", null);
+        go.transform.SetParent(parent, false);
+        ObjectPooler_DialogManager pooler = go.AddComponent<ObjectPooler_DialogManager>();
         pooler.txtBoxScaler = new Dialog_TextBoxScaler[Boxes];
         pooler.selectBoxScaler = new Dialog_SelectBoxScaler[Boxes];
         pooler.dialogReady = new GameObject[Boxes];
@@ -24,6 +26,7 @@ public static class Npcs
             pooler.dialogReady[i] = Scenes.Inactive("DialogReady" + i, pooler.transform);
             pooler.dialogReady[i].AddComponent<SpriteRenderer>();
         }
+        go.SetActive(true);
         Scenes.Make<Dialog_NameManager>("Dialog_NameManager", parent);
         Tags(Singleton<Dialog_EffectLibrary>.Instance);
     }
@@ -161,6 +164,22 @@ public static class Npcs
         npc.Tr_DialogReadyPos = Point("DialogReadyPos", go.transform, new Vector3(0f, 1.5f, 0f)).transform;
         npc.Tr_SelectPos = Point("SelectPos", go.transform, new Vector3(2f, 2.5f, 0f)).transform;
         return npc;
+    }
+
+    // The parts an NPC carries for its dialog tags: a camera point, a BGM to change to (and the blocker that
+    // keeps it), a sound to play, and a friend it hands the talk to and animates.
+    public static void TagParts(NPC_Base npc, NPC_Base friend)
+    {
+        GameObject go = npc.gameObject;
+        go.AddComponent<NPC_CamController>().Tr_CamData = new[] { Point("CamPoint", npc.transform, new Vector3(0f, 3f, 0f)).transform };
+        go.AddComponent<NPC_BGMChanger>().str_BGMToChangeLoc = new[] { "event:/BGM/Village" };
+        go.AddComponent<BGMChangeBlocker>();
+        go.AddComponent<NPC_AudioPlayer>().str_SFXtoPlayLoc = new[] { "event:/SFX/NPC/Laugh" };
+        go.AddComponent<NPC_TalkWithOther>().OtherNPC = new[] { friend };
+        npc.GetComponent<NPC_Effector>().OthersController = new[] { friend.GetComponent<Animator>() };
+        NPC_OthersAnimPlayer others = go.AddComponent<NPC_OthersAnimPlayer>();
+        others.othersAnim = new[] { friend.GetComponent<Animator>() };
+        go.AddComponent<NPC_AnimPlayerMover>();
     }
 
     // The blocker some NPCs carry: a box (Object layer) in its check area, or one the player carries, turns

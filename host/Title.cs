@@ -10,6 +10,9 @@ public static class Title
         {
             Kept.Build();
             Kept.BuildPlayer();
+            // After the player: the player reads a key before the dialog boxes do (a confirm that picks a
+            // choice is not also taken as "next page"), as the game's script order has it.
+            Npcs.DialogUI(Singleton<StaticDataManager>.Instance.transform.parent);
         }
         GameObject root = Scenes.Inactive("Title", null);
         MainMenu menu = Scenes.Make<MainMenu>("MainMenu", root.transform);

@@ -123,9 +123,79 @@ public class NpcTests : GameTest
         Application.logMessageReceived -= count;
 
         Assert.Equal(0, errors);
-        Assert.Equal(5, reader.l_Dialog.Count);
+        Assert.Equal(7, reader.l_Dialog.Count);
         Assert.Equal(2, reader.l_Dialog[3].num);
         Assert.Equal(2, reader.l_Dialog[3].npc_num);
         Assert.Equal("Take care out there.", reader.l_Dialog[1].eng);
+    }
+
+    [Fact]
+    public void APageWithChoicesOpensTheSelectBoxAndGoesToThePageTheChoiceNames()
+    {
+        NewGame();
+        StandOnGround();
+        Singleton<OptionManager>.Instance.langType = LangType.Eng;
+        NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 1f, "NPC_Villager");
+        npc.progressdata[0].n_SavedPage = 1;
+        npc.gameObject.SetActive(true);
+
+        Press(KeyCode.UpArrow);
+        for (int i = 0; i < 180 && !npc.b_isOnDialog; i++) EngineLoop.Step();
+        EngineLoop.Run(60);
+        Assert.Equal("Shall I tell you a story?", Shown(npc, 0));
+        Dialog_SelectBoxScaler select = npc.selscaler;
+        Assert.True(npc.b_isSelectOn && select.gameObject.activeSelf);
+        Assert.Equal("Tell me", select._Effector[0].TxtMeshPro.text);
+        Assert.Equal("No, thanks", select._Effector[1].TxtMeshPro.text);
+
+        Press(KeyCode.DownArrow);
+        Assert.Equal(1, select.n_CurrentItem);
+        Assert.Equal(select.SelectedColor, select._Effector[1].TxtMeshPro.color);
+        Press(KeyCode.Z);
+        Assert.False(select.gameObject.activeSelf);
+        Assert.Equal(3, npc.n_CurrentPage);
+        EngineLoop.Run(60);
+        Assert.True(npc.b_isOnDialog);
+        Assert.Equal("All right, another time.", Shown(npc, 0));
+    }
+
+    [Fact]
+    public void TagsInTheTextMoveTheCameraChangeTheMusicAnimateSetTheQuestAndHandTheTalkOn()
+    {
+        NewGame();
+        StandOnGround();
+        Singleton<OptionManager>.Instance.langType = LangType.Eng;
+        NPC_Base friend = Npcs.Npc<NPC_Base>("Friend", 2, 10f, "NPC_Villager");
+        NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 8f, "NPC_Villager");
+        npc.progressdata[0].n_SavedPage = 4;
+        Npcs.TagParts(npc, friend);
+        friend.gameObject.SetActive(true);
+        npc.gameObject.SetActive(true);
+        Com.LuisPedroFonseca.ProCamera2D.ProCamera2D cam = Object.FindObjectOfType<Com.LuisPedroFonseca.ProCamera2D.ProCamera2D>();
+
+        Press(KeyCode.RightArrow, 22);
+        Press(KeyCode.UpArrow);
+        for (int i = 0; i < 180 && !npc.b_isOnDialog; i++) EngineLoop.Step();
+        EngineLoop.Run(60);
+        Assert.Equal("Do you hear that tune?", Shown(npc, 0));
+        Assert.Equal(npc.GetComponent<NPC_CamController>().Tr_CamData[0], cam.CameraTargets[0].TargetTransform);
+        Assert.Equal("event:/BGM/Village", Singleton<BGM_Manager>.Instance.str_CurrentBGM);
+        Assert.True(Singleton<BGM_Manager>.Instance.b_BGMBlocked);
+        Assert.True(npc.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Talk"));
+        Assert.True(friend.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Wave"));
+        Assert.Equal("event:/SFX/NPC/Laugh", FMODUnity.RuntimeManager.PlayedOneShots[FMODUnity.RuntimeManager.PlayedOneShots.Count - 1]);
+        Assert.Equal(SceneEnum.Stage_first_2, Singleton<QuestLineManager>.Instance.targetScene);
+        UI_QuestLine quest = Menus.UI<UI_QuestLine>("QuestLine", null);
+        quest.CheckQuestLine();
+        Assert.Equal("Find the villager's friend", quest.txt_QuestLine.text);
+
+        Press(KeyCode.Z);
+        EngineLoop.Run(60);
+        Press(KeyCode.Z);
+        Assert.False(npc.b_isOnDialog);
+        Assert.Equal(Player.transform, cam.CameraTargets[0].TargetTransform);
+        for (int i = 0; i < 180 && !friend.b_isOnDialog; i++) EngineLoop.Step();
+        Assert.True(friend.b_isOnDialog, "the friend takes the talk on");
+        Assert.InRange(Player.transform.position.x, 8.4f, 8.8f);
     }
 }
