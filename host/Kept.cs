@@ -50,7 +50,7 @@ public static class Kept
         StatusUI status = Scenes.Make<StatusUI>("StatusUI", t);
         status.sprite_Weapon = Scenes.Blanks("Weapon", 8);
         status.spr_Potion = Scenes.Blanks("Potion", 4);
-        Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
+        Npcs.PopUps(Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t));
         Scenes.Make<WorldMapUI>("WorldMapUI", t);
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);
         menu.mainMenuObj.SetActive(false);

@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 // NPCs as their prefabs hold them (NPC_Base with its effector, player finder, talk spots and dialog positions),
 // the dialog UI the title scene keeps (the pooled text boxes, select boxes and ready marks, the NPC names, the
@@ -121,6 +122,51 @@ public static class Npcs
         lib.lib_QuestLine = new[] { new Dialog_EffectLibrary.Lib_QuestLine { str_QuestLineName = "<Quest1>", n_ChangeQuestLineTo = 1 } };
     }
 
+    // PopUpUICanvas's pieces: the save mark, the save notices, the notices for a skill point and the fugitive
+    // souls (each a panel an Obj_SetActiver shows while it is on, with its text), the soul guide's reward window.
+    public static void PopUps(PopUpUICanvas canvas)
+    {
+        Transform t = canvas.transform;
+        canvas.saveImg = Menus.UI<SaveImgAnim>("SaveImg", t);
+        canvas.saveImg.obj_SaveImg.SetActive(false);
+        canvas.save_Manual = Notice("SaveManual", t);
+        canvas.save_Auto = Notice("SaveAuto", t);
+        canvas.GetSpecificpoint = Notice("GetSpecificPoint", t);
+        canvas.GetSpecificpointTxt = NoticeText(canvas.GetSpecificpoint, 0);
+        canvas.GetFugitiveSoul = Notice("GetFugitiveSoul", t);
+        canvas.GetFugitiveSoulTxt = NoticeText(canvas.GetFugitiveSoul, 1);
+        canvas.GetThurible_Full = Notice("GetThuribleFull", t);
+        canvas.GetThurible_FullTxt = NoticeText(canvas.GetThurible_Full, 2);
+        canvas.GiveFugitiveSoul = Notice("GiveFugitiveSoul", t);
+        canvas.GiveFugitiveSoulTxt = NoticeText(canvas.GiveFugitiveSoul, 3);
+        canvas.GetSoulGuideReward = Menus.UI<TutorialCanvasScript>("SoulGuideReward", t);
+        canvas.GetSoulGuideReward.obj_Canvas.SetActive(false);
+        Transform window = canvas.GetSoulGuideReward.obj_Canvas.transform;
+        canvas.soulguidereward = Menus.UI<NPC_SoulGuideReward>("Reward", window);
+        Menus.Selecter("RewardSelecter", window, new[] { Menus.Button("OK", window, canvas.OffGetSoulGuideReward) });
+    }
+
+    // A panel shown while its Obj_SetActiver is on (Activer_True / Activer_False).
+    public static Obj_SetActiver Notice(string name, Transform parent)
+    {
+        Obj_SetActiver activer = Menus.UI<Obj_SetActiver>(name, parent);
+        activer.e_Type = Obj_SetActiver.E_ActiverType.e_Receiver;
+        activer.b_SetTrueAtActive = true;
+        activer.b_SetTrueOnPlayer = true;
+        GameObject panel = Menus.UI("Panel", activer.transform);
+        panel.AddComponent<Image>();
+        panel.SetActive(false);
+        activer.obj = new[] { panel };
+        return activer;
+    }
+
+    static UI_ETC NoticeText(Obj_SetActiver notice, int textNo)
+    {
+        UI_ETC text = Menus.UI<UI_ETC>("Text", notice.obj[0].transform);
+        text.jsonui = new[] { new UI_ETC.JsonUI { uiTextPath = "ETC/jsonPopUp", TxtBox = Menus.UI<TextMeshProUGUI>("Txt", text.transform), n_TextNo = textNo, b_isWhite = true } };
+        return text;
+    }
+
     // An NPC as its prefab holds it, standing on the ground at x, built inactive: NPC_Base (or a kind of it)
     // with NPC_Effector and its Animator, NPC_PlayerMover, the player finder (a trigger on a kinematic body),
     // the talk spot on the near side and the spot to walk back to, the dialog, ready and select positions.
@@ -180,6 +226,74 @@ public static class Npcs
         NPC_OthersAnimPlayer others = go.AddComponent<NPC_OthersAnimPlayer>();
         others.othersAnim = new[] { friend.GetComponent<Animator>() };
         go.AddComponent<NPC_AnimPlayerMover>();
+    }
+
+    // The parts of an NPC that gives rewards: its increase table, and its pop-up (a notice panel, the ability
+    // ball it hides when the pop-up closes, the boom of particles flying to the player).
+    public static NPC_UIPopup Rewarder(NPC_Base npc, params NPC_StatusIncreaser.IncreaseData[] rewards)
+    {
+        npc.gameObject.AddComponent<NPC_StatusIncreaser>().increasedata = rewards;
+        NPC_UIPopup popup = npc.gameObject.AddComponent<NPC_UIPopup>();
+        popup.Objs = new[] { Notice("AbilityNotice", Singleton<PopUpUICanvas>.Instance.transform) };
+        popup.IncreaserDisable = new[] { Point("AbilityBall", npc.transform, new Vector3(1f, 1f, 0f)) };
+        popup.isIncreasePassive = true;
+        GameObject boom = Point("Boom", npc.transform, new Vector3(1f, 1f, 0f));
+        boom.AddComponent<ParticleSystem>();
+        popup.boomAndTracking = boom.AddComponent<BoomAndTracking>();
+        popup.boomAndTracking.isTrackingToPlayer = true;
+        popup.boomAndTracking.useOffDelay = true;
+        npc._UIPopup = popup;
+        return popup;
+    }
+
+    // A fugitive soul: an NPC of the Runner kind whose body (a trigger on the ObjMon_Hit layer) a scythe hit
+    // finds; its last animation is its leaving.
+    public static NPC_Runner Runner(int runnerId, float x)
+    {
+        NPC_Base npc = Npc<NPC_Swag>("Runner" + runnerId, 8, x, "NPC_Runner");
+        npc.e_Npctype = NPC_Base.e_NPCType.Runner;
+        npc.gameObject.layer = LayerMask.NameToLayer("ObjMon_Hit");
+        npc.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+        NPC_Runner runner = npc.gameObject.AddComponent<NPC_Runner>();
+        runner._NPC = npc;
+        runner.i_RunnerID = runnerId;
+        runner.n_SoulIncreaseAmount = 1;
+        GameObject boom = Point("Boom", npc.transform, Vector3.zero);
+        boom.AddComponent<ParticleSystem>();
+        runner.boomAndTracking = boom.AddComponent<BoomAndTracking>();
+        runner.boomAndTracking.isTrackingToPlayer = true;
+        runner.boomAndTracking.useOffDelay = true;
+        return runner;
+    }
+
+    // The soul guide: an NPC whose choice 999 hands the fugitive souls over, paid by its reward table.
+    public static NPC_SoulGuide SoulGuide(float x, params CollectedSoulCount[] rewards)
+    {
+        NPC_Base npc = Npc<NPC_Clab>("SoulGuide", 4, x, "NPC_SoulGuide");
+        NPC_SoulGuide guide = npc.gameObject.AddComponent<NPC_SoulGuide>();
+        guide.npc = npc;
+        guide.soulcount = rewards;
+        npc.soulguide = guide;
+        return guide;
+    }
+
+    // The scythe skill's hit as its prefab holds it, struck at a point: it collects the runners it finds.
+    public static AttackHitBox ScytheHit(Vector3 at)
+    {
+        if (ObjectPooler_Player.current == null) Scenes.Make<ObjectPooler_Player>("ObjectPooler_Player", null).gameObject.SetActive(true);
+        GameObject go = Scenes.Inactive("ScytheSkill", null);
+        go.transform.position = at;
+        AttackHitBox hit = go.AddComponent<AttackHitBox>();
+        hit.b_isSKill = true;
+        hit.b_isCollectRunner = true;
+        hit.n_WeaponNo = (int)e_WeaponType.Sythe;
+        hit.f_LifeTime = 0.3f;
+        hit.Layer_AttackAble = LayerMask.GetMask("ObjMon_Hit");
+        hit.DamageArea = Point("DamageArea", go.transform, Vector3.zero).transform;
+        hit.DamageArea.localScale = new Vector3(2f, 2f, 1f);
+        hit._Animator = go.AddComponent<Animator>();
+        go.SetActive(true);
+        return hit;
     }
 
     // The blocker some NPCs carry: a box (Object layer) in its check area, or one the player carries, turns

@@ -198,4 +198,138 @@ public class NpcTests : GameTest
         Assert.True(friend.b_isOnDialog, "the friend takes the talk on");
         Assert.InRange(Player.transform.position.x, 8.4f, 8.8f);
     }
+    [Fact]
+    public void ARewardTagRaisesCoinsHPMPPotionsAndAbilitiesWithItsPopUpThatClosesAgain()
+    {
+        NewGame();
+        StandOnGround();
+        Singleton<OptionManager>.Instance.langType = LangType.Eng;
+        PlayerStatus status = Player._Status;
+        PlayerData data = Singleton<StaticDataManager>.Instance.playerstatusdata;
+        status.SetCurrentHP(30);
+        status.SetCurrentMP(10);
+        status.SetCurrentPotion(0);
+        int coins = data.n_CurrentCoin, points = data.n_CurrentSpecificPoint;
+        NPC_Base npc = Npcs.Npc<NPC_FortuneTeller>("FortuneTeller", 5, 1f, "NPC_FortuneTeller");
+        NPC_UIPopup popup = Npcs.Rewarder(npc, new NPC_StatusIncreaser.IncreaseData
+        {
+            b_CurrentCoin = true, n_Increase_CurrentCoin = 100, b_Max_CurrentHP = true, b_Max_CurrentMP = true, b_Max_CurrentPotion = true,
+            b_Increase_SpecificPoint = true, n_Increase_SpecificPoint = 1, b_Gain_Ability = true, n_GainAbility = new[] { 9 },
+        });
+        npc.gameObject.SetActive(true);
+
+        Press(KeyCode.UpArrow);
+        for (int i = 0; i < 180 && !npc.b_isOnDialog; i++) EngineLoop.Step();
+        EngineLoop.Step();
+        Assert.Equal(coins + 100, data.n_CurrentCoin);
+        Assert.Equal(data.n_MaxHP, data.n_CurrentHP);
+        Assert.Equal(data.n_MaxMP, data.n_CurrentMP);
+        Assert.Equal(data.Item_Importantdata[0].n_MaxItem, data.Item_Importantdata[0].n_CurrentItem);
+        Assert.Equal(points + 1, data.n_CurrentSpecificPoint);
+        Assert.True(data.b_AbilityEnabled[9].b_Enabled && Player._Mover.b_CanDash, "the dash is learnt");
+        Obj_SetActiver notice = Singleton<PopUpUICanvas>.Instance.GetSpecificpoint;
+        Assert.True(notice.obj[0].activeSelf);
+        Assert.Equal("You gained a skill point", notice.obj[0].GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+        Assert.True(Player.b_isPopUp);
+        Assert.True(popup.boomAndTracking.GetComponent<ParticleSystem>().isPlaying, "the boom flies to the player");
+
+        EngineLoop.Run(160);
+        Assert.False(notice.obj[0].activeSelf, "the skill point notice goes away by itself");
+        popup.PopDown();
+        EngineLoop.Step();
+        Assert.False(Player.b_isPopUp, "closing the pop-up gives the player back");
+        Assert.False(popup.IncreaserDisable[0].activeSelf);
+        Assert.True(npc.b_isOnDialog);
+        EngineLoop.Run(60);
+        Assert.Equal("Use it well.", Shown(npc, 0));
+    }
+    [Fact]
+    public void AScytheHitCollectsARunnerAndTheSoulGuidePaysForTheSoulsHandedOver()
+    {
+        NewGame();
+        StandOnGround();
+        Singleton<OptionManager>.Instance.langType = LangType.Eng;
+        UserData_WorldMap map = Singleton<UserData_WorldMap>.Instance;
+        PlayerData data = Singleton<StaticDataManager>.Instance.playerstatusdata;
+        NPC_Runner runner = Npcs.Runner(7, 12f);
+        runner.gameObject.SetActive(true);
+        NPC_SoulGuide guide = Npcs.SoulGuide(-3f, new CollectedSoulCount { n_SoulRange = 1, n_ChangeToPageNo_Reward = 1, n_ChangeToPageNo_Positive = 2, n_ChangeToPageNo_Negative = 3, n_CoinAmount = 150, n_SpecificAmount = 2 });
+        guide.gameObject.SetActive(true);
+        EngineLoop.Step();
+
+        Npcs.ScytheHit(runner.transform.position);
+        EngineLoop.Run(2);
+        Obj_SetActiver caught = Singleton<PopUpUICanvas>.Instance.GetFugitiveSoul;
+        Assert.True(caught.obj[0].activeSelf);
+        Assert.Equal("You caught a fugitive soul", caught.obj[0].GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+        Assert.True(runner.boomAndTracking.GetComponent<ParticleSystem>().isPlaying);
+        EngineLoop.Run(100);
+        Assert.False(runner.gameObject.activeSelf, "the runner is gone");
+        Assert.Equal(new[] { 7 }, map.GetRunnerFugitive());
+        map.InitFugitive();
+        Singleton<StaticDataManager>.Instance.Load_SaveFugitive();
+        Assert.Equal(new[] { 7 }, map.GetRunnerFugitive());
+
+        int coins = data.n_CurrentCoin, points = data.n_CurrentSpecificPoint;
+        Press(KeyCode.LeftArrow, 40);
+        Press(KeyCode.UpArrow);
+        for (int i = 0; i < 240 && !guide.npc.b_isSelectOn; i++) EngineLoop.Step();
+        EngineLoop.Run(60);
+        Press(KeyCode.Z);
+        Assert.Equal(1, guide.npc.n_CurrentPage);
+        Assert.Equal(new[] { 7 }, map.GetRunnerReceive());
+        Assert.Empty(map.GetRunnerFugitive());
+        EngineLoop.Run(60);
+        Assert.Equal("Thank you. This is for you.", Shown(guide.npc, 0));
+        Press(KeyCode.Z);
+        Assert.Equal(coins + 150, data.n_CurrentCoin);
+        Assert.Equal(points + 2, data.n_CurrentSpecificPoint);
+        TutorialCanvasScript window = Singleton<PopUpUICanvas>.Instance.GetSoulGuideReward;
+        Assert.True(window.obj_Canvas.activeSelf);
+        Assert.Equal("150", Singleton<PopUpUICanvas>.Instance.soulguidereward.txt_CoinAmount.text);
+        Assert.Equal("Skill points", Singleton<PopUpUICanvas>.Instance.soulguidereward.txt_SpecificName.text);
+        Assert.True(Player.b_isPopUp);
+        EngineLoop.Step();
+        Press(KeyCode.Z);
+        Assert.False(window.obj_Canvas.activeSelf);
+        Assert.False(Player.b_isPopUp, "closing the reward window gives the player back");
+    }
+    [Fact]
+    public void TheSoulGuidesTableRewardsEachLevelWhenTheSoulsReachItsRange()
+    {
+        NewGame();
+        UserData_WorldMap map = Singleton<UserData_WorldMap>.Instance;
+        NPC_SoulGuide guide = Npcs.SoulGuide(-3f,
+            new CollectedSoulCount { n_SoulRange = 2, n_ChangeToPageNo_Reward = 1, n_ChangeToPageNo_Positive = 2, n_ChangeToPageNo_Negative = 3 },
+            new CollectedSoulCount { n_SoulRange = 4, n_ChangeToPageNo_Reward = 11, n_ChangeToPageNo_Positive = 12, n_ChangeToPageNo_Negative = 13 });
+        guide.gameObject.SetActive(true);
+
+        Assert.Equal(3, guide.CheckCollectedSoul());
+        int[] expected = { 2, 1, 12, 11 };
+        for (int soul = 0; soul < expected.Length; soul++)
+        {
+            map.AddRunnerFugitive(soul);
+            guide.npc.b_SoulguideRewardRequested = false;
+            Assert.Equal(expected[soul], guide.CheckCollectedSoul());
+            Assert.Equal(expected[soul] % 10 == 1, guide.npc.b_SoulguideRewardRequested);
+            Assert.Equal(soul + 1, map.GetRunnerReceive().Length);
+        }
+        Assert.Equal(1, guide.n_CurrentRewardLV);
+    }
+
+    [Fact]
+    public void ARunnerStaysWhenTheThuribleIsFull()
+    {
+        NewGame();
+        UserData_WorldMap map = Singleton<UserData_WorldMap>.Instance;
+        for (int i = 0; i < Singleton<StaticDataManager>.Instance.playerstatusdata.n_MaxFugitve; i++) map.AddRunnerFugitive(100 + i);
+        NPC_Runner runner = Npcs.Runner(7, 12f);
+        runner.gameObject.SetActive(true);
+        EngineLoop.Step();
+        Npcs.ScytheHit(runner.transform.position);
+        EngineLoop.Run(100);
+        Assert.True(Singleton<PopUpUICanvas>.Instance.GetThurible_Full.obj[0].activeSelf);
+        Assert.True(runner.gameObject.activeSelf);
+        Assert.DoesNotContain(7, map.GetRunnerFugitive());
+    }
 }

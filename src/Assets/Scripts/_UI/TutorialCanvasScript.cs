@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 튜토리얼/보상 팝업 창: 켜져 있는 동안 확인이나 취소 키로 닫는다.
+// 튜토리얼/보상 팝업 창: 끝날 때 부를 함수와 함께 켜졌으면 확인이나 취소 키로 닫는다 (아니면 켠 쪽이 닫는다).
 public class TutorialCanvasScript : MonoBehaviour
 {
     public delegate void CanvasEndFunction();
@@ -40,7 +40,7 @@ public class TutorialCanvasScript : MonoBehaviour
     void Update()
     {
         // 연 프레임의 키 입력으로 바로 닫히지 않게
-        if (b_isOn && Time.frameCount > n_OpenFrame && (KeyMappingManager.InputPositive_Down() || KeyMappingManager.InputCancel_Down()))
+        if (b_isOn && canvasEndFunc != null && Time.frameCount > n_OpenFrame && (KeyMappingManager.InputPositive_Down() || KeyMappingManager.InputCancel_Down()))
         {
             OffCanvas();
         }

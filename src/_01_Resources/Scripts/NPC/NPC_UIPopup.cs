@@ -40,6 +40,7 @@ public class NPC_UIPopup : MonoBehaviour
         if (Objs.Length > 0)
         {
             Singleton<PlayerBase>.Instance.b_isPopUp = true;
+            b_isPopUp = true;
         }
         if(isTutoPOP)
             tuto.OnCanvasToNPC(PopDownTuto);
