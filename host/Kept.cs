@@ -27,7 +27,7 @@ public static class Kept
         };
         Scenes.Make<ScreenResolutionManager>("ScreenResolutionManager", t);
         Scenes.Make<ItemSellerData>("ItemSellerData", t);
-        Scenes.Make<MapSellerManager>("MapSellerManager", t);
+        Npcs.Serialized(Scenes.Make<MapSellerManager>("MapSellerManager", t), "MapPrice", new[] { 300, 400, 500, 600, 700, 800, 900, 1000, 1100, 1200 });
         Scenes.Make<UserData_WorldMap>("UserData_WorldMap", t);
         Scenes.Make<QuestLineManager>("QuestLineManager", t);
         Scenes.Make<TutorialManager>("TutorialManager", t);

@@ -246,6 +246,59 @@ public static class Npcs
         return popup;
     }
 
+    // The shop panel of a scene (UI_Shop): the item list (a back button and a row per item, each opening the
+    // buy question), the buy question (Yes buys, No goes back), the explanation, the coins; its items are the
+    // potion, HP and MP upgrades and the first chapter's map.
+    public static UI_Shop Shop()
+    {
+        GameObject root = Scenes.Inactive("ShopCanvas", null);
+        root.AddComponent<Canvas>();
+        UI_Shop shop = Menus.UI<UI_Shop>("UI_Shop", root.transform);
+        Transform t = shop.ShopPanel.transform;
+        shop.BuyPanel.transform.SetParent(t, false);
+        shop.btn_Back = Menus.Button("Back", t, shop.OffShopPanel);
+        shop.shopitem = new[] { Item("PotionUp", UI_Shop.ShopItemType.BasicShop, 0, t), Item("HPMaxUp", UI_Shop.ShopItemType.BasicShop, 1, t),
+            Item("MPMaxUp", UI_Shop.ShopItemType.BasicShop, 2, t), Item("Map", UI_Shop.ShopItemType.Map, 0, t) };
+        shop.tmpitems = new GameObject[shop.shopitem.Length];
+        shop.background = new GameObject[shop.shopitem.Length];
+        GameObject[][] rows = new GameObject[shop.shopitem.Length + 1][];
+        rows[0] = new[] { shop.btn_Back };
+        for (int i = 0; i < shop.shopitem.Length; i++)
+        {
+            shop.tmpitems[i] = Menus.Button("Item" + i, t, shop.OnShopBuySel);
+            shop.background[i] = Menus.UI("Background" + i, t);
+            rows[i + 1] = new[] { shop.tmpitems[i] };
+        }
+        shop.sel_Items = Menus.Selecter("ItemSelecter", t, rows);
+        shop.sel_Items.ui_shop = shop;
+        Transform buy = shop.BuyPanel.transform;
+        shop.sel_Buy = Menus.Selecter("BuySelecter", buy, new[] { Menus.Button("Yes", buy, shop.GetItem), Menus.Button("No", buy, shop.OffShopBuySel) });
+        shop.spr_PotionUp = Scenes.Blanks("PotionUp", 4);
+        shop.spr_HPMaxUp = Scenes.Blanks("HPMaxUp", 4);
+        shop.spr_MPMaxUp = Scenes.Blanks("MPMaxUp", 4);
+        shop.spr_Map = Scenes.Blanks("Map", 1);
+        shop.spr_Explain_PotionUp = Scenes.Blanks("ExplainPotionUp", 4);
+        shop.spr_Explain_HPMaxUp = Scenes.Blanks("ExplainHPMaxUp", 4);
+        shop.spr_Explain_MPMaxUp = Scenes.Blanks("ExplainMPMaxUp", 4);
+        shop.spr_Explain_Map = Scenes.Blanks("ExplainMap", 1);
+        shop.spr_ExplainDefault = Scenes.Blank("ExplainDefault");
+        shop.spr_SoldOut = Scenes.Blank("SoldOut");
+        shop.str_ExplainDefaultName = new[] { "상점", "Shop", "ショップ", "商店" };
+        shop.ShopPanel.SetActive(false);
+        root.SetActive(true);
+        return shop;
+    }
+
+    static UI_Shop.ShopItems Item(string name, UI_Shop.ShopItemType type, int itemNo, Transform parent)
+    {
+        return new UI_Shop.ShopItems
+        {
+            str_NameforInspector = name, itemtype = type, n_ItemNo = itemNo,
+            img_Shop = Menus.UI<Image>(name + "Image", parent), img_Coin = Menus.UI<Image>(name + "Coin", parent),
+            txt_Price = Menus.UI<TextMeshProUGUI>(name + "Price", parent),
+        };
+    }
+
     // A fugitive soul: an NPC of the Runner kind whose body (a trigger on the ObjMon_Hit layer) a scythe hit
     // finds; its last animation is its leaving.
     public static NPC_Runner Runner(int runnerId, float x)
@@ -315,6 +368,12 @@ public static class Npcs
     static NPC_Effector.AnimData Anim(string name)
     {
         return new NPC_Effector.AnimData { str_AnimName = name };
+    }
+
+    // An inspector value of a private [SerializeField] field.
+    public static void Serialized(object target, string field, object value)
+    {
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
     }
 
     public static GameObject Point(string name, Transform parent, Vector3 local)

@@ -142,10 +142,12 @@ namespace UnityEngine
             return list;
         }
 
+        // As Unity's behaviour lists: one enabled while the message goes round gets it from the next pass on.
         static void Broadcast(string message)
         {
-            foreach (MonoBehaviour mb in LiveBehaviours())
-                if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Message(mb, message);
+            List<MonoBehaviour> enabled = LiveBehaviours().FindAll(mb => mb.started && mb.isActiveAndEnabled);
+            foreach (MonoBehaviour mb in enabled)
+                if (!mb.destroyed && mb.isActiveAndEnabled) Message(mb, message);
         }
 
         /// <summary>Sends a Unity message (the most-derived method of that name) to every live behaviour of the scene.</summary>
