@@ -196,7 +196,7 @@ public static class Npcs
         GameObject finder = Point("PlayerFinder", go.transform, Vector3.zero);
         finder.layer = LayerMask.NameToLayer("PlayerFinder");
         BoxCollider2D area = finder.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(6f, 1f);
+        area.size = new Vector2(6f, 3f);
         area.isTrigger = true;
         finder.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         npc.playerchecker = finder.AddComponent<NPC_PlayerChecker>();
@@ -299,6 +299,23 @@ public static class Npcs
         };
     }
 
+    // A progress trigger on the ground at x: when the player steps in, it sets the story or an NPC's progress.
+    public static ProgressChanger ProgressTrigger(float x, ProgressChanger.e_Type type, int npcId, int toChange)
+    {
+        GameObject go = Scenes.Inactive("ProgressChanger", null);
+        go.layer = LayerMask.NameToLayer("PlayerFinder");
+        go.transform.position = new Vector3(x, 0f, 0f);
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        go.AddComponent<PlayerFinder>();
+        ProgressChanger changer = go.AddComponent<ProgressChanger>();
+        changer.ProgressType = type;
+        changer.n_NPCID = npcId;
+        changer.n_ToChange = toChange;
+        changer.b_NpcisInThisScene = true;
+        go.SetActive(true);
+        return changer;
+    }
+
     // A fugitive soul: an NPC of the Runner kind whose body (a trigger on the ObjMon_Hit layer) a scythe hit
     // finds; its last animation is its leaving.
     public static NPC_Runner Runner(int runnerId, float x)
@@ -358,7 +375,7 @@ public static class Npcs
         GameObject area = Point("ObjChecker", npc.transform, Vector3.zero);
         area.layer = LayerMask.NameToLayer("PlayerFinder");
         BoxCollider2D box = area.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(6f, 1f);
+        box.size = new Vector2(6f, 3f);
         box.isTrigger = true;
         area.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         area.AddComponent<NPC_ObjChecker>().findblocker = blocker;

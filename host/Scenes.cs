@@ -23,9 +23,19 @@ public static class Scenes
         shared.Clear();
         SceneManager.sceneLoaded -= OnSceneLoaded;
         SceneManager.sceneLoaded += OnSceneLoaded;
+        LayerCollisions();
         BuildFadeCanvas();
         SceneManager.LoadScene(Logo);
         SceneManager.LoadPending();
+    }
+
+    // The project's layer collision matrix (Physics 2D settings), the rows the builders use: a player finder
+    // meets the player's hit box and the boxes and monsters in its way, nothing else.
+    static void LayerCollisions()
+    {
+        int finder = LayerMask.NameToLayer("PlayerFinder");
+        int meets = LayerMask.GetMask("Player_Hit", "Object", "ObjMon_Hit");
+        for (int layer = 0; layer < 32; layer++) Physics2D.IgnoreLayerCollision(finder, layer, (meets & (1 << layer)) == 0);
     }
 
     static void OnSceneLoaded(Scene scene, LoadSceneMode mode)

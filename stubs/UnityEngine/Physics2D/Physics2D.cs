@@ -75,6 +75,18 @@ namespace UnityEngine
 
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
+        // The layer collision matrix of the Physics 2D settings: colliders on two layers set to ignore each
+        // other make no contact (no trigger or collision messages between them).
+        static readonly bool[,] ignoredLayers = new bool[32, 32];
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            ignoredLayers[layer1, layer2] = ignore;
+            ignoredLayers[layer2, layer1] = ignore;
+        }
+
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignoredLayers[layer1, layer2]; }
+
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             RaycastHit2D best = new RaycastHit2D();
@@ -246,6 +258,7 @@ namespace UnityEngine
                 {
                     if (bodies[i] == bodies[j] && bodies[i] != null) continue;
                     if (!Moving(bodies[i]) && !Moving(bodies[j])) continue;
+                    if (ignoredLayers[all[i].gameObject.layer, all[j].gameObject.layer]) continue;
                     if (!boxes[i].Touches(boxes[j], Slack)) continue;
                     Contact c = new Contact();
                     c.a = all[i]; c.b = all[j];
