@@ -20,22 +20,24 @@ public static class Scenes
     {
         EngineLoop.Reset();
         GameStatics.Restore();
+        Layers.Apply();
         shared.Clear();
+        SetLayerCollisions();
         SceneManager.sceneLoaded -= OnSceneLoaded;
         SceneManager.sceneLoaded += OnSceneLoaded;
-        LayerCollisions();
         BuildFadeCanvas();
         SceneManager.LoadScene(Logo);
         SceneManager.LoadPending();
     }
 
-    // The project's layer collision matrix (Physics 2D settings), the rows the builders use: a player finder
-    // meets the player's hit box and the boxes and monsters in its way, nothing else.
-    static void LayerCollisions()
+    // The project's layer collision matrix: the PlayerFinder layer (areas that watch for the player) meets only
+    // the player's hit box, and the boxes and monsters in an NPC's way.
+    static void SetLayerCollisions()
     {
         int finder = LayerMask.NameToLayer("PlayerFinder");
         int meets = LayerMask.GetMask("Player_Hit", "Object", "ObjMon_Hit");
-        for (int layer = 0; layer < 32; layer++) Physics2D.IgnoreLayerCollision(finder, layer, (meets & (1 << layer)) == 0);
+        for (int layer = 0; layer < 32; layer++)
+            Physics2D.IgnoreLayerCollision(finder, layer, (meets & (1 << layer)) == 0);
     }
 
     static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
