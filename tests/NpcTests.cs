@@ -4,13 +4,6 @@ using Xunit;
 // Talking with NPCs: the talk spot, the typed pages, choices, tags, rewards.
 public class NpcTests : GameTest
 {
-    // TEMP: the player's sensors where the prefab has them, until the player build places them.
-    static void StandOnGround()
-    {
-        typeof(PlayerMover).GetMethod("SetPlayerCol", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Player._Mover, new object[] { 0 });
-        EngineLoop.Run(5);
-    }
-
     static NPC_Base Villager(float x)
     {
         NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, x, "NPC_Villager");
@@ -25,7 +18,6 @@ public class NpcTests : GameTest
     public void UpBesideAnNpcWalksToItsTalkSpotTypesItsNamedPagesAndGivesInputBack()
     {
         NewGame();
-        StandOnGround();
         Singleton<OptionManager>.Instance.langType = LangType.Eng;
         NPC_Base npc = Villager(1f);
 
@@ -59,7 +51,6 @@ public class NpcTests : GameTest
     public void AForcedTalkStartsByItselfAndWalksThePlayerBackAfterwards()
     {
         NewGame();
-        StandOnGround();
         NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 8f, "NPC_Villager");
         npc.progressdata[0].b_isForceDialog = true;
         NPC_ForceDialog force = npc.gameObject.AddComponent<NPC_ForceDialog>();
@@ -86,7 +77,6 @@ public class NpcTests : GameTest
     public void ABoxInFrontOfAnNpcBlocksTalkingUntilItIsGone()
     {
         NewGame();
-        StandOnGround();
         NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 8f, "NPC_Villager");
         Npcs.Blocker(npc);
         npc.gameObject.SetActive(true);
@@ -133,7 +123,6 @@ public class NpcTests : GameTest
     public void APageWithChoicesOpensTheSelectBoxAndGoesToThePageTheChoiceNames()
     {
         NewGame();
-        StandOnGround();
         Singleton<OptionManager>.Instance.langType = LangType.Eng;
         NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 1f, "NPC_Villager");
         npc.progressdata[0].n_SavedPage = 1;
@@ -163,7 +152,6 @@ public class NpcTests : GameTest
     public void TagsInTheTextMoveTheCameraChangeTheMusicAnimateSetTheQuestAndHandTheTalkOn()
     {
         NewGame();
-        StandOnGround();
         Singleton<OptionManager>.Instance.langType = LangType.Eng;
         NPC_Base friend = Npcs.Npc<NPC_Base>("Friend", 2, 10f, "NPC_Villager");
         NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 8f, "NPC_Villager");
@@ -202,7 +190,6 @@ public class NpcTests : GameTest
     public void ARewardTagRaisesCoinsHPMPPotionsAndAbilitiesWithItsPopUpThatClosesAgain()
     {
         NewGame();
-        StandOnGround();
         Singleton<OptionManager>.Instance.langType = LangType.Eng;
         PlayerStatus status = Player._Status;
         PlayerData data = Singleton<StaticDataManager>.Instance.playerstatusdata;
@@ -247,7 +234,6 @@ public class NpcTests : GameTest
     public void AScytheHitCollectsARunnerAndTheSoulGuidePaysForTheSoulsHandedOver()
     {
         NewGame();
-        StandOnGround();
         Singleton<OptionManager>.Instance.langType = LangType.Eng;
         UserData_WorldMap map = Singleton<UserData_WorldMap>.Instance;
         PlayerData data = Singleton<StaticDataManager>.Instance.playerstatusdata;

@@ -11,8 +11,6 @@ public class ShopTests : GameTest
     void OpenShop(int coins)
     {
         NewGame();
-        typeof(PlayerMover).GetMethod("SetPlayerCol", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Player._Mover, new object[] { 0 }); // TEMP
-        EngineLoop.Run(5);
         Singleton<OptionManager>.Instance.langType = LangType.Eng;
         data = Singleton<StaticDataManager>.Instance.playerstatusdata;
         Player._Status.SetCurrentCoin(coins);

@@ -4,17 +4,10 @@ using Xunit;
 // Story progress, the NPCs that follow it, and cutscenes.
 public class StoryTests : GameTest
 {
-    static void StandOnGround()
-    {
-        typeof(PlayerMover).GetMethod("SetPlayerCol", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Player._Mover, new object[] { 0 }); // TEMP
-        EngineLoop.Run(5);
-    }
-
     [Fact]
     public void AProgressTriggerChangesAnNpcsProgressAndPageAndSavesIt()
     {
         NewGame();
-        StandOnGround();
         NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 12f, "NPC_Villager");
         npc.progressdata = new[] { npc.progressdata[0], npc.progressdata[0] };
         npc.progressdata[1].n_MyProgress = 1;
