@@ -1,3 +1,4 @@
+using Com.LuisPedroFonseca.ProCamera2D;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -314,6 +315,58 @@ public static class Npcs
         changer.b_NpcisInThisScene = true;
         go.SetActive(true);
         return changer;
+    }
+
+    // The cutscene scene: a stage whose StartPosSetter plays the cutscene clip when the story is at 0
+    // (CinematicEvent on its object, with the skip notice and BGMChangeBlocker), and the LoadNextScene that
+    // goes on to the next stage; a villager takes part in it.
+    public const string CutsceneScene = "Ch1_Event";
+    public const string CutsceneClip = "Ch1_Event_Cinematic";
+
+    public static CinematicEvent Cutscene(string next)
+    {
+        StartPosSetter setter = Object.FindObjectOfType<StartPosSetter>();
+        GameObject go = setter.gameObject;
+        setter.anim = go.AddComponent<Animator>();
+        setter.str_AnimName = CutsceneClip;
+        setter.e_EventType = CinematicEventType.byMainProgress;
+        setter.e_InEquality = e_InEquality.Same;
+        setter.n_ProgressChecker = 0;
+        go.AddComponent<BGMChangeBlocker>();
+        CinematicEvent cinematic = go.AddComponent<CinematicEvent>();
+        cinematic.b_IsOnlyEvent = true;
+        cinematic.SkipNotice = Notice("SkipNotice", go.transform).obj[0];
+        cinematic.skipactiver = cinematic.SkipNotice.transform.parent.GetComponent<Obj_SetActiver>();
+        cinematic.bgmdata = new[] { new BGM_Manager.BGMData { str_FmodBGM_Loc = "event:/BGM/Cinematic", b_UseBGMBlock = true } };
+        cinematic.shakepreset = new ShakePreset[0];
+        cinematic.sfx_ForAnim = new SFX_Manager.SFXData[0];
+        cinematic.CamPos = new[] { Point("CamPos0", go.transform, new Vector3(6f, 1f, 0f)) };
+        NPC_Base npc = Npc<NPC_Base>("Villager", 2, 5f, "NPC_Villager");
+        npc.b_isOnlyEvent = true;
+        npc.gameObject.SetActive(true);
+        cinematic.npc = new[] { npc };
+        GameObject loader = Scenes.Inactive("LoadNextScene", null);
+        loader.AddComponent<LoadNextScene>().str_SceneToGo = next;
+        loader.SetActive(true);
+        return cinematic;
+    }
+
+    // A scene exit at x (SceneMover) with the cutscene that plays on the way out (Cinematic_SceneOut): NPC
+    // progress for its length, saved at its end.
+    public static Cinematic_SceneOut SceneOut(float x, string next, int npcId, int during, int after)
+    {
+        GameObject go = Scenes.Inactive("SceneOut", null);
+        go.layer = LayerMask.NameToLayer("PlayerFinder");
+        go.transform.position = new Vector3(x, 0f, 0f);
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        SceneMover mover = go.AddComponent<SceneMover>();
+        mover.str_NextSceneName = next;
+        Cinematic_SceneOut sceneOut = go.AddComponent<Cinematic_SceneOut>();
+        sceneOut.n_NPCID = new[] { npcId };
+        sceneOut.n_ProgressStart = new[] { during };
+        sceneOut.n_ProgressEnd = new[] { after };
+        go.SetActive(true);
+        return sceneOut;
     }
 
     // A fugitive soul: an NPC of the Runner kind whose body (a trigger on the ObjMon_Hit layer) a scythe hit

@@ -46,7 +46,11 @@ public static class Scenes
         if (scene.name == Logo) BuildLogo();
         else if (scene.name == MainMenu) Title.Build();
         else if (scene.name == SceneLoader.str_EmptyScene) { }
-        else Stage.Build(scene.name);
+        else
+        {
+            Stage.Build(scene.name);
+            if (scene.name == Npcs.CutsceneScene) Npcs.Cutscene("Ch1_2");
+        }
     }
 
     static void BuildFadeCanvas()

@@ -26,4 +26,81 @@ public class StoryTests : GameTest
         Singleton<StaticDataManager>.Instance.Load_NPCProgress_ALL();
         Assert.Equal(1, progress.NpcProgress[2].n_NPCProgress);
     }
+    [Fact]
+    public void ASceneOutCutsceneHoldsNpcProgressForItsLengthThenSavesItAndLeaves()
+    {
+        NewGame();
+        Manager_NPCProgress progress = Singleton<Manager_NPCProgress>.Instance;
+        Cinematic_SceneOut sceneOut = Npcs.SceneOut(6f, "Ch1_2", 2, 1, 2);
+        sceneOut.setNPCProgress_Start();
+        Assert.Equal(1, progress.NpcProgress[2].n_NPCProgress);
+        Assert.False(Player.b_isPlaying);
+        Player.transform.position = sceneOut.transform.position;
+        EngineLoop.Run(60);
+        Assert.Equal(Scenes.FirstStage, ActiveScene);
+
+        sceneOut.setNPCProgress_End();
+        for (int i = 0; i < 240 && ActiveScene != "Ch1_2"; i++) EngineLoop.Step();
+        Assert.Equal("Ch1_2", ActiveScene);
+        progress.InitNPCData();
+        Singleton<StaticDataManager>.Instance.Load_NPCProgress_ALL();
+        Assert.Equal(2, progress.NpcProgress[2].n_NPCProgress);
+    }
+
+    // From the first stage into the cutscene scene, until its clip plays.
+    static CinematicEvent EnterCutscene()
+    {
+        NewGame();
+        Singleton<OptionManager>.Instance.langType = LangType.Eng;
+        SceneLoader.loadScene(Npcs.CutsceneScene);
+        CinematicEvent cinematic = null;
+        for (int i = 0; i < 120 && (cinematic == null || !cinematic.b_isPlaying); i++)
+        {
+            EngineLoop.Step();
+            cinematic = Object.FindObjectOfType<CinematicEvent>();
+        }
+        return cinematic;
+    }
+
+    [Fact]
+    public void ACutscenePlaysWithThePlayerBlockedAndGoesOnToTheNextScene()
+    {
+        CinematicEvent cinematic = EnterCutscene();
+        Assert.True(cinematic.b_isPlaying, "the story being at 0, the scene starts with its cutscene");
+        Assert.True(cinematic.anim.GetCurrentAnimatorStateInfo(0).IsName(Npcs.CutsceneClip));
+
+        cinematic.BlockPlayer();
+        cinematic.ChangeBGM(0);
+        cinematic.SetCamTarget(0);
+        cinematic.StartTalk(0);
+        EngineLoop.Run(60);
+        Assert.False(Player.b_isPlaying || Player.b_CanGetInput, "the player is held");
+        Press(KeyCode.RightArrow, 20);
+        Assert.Equal("event:/BGM/Cinematic", Singleton<BGM_Manager>.Instance.str_CurrentBGM);
+        Assert.True(Singleton<BGM_Manager>.Instance.b_BGMBlocked);
+        Assert.Equal("Hello, traveller.", cinematic.npc[0].txtscaler._Effector[0].TxtMeshPro.text);
+        cinematic.NextTalk(0);
+        cinematic.ChangeMainProgress(1);
+        cinematic.EndDialog(0);
+        cinematic.UnblockPlayer();
+        cinematic.FadeOutStart();
+        for (int i = 0; i < 240 && ActiveScene != "Ch1_2"; i++) EngineLoop.Step();
+        Assert.Equal("Ch1_2", ActiveScene);
+        Assert.Equal(1, Singleton<StaticDataManager>.Instance.n_Progress);
+    }
+
+    [Fact]
+    public void ACutsceneIsSkippedWithAKeyThenCancel()
+    {
+        CinematicEvent cinematic = EnterCutscene();
+        cinematic.BlockPlayer();
+        for (int i = 0; i < 180 && !Singleton<FadeCanvas>.Instance.CheckIsNonAction(); i++) EngineLoop.Step();
+        Press(KeyCode.Z);
+        EngineLoop.Step();
+        Assert.True(cinematic.SkipNotice.activeSelf, "a key shows how to skip");
+        EngineLoop.Run(10);
+        Press(KeyCode.Escape);
+        for (int i = 0; i < 240 && ActiveScene != "Ch1_2"; i++) EngineLoop.Step();
+        Assert.Equal("Ch1_2", ActiveScene);
+    }
 }
