@@ -369,6 +369,37 @@ public static class Npcs
         return sceneOut;
     }
 
+    // The demo ending scene: DemoEndingEvent and the ending screen (UI_DemoEnding) with its title, thanks and
+    // entries (store, home page, Twitter, feedback, back to the title).
+    public const string DemoEndingScene = "Ending_1";
+
+    public static UI_DemoEnding DemoEnding()
+    {
+        GameObject root = Scenes.Inactive("DemoEnding", null);
+        root.AddComponent<DemoEndingEvent>();
+        root.AddComponent<Canvas>();
+        UI_DemoEnding ending = Menus.UI<UI_DemoEnding>("UI_DemoEnding", root.transform);
+        ending.rect_Title = ending.Img_Title.rectTransform;
+        ending.spr_Title = Scenes.Blanks("DemoTitle", 4);
+        ending.btnDemo = new UI_BtnImageChanger[5];
+        for (int i = 0; i < ending.btnDemo.Length; i++)
+        {
+            UI_BtnImageChanger button = Menus.UI<UI_BtnImageChanger>("Entry" + i, ending.transform);
+            button.ImgToChange = new[] { button.gameObject.AddComponent<Image>() };
+            button.SprNull = new[] { Scenes.Blank("EntryNull") };
+            button.SprPositive = new[] { Scenes.Blank("EntryOn") };
+            button.SprNegative = new[] { Scenes.Blank("EntryOff") };
+            button.SprNeedRoot = new[] { Scenes.Blank("EntryNeedRoot") };
+            ending.btnDemo[i] = button;
+        }
+        ending.SteamLink = ending.SteamLink_Eng = "https://store.steampowered.com/";
+        ending.HomePamgeLink = ending.HomePamgeLink_Eng = "https://example.com/";
+        ending.TwitterLink = ending.TwitterLink_Eng = "https://twitter.com/";
+        ending.FeedBackLink = ending.FeedBackLink_Eng = "https://example.com/feedback";
+        root.SetActive(true);
+        return ending;
+    }
+
     // A fugitive soul: an NPC of the Runner kind whose body (a trigger on the ObjMon_Hit layer) a scythe hit
     // finds; its last animation is its leaving.
     public static NPC_Runner Runner(int runnerId, float x)

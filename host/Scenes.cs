@@ -46,6 +46,7 @@ public static class Scenes
         if (scene.name == Logo) BuildLogo();
         else if (scene.name == MainMenu) Title.Build();
         else if (scene.name == SceneLoader.str_EmptyScene) { }
+        else if (scene.name == Npcs.DemoEndingScene) Npcs.DemoEnding();
         else
         {
             Stage.Build(scene.name);
