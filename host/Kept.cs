@@ -291,6 +291,8 @@ public static class Kept
             "WallSuperDash", "WaterLand", "WaterJump");
         effector.Effdata_Special = Effects(go.transform, "Pray", "PrayLoop", "Damaged", "Dead", "Change");
         effector.str_SFX_Status = new SFX_Manager.SFXData[4];
+        string[] statusSounds = { "Coin", "Potion", "Status", "Tribute" };
+        for (int i = 0; i < statusSounds.Length; i++) effector.str_SFX_Status[i].str_FmodSFX_Loc = "event:/SFX/Player/" + statusSounds[i];
         effector.str_SFX_HighLanding = new SFX_Manager.SFXData[4];
         effector.SFX_FootStepAudioLoc = new string[4];
         effector.SFX_WaterMoveAudioLoc = new string[4];

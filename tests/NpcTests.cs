@@ -204,10 +204,12 @@ public class NpcTests : GameTest
             b_Increase_SpecificPoint = true, n_Increase_SpecificPoint = 1, b_Gain_Ability = true, n_GainAbility = new[] { 9 },
         });
         npc.gameObject.SetActive(true);
+        int sounds = FMODUnity.RuntimeManager.PlayedOneShots.Count;
 
         Press(KeyCode.UpArrow);
         for (int i = 0; i < 180 && !npc.b_isOnDialog; i++) EngineLoop.Step();
         EngineLoop.Step();
+        Assert.Contains("event:/SFX/Player/Tribute", FMODUnity.RuntimeManager.PlayedOneShots.GetRange(sounds, FMODUnity.RuntimeManager.PlayedOneShots.Count - sounds));
         Assert.Equal(coins + 100, data.n_CurrentCoin);
         Assert.Equal(data.n_MaxHP, data.n_CurrentHP);
         Assert.Equal(data.n_MaxMP, data.n_CurrentMP);
@@ -317,5 +319,36 @@ public class NpcTests : GameTest
         Assert.True(Singleton<PopUpUICanvas>.Instance.GetThurible_Full.obj[0].activeSelf);
         Assert.True(runner.gameObject.activeSelf);
         Assert.DoesNotContain(7, map.GetRunnerFugitive());
+    }
+    [Fact]
+    public void AnNpcsAnimationSavesThroughTheScenesAutoSaverAfterItsDelay()
+    {
+        NewGame();
+        StagePieces.FormChangeZone("AutoSaver", 60f, 2f, Player._Mover.playertype, true);
+        NPC_Base npc = Villager(8f);
+        Player._Status.SetCurrentHP(30);
+        npc.SavebyNPCAnimDelay(0.5f);
+        EngineLoop.Run(20);
+        Assert.Equal(30, Singleton<StaticDataManager>.Instance.playerstatusdata.n_CurrentHP);
+        EngineLoop.Run(20);
+        Assert.Equal(Singleton<StaticDataManager>.Instance.playerstatusdata.n_MaxHP, Singleton<StaticDataManager>.Instance.playerstatusdata.n_CurrentHP);
+        Singleton<StaticDataManager>.Instance.n_StartPos = 0;
+        Singleton<StaticDataManager>.Instance.Load_SaveBase();
+        Assert.Equal(2, Singleton<StaticDataManager>.Instance.n_StartPos);
+    }
+
+    [Fact]
+    public void TheEndingTagFadesOutAndGoesToTheEnding()
+    {
+        NewGame();
+        NPC_Base elder = Npcs.Npc<NPC_Base>("Elder", 10, 1f, "NPC_Elder");
+        elder.progressdata[0].n_SavedPage = 1;
+        elder.gameObject.SetActive(true);
+        Press(KeyCode.UpArrow);
+        for (int i = 0; i < 180 && !elder.b_isOnDialog; i++) EngineLoop.Step();
+        EngineLoop.Run(60);
+        Assert.Equal(Color.black, Singleton<FadeCanvas>.Instance.FadeImage.color);
+        for (int i = 0; i < 120 && ActiveScene != "Ending"; i++) EngineLoop.Step();
+        Assert.Equal("Ending", ActiveScene);
     }
 }

@@ -1426,7 +1426,7 @@ public e_NPCType e_Npctype;
     //NPC애니에서 실행하는 NPC_Effector 스크립트 영역
     public void SavebyNPCAnimDelay(float f_Time)
     {
-        Invoke("npcanimsave", f_Time);
+        Invoke("SaveByNPC", f_Time);
     }
 
     public void SaveByNPC()

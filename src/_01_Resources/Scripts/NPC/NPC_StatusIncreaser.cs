@@ -147,7 +147,7 @@ public class NPC_StatusIncreaser : MonoBehaviour
                 IncreaseWeaponEnchant(n_increaseIndex);
             }
             Singleton<PlayerBase>.Instance._Mover.UnBlockChangePlayerType();
-            if(increasedata[n_increaseIndex].b_BlockAudio)
+            if(!increasedata[n_increaseIndex].b_BlockAudio)
             {
                 Singleton<PlayerBase>.Instance._Effector.PlayAudio(Singleton<PlayerBase>.Instance._Effector.str_SFX_Status[3].str_FmodSFX_Loc);
             }
