@@ -51,11 +51,13 @@ public static class Kept
         Scenes.Make<TeleportMover>("TeleportMover", t);
         BuildStatusUI(t);
         Npcs.PopUps(Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t));
-        World.WorldMap(Scenes.Make<WorldMapUI>("WorldMapUI", t));
+        WorldMapUI worldMap = Scenes.Make<WorldMapUI>("WorldMapUI", t);
+        World.WorldMap(worldMap);
+        Menus.WarpMapTexts(worldMap.worldMapObj.transform);
         UIMainMenu menu = Scenes.Make<UIMainMenu>("UIMainMenu", t);
         menu.mainMenuObj.SetActive(false);
         menu.ui_MenuKeyExplain = Menus.KeyExplain(menu.transform);
-        Menus.SettingPage(menu.mainMenuObj.transform, menu.ui_MenuKeyExplain);
+        InGameMenu.Build(menu);
         StaticDataManager data = Scenes.Make<StaticDataManager>("StaticDataManager", t);
         data.n_EventObjectActive = new int[200];
         data.Immotal = false;
