@@ -44,5 +44,8 @@ public class EndingTests : GameTest
         Press(KeyCode.UpArrow);
         Press(KeyCode.UpArrow);
         Assert.Equal(4, ending.n_currentSelected);
+        Press(KeyCode.Z);
+        for (int i = 0; i < 300 && ActiveScene != Scenes.MainMenu; i++) EngineLoop.Step();
+        Assert.Equal(Scenes.MainMenu, ActiveScene);
     }
 }
