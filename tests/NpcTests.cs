@@ -34,6 +34,8 @@ public class NpcTests : GameTest
         EngineLoop.Run(60);
         Assert.Equal("Hello, traveller.", Shown(npc, 0));
         Assert.Equal("Is this your first time here?", Shown(npc, 1));
+        Assert.Equal(Dialog_TextEffector.E_TextEffect.ShakeAll, npc.txtscaler._Effector[1].e_TextEffect);
+        Assert.True(npc.txtscaler._Effector[1].b_isPlaying, "the tagged piece shakes");
 
         Press(KeyCode.Z);
         EngineLoop.Run(60);
@@ -172,6 +174,10 @@ public class NpcTests : GameTest
         Assert.True(npc.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Talk"));
         Assert.True(friend.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Wave"));
         Assert.Equal("event:/SFX/NPC/Laugh", FMODUnity.RuntimeManager.PlayedOneShots[FMODUnity.RuntimeManager.PlayedOneShots.Count - 1]);
+        NPC_OthersAnimPlayer others = npc.GetComponent<NPC_OthersAnimPlayer>();
+        others.SetAnimNo(Animator.StringToHash("Bow"));
+        others.PlayOthersAnim(0);
+        Assert.True(friend.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Bow"), "the clip has the friend bow");
         Assert.Equal(SceneEnum.Stage_first_2, Singleton<QuestLineManager>.Instance.targetScene);
         UI_QuestLine quest = Menus.UI<UI_QuestLine>("QuestLine", null);
         quest.CheckQuestLine();
