@@ -48,12 +48,12 @@ public class TutorialTests : GameTest
         EngineLoop.Step();
         Assert.True(hints.Tutorial_Areum.activeSelf);
         Assert.False(hints.Tutorial_Aide.activeSelf);
-        Player._Mover.playertype = PlayerMover.PlayerType.Aide;
+        Player._Mover.ChangePlayerTypeToWithOutSound(PlayerMover.PlayerType.Aide);
         EngineLoop.Step();
         Assert.False(hints.Tutorial_Areum.activeSelf);
         Assert.True(hints.Tutorial_Aide.activeSelf);
 
-        Player._Mover.playertype = PlayerMover.PlayerType.Lilly;
+        Player._Mover.ChangePlayerTypeToWithOutSound(PlayerMover.PlayerType.Lilly);
         RunRightUntil(7f);
         Assert.False(hints.finder.b_isPlayerOn);
         Assert.False(hints.Tutorial_Areum.activeSelf, "outside the area nothing shows");
