@@ -457,7 +457,6 @@ public static class Npcs
         NPC_FindBlocker blocker = npc.gameObject.AddComponent<NPC_FindBlocker>();
         blocker.PlayerFinder = npc.playerchecker.gameObject;
         GameObject area = Point("ObjChecker", npc.transform, Vector3.zero);
-        area.layer = LayerMask.NameToLayer("PlayerFinder");
         BoxCollider2D box = area.AddComponent<BoxCollider2D>();
         box.size = new Vector2(6f, 3f);
         box.isTrigger = true;
