@@ -487,6 +487,7 @@ public static class Kept
             prefabs[3 * w + 2] = HitBox(name + "_Skill", w, new Vector2(2f, 0f), new Vector2(2f, 1.6f), 0.3f, AttackHitBox.AttackSpeacialObj.e_SpecialSkillNeed);
             prefabs[3 * w + 2].GetComponent<AttackHitBox>().b_isSKill = true;
         }
+        prefabs[3 * (int)e_WeaponType.Sythe + 2].GetComponent<AttackHitBox>().b_isCollectRunner = true;
         prefabs[24] = HitBox("Aide_ChargeAttack", 7, Vector2.zero, new Vector2(1.6f, 1.2f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);
         prefabs[25] = HitBox("Aide_DownAttack", 7, Vector2.zero, new Vector2(1.6f, 1f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);
         prefabs[26] = HitBox("Aide_SuperAttack", 7, Vector2.zero, new Vector2(1.2f, 1.6f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);

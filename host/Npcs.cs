@@ -431,25 +431,6 @@ public static class Npcs
         return guide;
     }
 
-    // The scythe skill's hit as its prefab holds it, struck at a point: it collects the runners it finds.
-    public static AttackHitBox ScytheHit(Vector3 at)
-    {
-        if (ObjectPooler_Player.current == null) Scenes.Make<ObjectPooler_Player>("ObjectPooler_Player", null).gameObject.SetActive(true);
-        GameObject go = Scenes.Inactive("ScytheSkill", null);
-        go.transform.position = at;
-        AttackHitBox hit = go.AddComponent<AttackHitBox>();
-        hit.b_isSKill = true;
-        hit.b_isCollectRunner = true;
-        hit.n_WeaponNo = (int)e_WeaponType.Sythe;
-        hit.f_LifeTime = 0.3f;
-        hit.Layer_AttackAble = LayerMask.GetMask("ObjMon_Hit");
-        hit.DamageArea = Point("DamageArea", go.transform, Vector3.zero).transform;
-        hit.DamageArea.localScale = new Vector3(2f, 2f, 1f);
-        hit._Animator = go.AddComponent<Animator>();
-        go.SetActive(true);
-        return hit;
-    }
-
     // The blocker some NPCs carry: a box (Object layer) in its check area, or one the player carries, turns
     // the player finder off.
     public static NPC_FindBlocker Blocker(NPC_Base npc)

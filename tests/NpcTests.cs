@@ -12,6 +12,14 @@ public class NpcTests : GameTest
         return npc;
     }
 
+    // The scythe's skill (C) and its clip's hit, facing right.
+    static void ScytheSkill()
+    {
+        Player._Status.SetAbilityTrue(7);
+        Press(KeyCode.C);
+        Player._Attacker.BasicActiveSkill();
+    }
+
     static string Shown(NPC_Base npc, int piece) { return npc.txtscaler._Effector[piece].TxtMeshPro.text; }
 
     [Fact]
@@ -245,13 +253,13 @@ public class NpcTests : GameTest
         Singleton<OptionManager>.Instance.langType = LangType.Eng;
         UserData_WorldMap map = Singleton<UserData_WorldMap>.Instance;
         PlayerData data = Singleton<StaticDataManager>.Instance.playerstatusdata;
-        NPC_Runner runner = Npcs.Runner(7, 12f);
+        NPC_Runner runner = Npcs.Runner(7, 5f);
         runner.gameObject.SetActive(true);
         NPC_SoulGuide guide = Npcs.SoulGuide(-3f, new CollectedSoulCount { n_SoulRange = 1, n_ChangeToPageNo_Reward = 1, n_ChangeToPageNo_Positive = 2, n_ChangeToPageNo_Negative = 3, n_CoinAmount = 150, n_SpecificAmount = 2 });
         guide.gameObject.SetActive(true);
         EngineLoop.Step();
 
-        Npcs.ScytheHit(runner.transform.position);
+        ScytheSkill();
         EngineLoop.Run(2);
         Obj_SetActiver caught = Singleton<PopUpUICanvas>.Instance.GetFugitiveSoul;
         Assert.True(caught.obj[0].activeSelf);
@@ -317,10 +325,10 @@ public class NpcTests : GameTest
         NewGame();
         UserData_WorldMap map = Singleton<UserData_WorldMap>.Instance;
         for (int i = 0; i < Singleton<StaticDataManager>.Instance.playerstatusdata.n_MaxFugitve; i++) map.AddRunnerFugitive(100 + i);
-        NPC_Runner runner = Npcs.Runner(7, 12f);
+        NPC_Runner runner = Npcs.Runner(7, 5f);
         runner.gameObject.SetActive(true);
         EngineLoop.Step();
-        Npcs.ScytheHit(runner.transform.position);
+        ScytheSkill();
         EngineLoop.Run(100);
         Assert.True(Singleton<PopUpUICanvas>.Instance.GetThurible_Full.obj[0].activeSelf);
         Assert.True(runner.gameObject.activeSelf);
