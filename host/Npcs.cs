@@ -351,24 +351,6 @@ public static class Npcs
         return cinematic;
     }
 
-    // A scene exit at x (SceneMover) with the cutscene that plays on the way out (Cinematic_SceneOut): NPC
-    // progress for its length, saved at its end.
-    public static Cinematic_SceneOut SceneOut(float x, string next, int npcId, int during, int after)
-    {
-        GameObject go = Scenes.Inactive("SceneOut", null);
-        go.layer = LayerMask.NameToLayer("PlayerFinder");
-        go.transform.position = new Vector3(x, 0f, 0f);
-        go.AddComponent<BoxCollider2D>().isTrigger = true;
-        SceneMover mover = go.AddComponent<SceneMover>();
-        mover.str_NextSceneName = next;
-        Cinematic_SceneOut sceneOut = go.AddComponent<Cinematic_SceneOut>();
-        sceneOut.n_NPCID = new[] { npcId };
-        sceneOut.n_ProgressStart = new[] { during };
-        sceneOut.n_ProgressEnd = new[] { after };
-        go.SetActive(true);
-        return sceneOut;
-    }
-
     // The demo ending scene: DemoEndingEvent and the ending screen (UI_DemoEnding) with its title, thanks and
     // entries (store, home page, Twitter, feedback, back to the title).
     public const string DemoEndingScene = "Ending_1";

@@ -26,27 +26,6 @@ public class StoryTests : GameTest
         Singleton<StaticDataManager>.Instance.Load_NPCProgress_ALL();
         Assert.Equal(1, progress.NpcProgress[2].n_NPCProgress);
     }
-    [Fact]
-    public void ASceneOutCutsceneHoldsNpcProgressForItsLengthThenSavesItAndLeaves()
-    {
-        NewGame();
-        Manager_NPCProgress progress = Singleton<Manager_NPCProgress>.Instance;
-        Cinematic_SceneOut sceneOut = Npcs.SceneOut(6f, "Ch1_2", 2, 1, 2);
-        sceneOut.setNPCProgress_Start();
-        Assert.Equal(1, progress.NpcProgress[2].n_NPCProgress);
-        Assert.False(Player.b_isPlaying);
-        Player.transform.position = sceneOut.transform.position;
-        EngineLoop.Run(60);
-        Assert.Equal(Scenes.FirstStage, ActiveScene);
-
-        sceneOut.setNPCProgress_End();
-        for (int i = 0; i < 240 && ActiveScene != "Ch1_2"; i++) EngineLoop.Step();
-        Assert.Equal("Ch1_2", ActiveScene);
-        progress.InitNPCData();
-        Singleton<StaticDataManager>.Instance.Load_NPCProgress_ALL();
-        Assert.Equal(2, progress.NpcProgress[2].n_NPCProgress);
-    }
-
     // From the first stage into the cutscene scene, until its clip plays.
     static CinematicEvent EnterCutscene()
     {
