@@ -30,7 +30,7 @@ public static class Kept
         };
         Scenes.Make<ScreenResolutionManager>("ScreenResolutionManager", t);
         Scenes.Make<ItemSellerData>("ItemSellerData", t);
-        Scenes.Make<MapSellerManager>("MapSellerManager", t);
+        Npcs.Serialized(Scenes.Make<MapSellerManager>("MapSellerManager", t), "MapPrice", new[] { 300, 400, 500, 600, 700, 800, 900, 1000, 1100, 1200 });
         Scenes.Make<UserData_WorldMap>("UserData_WorldMap", t);
         Scenes.Make<QuestLineManager>("QuestLineManager", t);
         Scenes.Make<TutorialManager>("TutorialManager", t);
@@ -39,6 +39,9 @@ public static class Kept
         Scenes.Make<Manager_NPCProgress>("Manager_NPCProgress", t);
         Scenes.Make<ObjectManager>("ObjectManager", t);
         Scenes.Make<StopManager>("StopManager", t);
+        CameraEffectManager effects = Scenes.Make<CameraEffectManager>("CameraEffectManager", t);
+        effects.obj_TopMask.SetActive(false);
+        effects.obj_BotMask.SetActive(false);
         Scenes.Make<TimeManager>("TimeManager", t);
         Monsters.Particles(Scenes.Make<ParticleManager>("ParticleManager", t));
         World.DropPool(Scenes.Make<ObjectPooler_DropItem>("ObjectPooler_DropItem", t));
@@ -47,9 +50,7 @@ public static class Kept
         Scenes.Make<PlayerForceMove>("PlayerForceMove", t);
         Scenes.Make<TeleportMover>("TeleportMover", t);
         BuildStatusUI(t);
-        PopUpUICanvas popUp = Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t);
-        popUp.saveImg = Menus.UI<SaveImgAnim>("SaveImg", popUp.transform);
-        popUp.saveImg.obj_SaveImg.SetActive(false);
+        Npcs.PopUps(Scenes.Make<PopUpUICanvas>("PopUpUICanvas", t));
         WorldMapUI worldMap = Scenes.Make<WorldMapUI>("WorldMapUI", t);
         World.WorldMap(worldMap);
         Menus.WarpMapTexts(worldMap.worldMapObj.transform);
@@ -215,6 +216,9 @@ public static class Kept
         player.RendererObj = mover.PlayerSprite[0];
         effector.playerRend = player._Renderer[0];
         effector.aideRend = player._Renderer[1];
+        status.AideSprite = new GameObject("AideOnHead");
+        status.AideSprite.transform.SetParent(go.transform, false);
+        status.AideSprite.AddComponent<SpriteRenderer>();
         mover.b_isFacingRight = true;
         mover.f_ChangePlayerTime = 0.3f;
         mover.f_ChangePlayerCooltime = 0.5f;
@@ -290,6 +294,8 @@ public static class Kept
             "WallSuperDash", "WaterLand", "WaterJump");
         effector.Effdata_Special = Effects(go.transform, "Pray", "PrayLoop", "Damaged", "Dead", "Change");
         effector.str_SFX_Status = new SFX_Manager.SFXData[4];
+        string[] statusSounds = { "Coin", "Potion", "Status", "Tribute" };
+        for (int i = 0; i < statusSounds.Length; i++) effector.str_SFX_Status[i].str_FmodSFX_Loc = "event:/SFX/Player/" + statusSounds[i];
         effector.str_SFX_HighLanding = new SFX_Manager.SFXData[4];
         effector.SFX_FootStepAudioLoc = new string[4];
         effector.SFX_WaterMoveAudioLoc = new string[4];
@@ -484,6 +490,7 @@ public static class Kept
             prefabs[3 * w + 2] = HitBox(name + "_Skill", w, new Vector2(2f, 0f), new Vector2(2f, 1.6f), 0.3f, AttackHitBox.AttackSpeacialObj.e_SpecialSkillNeed);
             prefabs[3 * w + 2].GetComponent<AttackHitBox>().b_isSKill = true;
         }
+        prefabs[3 * (int)e_WeaponType.Sythe + 2].GetComponent<AttackHitBox>().b_isCollectRunner = true;
         prefabs[24] = HitBox("Aide_ChargeAttack", 7, Vector2.zero, new Vector2(1.6f, 1.2f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);
         prefabs[25] = HitBox("Aide_DownAttack", 7, Vector2.zero, new Vector2(1.6f, 1f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);
         prefabs[26] = HitBox("Aide_SuperAttack", 7, Vector2.zero, new Vector2(1.2f, 1.6f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);

@@ -35,7 +35,12 @@ public static class Scenes
         if (scene.name == Logo) BuildLogo();
         else if (scene.name == MainMenu) Title.Build();
         else if (scene.name == SceneLoader.str_EmptyScene) { }
-        else Stage.Build(scene.name);
+        else if (scene.name == Npcs.DemoEndingScene) Npcs.DemoEnding();
+        else
+        {
+            Stage.Build(scene.name);
+            if (scene.name == Npcs.CutsceneScene) Npcs.Cutscene("Ch1_2");
+        }
     }
 
     static void BuildFadeCanvas()
