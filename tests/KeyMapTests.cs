@@ -3,7 +3,7 @@ using Xunit;
 
 public class KeyMapTests : GameTest
 {
-    const int JumpRow = 4;
+    const int JumpRow = 4, JumpAbility = 3;
 
     // From the title: options, controls, the key rows; the cursor goes down to the row and a new key is pressed.
     static ContollerChangeUI Remap(int row, KeyCode key)
@@ -38,13 +38,12 @@ public class KeyMapTests : GameTest
         Press(KeyCode.Return);
         for (int i = 0; i < 600 && !(ActiveScene == Scenes.FirstStage && Singleton<FadeCanvas>.Instance.b_StartOperation && Player.b_CanGetInput); i++)
             EngineLoop.Step();
-        Input.SetKey(KeyCode.Z, true);
-        EngineLoop.Step();
-        Assert.False(Player.b_KeyHolded_Jump);
-        Input.SetKey(KeyCode.Z, false);
+        Player._Status.SetAbilityTrue(JumpAbility);
+        Press(KeyCode.Z, 10);
+        Assert.False(Player._Mover.b_isJumping, "Z no longer jumps");
         Input.SetKey(KeyCode.J, true);
-        EngineLoop.Step();
-        Assert.True(Player.b_KeyHolded_Jump, "the player takes J as the jump key");
+        EngineLoop.Run(10);
+        Assert.True(Player._Mover.b_isJumping && Player.transform.position.y > 0.5f, "the player jumps with J");
     }
 
     [Fact]
