@@ -6,7 +6,6 @@ namespace UnityEngine
         static System.Random generator = new System.Random();
 
         public static void InitState(int seed) { generator = new System.Random(seed); }
-        public static float value { get { return (float)generator.NextDouble(); } }
         public static float Range(float min, float max) { return min + (max - min) * (float)generator.NextDouble(); }
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
         public static float RandomRange(float min, float max) { return Range(min, max); }
