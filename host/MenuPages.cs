@@ -300,9 +300,7 @@ public static class MenuPages
         GameObject go = Scenes.Inactive(name, null);
         go.layer = LayerMask.NameToLayer("PlayerFinder");
         go.transform.position = position;
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.size = size;
-        box.isTrigger = true;
+        Scenes.Trigger(go, size);
         return go.AddComponent<T>();
     }
 

@@ -196,9 +196,7 @@ public static class Npcs
 
         GameObject finder = Point("PlayerFinder", go.transform, Vector3.zero);
         finder.layer = LayerMask.NameToLayer("PlayerFinder");
-        BoxCollider2D area = finder.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(6f, 3f);
-        area.isTrigger = true;
+        Scenes.Trigger(finder, new Vector2(6f, 3f));
         finder.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         npc.playerchecker = finder.AddComponent<NPC_PlayerChecker>();
 
@@ -420,9 +418,7 @@ public static class Npcs
         NPC_FindBlocker blocker = npc.gameObject.AddComponent<NPC_FindBlocker>();
         blocker.PlayerFinder = npc.playerchecker.gameObject;
         GameObject area = Point("ObjChecker", npc.transform, Vector3.zero);
-        BoxCollider2D box = area.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(6f, 3f);
-        box.isTrigger = true;
+        Scenes.Trigger(area, new Vector2(6f, 3f));
         area.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         area.AddComponent<NPC_ObjChecker>().findblocker = blocker;
         return blocker;

@@ -62,6 +62,15 @@ public static class Scenes
         go.SetActive(true);
     }
 
+    // A trigger box of the given size on an object (an area, a sensor, a zone).
+    public static BoxCollider2D Trigger(GameObject go, Vector2 size)
+    {
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.size = size;
+        box.isTrigger = true;
+        return box;
+    }
+
     // Missing art: a blank placeholder sprite.
     public static Sprite Blank(string name)
     {

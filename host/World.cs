@@ -155,9 +155,7 @@ public static class World
     public static Obj_Switch_ObjOn FloorSwitch(string name, Vector3 position, GameObject[] items, GameObject[] movers, Vector3[] moveTo)
     {
         GameObject go = Thing(name, "Object", position);
-        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(1.5f, 0.5f);
-        area.isTrigger = true;
+        Scenes.Trigger(go, new Vector2(1.5f, 0.5f));
         Obj_Switch_ObjOn sw = go.AddComponent<Obj_Switch_ObjOn>();
         sw.b_UsePlayerOn = true;
         sw.b_ObjOnWhenSwitchOn = true;
@@ -285,9 +283,7 @@ public static class World
         GameObject go = new GameObject("PlayerFinder");
         go.transform.SetParent(parent, false);
         go.layer = LayerMask.NameToLayer("PlayerFinder");
-        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
-        area.size = size;
-        area.isTrigger = true;
+        Scenes.Trigger(go, size);
         return go.AddComponent<PlayerFinder>();
     }
 
@@ -444,9 +440,7 @@ public static class World
         go.SetActive(false);
         go.transform.SetParent(player.transform, false);
         go.layer = LayerMask.NameToLayer("GroundChecker");
-        BoxCollider2D feet = go.AddComponent<BoxCollider2D>();
-        feet.size = new Vector2(0.5f, 0.2f);
-        feet.isTrigger = true;
+        Scenes.Trigger(go, new Vector2(0.5f, 0.2f));
         FMod_FootStep steps = go.AddComponent<FMod_FootStep>();
         steps.InputFootSteps = "event:/SFX/Player/FootSteps";
         return steps;
@@ -518,9 +512,7 @@ public static class World
     public static ObstacleBase Spikes(string name, Vector3 position, ObstacleType type, int damage)
     {
         GameObject go = Thing(name, "Obstacle", position);
-        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(1.5f, 0.6f);
-        area.isTrigger = true;
+        Scenes.Trigger(go, new Vector2(1.5f, 0.6f));
         ObstacleBase spikes = go.AddComponent<ObstacleBase>();
         spikes.obstacletype = type;
         spikes.n_Damage = damage;
@@ -611,9 +603,7 @@ public static class World
         GameObject go = Thing(name, "Obstacle", position);
         Rigidbody2D body = go.AddComponent<Rigidbody2D>();
         body.bodyType = RigidbodyType2D.Kinematic;
-        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(2f, 10f);
-        area.isTrigger = true;
+        Scenes.Trigger(go, new Vector2(2f, 10f));
         go.AddComponent<ObstacleBase>().n_Damage = 30;
         SuddenDeathScript wall = go.AddComponent<SuddenDeathScript>();
         wall.v_MoveSpeed = new Vector2(3f, 0f);
@@ -630,9 +620,7 @@ public static class World
     public static SuddenDeathSpeedChanger DeathWallSpeedZone(SuddenDeathScript wall, Vector3 position, Vector2 add)
     {
         GameObject go = Thing("SpeedZone", "PlayerFinder", position);
-        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(4f, 4f);
-        area.isTrigger = true;
+        BoxCollider2D area = Scenes.Trigger(go, new Vector2(4f, 4f));
         SuddenDeathSpeedChanger zone = go.AddComponent<SuddenDeathSpeedChanger>();
         zone.suddendeath = wall;
         zone.finder = go.AddComponent<PlayerFinder>();
@@ -646,9 +634,7 @@ public static class World
     public static Obj_SetActiver SecretArea(string name, Vector3 position, int number, bool wallMask)
     {
         GameObject go = Thing(name, "PlayerFinder", position);
-        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(4f, 3f);
-        area.isTrigger = true;
+        Scenes.Trigger(go, new Vector2(4f, 3f));
         go.AddComponent<PlayerFinder>();
         Obj_SetActiver secret = go.AddComponent<Obj_SetActiver>();
         secret.e_Type = Obj_SetActiver.E_ActiverType.e_PlayerOn;
@@ -698,9 +684,7 @@ public static class World
     public static EventProgressChanger ProgressArea(string name, Vector3 position, int progress)
     {
         GameObject go = Thing(name, "PlayerFinder", position);
-        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(2f, 3f);
-        area.isTrigger = true;
+        BoxCollider2D area = Scenes.Trigger(go, new Vector2(2f, 3f));
         go.AddComponent<PlayerFinder>();
         EventProgressChanger changer = go.AddComponent<EventProgressChanger>();
         changer.n_ProgressToChange = progress;
@@ -711,9 +695,7 @@ public static class World
     public static Obj_SpriteLayerChange LayerArea(string name, Vector3 position, int order, int orderWhileIn)
     {
         GameObject go = Thing(name, "PlayerFinder", position);
-        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(2f, 3f);
-        area.isTrigger = true;
+        Scenes.Trigger(go, new Vector2(2f, 3f));
         Obj_SpriteLayerChange change = go.AddComponent<Obj_SpriteLayerChange>();
         SpriteRenderer sprite = new GameObject(name + "_Sprite").AddComponent<SpriteRenderer>();
         sprite.transform.SetParent(go.transform, false);
@@ -769,9 +751,7 @@ public static class World
     public static SceneMover Exit(string name, Vector3 position, string nextScene, int nextStartPos)
     {
         GameObject go = Thing(name, "PlayerFinder", position);
-        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(1f, 3f);
-        area.isTrigger = true;
+        Scenes.Trigger(go, new Vector2(1f, 3f));
         SceneMover exit = go.AddComponent<SceneMover>();
         exit.PosData.StartPos = go.transform;
         exit.str_NextSceneName = nextScene;
@@ -785,9 +765,7 @@ public static class World
     {
         GameObject go = Thing(name, "PlayerFinder", position);
         go.AddComponent<Animator>();
-        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(2f, 3f);
-        area.isTrigger = true;
+        Scenes.Trigger(go, new Vector2(2f, 3f));
         go.AddComponent<PlayerFinder>();
         BuildingDoorScript door = go.AddComponent<BuildingDoorScript>();
         door.KeyExplainBox = KeyBox(go.transform, KEY.UP).gameObject;
@@ -852,9 +830,7 @@ public static class World
     public static CamOffSetChanger CamOffsetZone(string name, Vector3 position, Vector2 offset)
     {
         GameObject go = Thing(name, "PlayerFinder", position);
-        BoxCollider2D area = go.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(4f, 4f);
-        area.isTrigger = true;
+        Scenes.Trigger(go, new Vector2(4f, 4f));
         CamOffSetChanger zone = go.AddComponent<CamOffSetChanger>();
         zone.finder = go.AddComponent<PlayerFinder>();
         zone.v_OffSetToChange = offset;
