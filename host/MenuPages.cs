@@ -152,6 +152,7 @@ public static class MenuPages
             new[] { Menus.Button("Offence", t, passive.SetSelecter_Offence) },
             new[] { Menus.Button("Defence", t, passive.SetSelecter_Defence) },
             new[] { Menus.Button("Explorer", t, passive.SetSelecter_Explorer) });
+        passive.selecter_Passive.ui_passive = passive;
         return passive;
     }
 
@@ -358,7 +359,8 @@ public static class MenuPages
     }
 
     // A tutorial: the area that opens it the first time the player enters (PlayerFinderSimple -> TutorialScript)
-    // and its popup (TutorialCanvasScript) holding the tutorial box of plate entry tutoNo.
+    // and its popup (TutorialCanvasScript) holding the tutorial box of plate entry tutoNo; tutoNo is also its entry in
+    // TutorialManager.b_Tutorial, which keeps it seen.
     public static TutorialScript Tutorial(string name, Vector3 position, Vector2 size, int tutoNo)
     {
         GameObject root = Scenes.Inactive(name + "Canvas", null);
@@ -378,6 +380,7 @@ public static class MenuPages
         finder.isTutorialFinder = true;
         finder.tuto = finder.gameObject.AddComponent<TutorialScript>();
         finder.tuto.tutoCanvas = canvas;
+        finder.tuto.n_TutoNo = tutoNo;
         finder.gameObject.SetActive(true);
         return finder.tuto;
     }

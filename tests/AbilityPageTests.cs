@@ -72,5 +72,13 @@ public class AbilityPageTests : GameTest
         Assert.Equal(1000f, character.transform.localPosition.y);
         Assert.Equal(Vector3.zero, menu.mainMenuObj.transform.localPosition);
         Assert.True(menu.ui_Ingame.selecter.gameObject.activeSelf);
+
+        menu.transform.Find("Character").GetComponent<Button>().onClick.Invoke();
+        EngineLoop.Run(30);
+        Press(KeyCode.Escape);
+        EngineLoop.Run(30);
+        Assert.False(character.gameObject.activeSelf, "the back key slides the panel away");
+        Assert.Equal(Vector3.zero, menu.mainMenuObj.transform.localPosition);
+        Assert.True(menu.mainMenuObj.activeSelf);
     }
 }

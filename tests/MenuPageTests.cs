@@ -48,5 +48,7 @@ public class MenuPageTests : GameTest
         Assert.True(pages[InGameMenu.PlatePage].activeSelf);
         Press(KeyCode.Z);
         Assert.True(pages[InGameMenu.MainPage].activeSelf, "the plate's back row closes it");
+        Press(KeyCode.Escape);
+        Assert.False(Singleton<UIMainMenu>.Instance.mainMenuObj.activeSelf, "one back press on the main page closes the menu");
     }
 }

@@ -46,6 +46,8 @@ public class PassiveSkillTests : GameTest
         Assert.Same(passive.Item_Defence[1].spr_Positive, passive.Item_Defence[1].img_Icon.sprite);
         Assert.False(passive.go_GetSkill.activeSelf);
         Assert.True(passive.selecter_Passive.gameObject.activeSelf);
+        Press(KeyCode.DownArrow);
+        Assert.Equal("0", passive.txt_PointAmount.text);
         Assert.True(File.Exists(Path.Combine(saveFolder, "SavePassive")), "the passive save is written");
     }
 

@@ -7,7 +7,7 @@ public class SaveTests : GameTest
 
     static StaticDataManager Data { get { return Singleton<StaticDataManager>.Instance; } }
 
-    static void Restart()
+    internal static void Restart()
     {
         Application.Quit();
         Scenes.Boot();
@@ -15,7 +15,7 @@ public class SaveTests : GameTest
     }
 
     // Continue on the title (its second entry), until the player takes input in the scene it loads.
-    static void Continue()
+    internal static void Continue()
     {
         Press(KeyCode.DownArrow);
         Press(KeyCode.Z);

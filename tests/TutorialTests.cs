@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class TutorialTests : GameTest
+public class TutorialTests : WorldTest
 {
     static void RunRightUntil(float x)
     {
@@ -33,6 +33,19 @@ public class TutorialTests : GameTest
         Assert.False(Player.b_isPopUp);
         RunRightUntil(12f);
         Assert.False(popup.activeSelf, "a tutorial shows only once");
+
+        ReloadScene();
+        RunUntilPlayable(Scenes.FirstStage);
+        tuto = MenuPages.Tutorial("DashTuto", new Vector3(8f, 0f, 0f), new Vector2(2f, 4f), 0);
+        RunRightUntil(12f);
+        Assert.False(tuto.tutoCanvas.obj_Canvas.activeSelf, "a tutorial seen stays seen after a reload");
+        Singleton<StaticDataManager>.Instance.SaveData(Singleton<StaticDataManager>.Instance.n_CurrentSlot);
+        SaveTests.Restart();
+        SaveTests.Continue();
+        tuto = MenuPages.Tutorial("DashTuto", new Vector3(8f, 0f, 0f), new Vector2(2f, 4f), 0);
+        RunRightUntil(12f);
+        Assert.False(tuto.tutoCanvas.obj_Canvas.activeSelf, "and after a save and Continue");
+        Assert.True(Player.transform.position.x > 9f);
     }
 
     [Fact]

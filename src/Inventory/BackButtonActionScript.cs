@@ -29,9 +29,7 @@ public class BackButtonActionScript : Singleton<BackButtonActionScript>
 
     public void RemovePop(ExitFuntion _func)
     {
-        int index = exitFuntions.LastIndexOf(_func);
-        if (index >= 0)
-            exitFuntions.RemoveAt(index);
+        exitFuntions.RemoveAll(f => f == _func);
     }
 
     public void BlockCancel()

@@ -4,13 +4,13 @@ using UnityEngine;
 public class TutorialScript : MonoBehaviour
 {
     public TutorialCanvasScript tutoCanvas;
-    public bool b_isShowed;
+    public int n_TutoNo;
 
     public void OnTutorial()
     {
-        if (!b_isShowed)
+        if (!Singleton<TutorialManager>.Instance.b_Tutorial[n_TutoNo])
         {
-            b_isShowed = true;
+            Singleton<TutorialManager>.Instance.b_Tutorial[n_TutoNo] = true;
             Singleton<PlayerBase>.Instance.b_isPopUp = true;
             Singleton<PlayerBase>.Instance._Mover.StopMoving();
             tutoCanvas.OnCanvasToNPC(EndTutorial);

@@ -19,6 +19,7 @@ public class UI_2 : MonoBehaviour
         obj.transform.localPosition = Vector3.up * 1000;
         OnMoveDown();
         isOn = true;
+        Singleton<BackButtonActionScript>.Instance.SetExitFuntions(OffUI);
     }
     public void OffUI()
     {
