@@ -85,6 +85,15 @@ public class SaveTests : GameTest
         Assert.Equal(Data.playerstatusdata.n_MaxHP, Data.playerstatusdata.n_CurrentHP);
     }
 
+    // After a choice on the title: the play time when the stage comes in, and a second later.
+    static int[] PlayTimeAsTheStageComesAndASecondLater()
+    {
+        for (int i = 0; i < 600 && ActiveScene != Scenes.FirstStage; i++) EngineLoop.Step();
+        int first = Data.PlayTime;
+        EngineLoop.Run(60);
+        return new[] { first, Data.PlayTime };
+    }
+
     [Fact]
     public void PlayTimeCountsSecondsInAStageWithTheMenusClosedAndIsSaved()
     {
@@ -98,10 +107,19 @@ public class SaveTests : GameTest
         EngineLoop.Run(180);
         Assert.Equal(paused, Data.PlayTime);
         Press(KeyCode.Escape);
-        EngineLoop.Run(120);
+        EngineLoop.Run(180);
         Assert.True(Data.PlayTime > paused);
         Data.SaveData(Data.n_CurrentSlot);
         int saved = Data.PlayTime;
+        SceneLoader.loadScene(Scenes.MainMenu);
+        Program.RunStartPath();
+        Press(KeyCode.DownArrow);
+        Press(KeyCode.Z);
+        Assert.Equal(new[] { 9, 10 }, PlayTimeAsTheStageComesAndASecondLater());
+        SceneLoader.loadScene(Scenes.MainMenu);
+        Program.RunStartPath();
+        Press(KeyCode.Z);
+        Assert.Equal(new[] { 0, 1 }, PlayTimeAsTheStageComesAndASecondLater());
         Restart();
         Assert.Equal(saved, Data.maindata[0].n_PlayTime);
         Assert.Equal(saved, Data.PlayTime);

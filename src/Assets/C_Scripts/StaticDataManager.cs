@@ -343,6 +343,7 @@ public class StaticDataManager : Singleton<StaticDataManager>
             Debug.Log(saveBase.str_SaveScene);
             n_StartPos = saveBase.i_StartPosition;
             LastPlayTime = maindata[0].n_PlayTime;
+            tmpplaytime = 0;
             PlayTime = maindata[0].n_PlayTime;
             playerstatusdata.n_CurrentWeapon = saveBase.i_LastWeapon;
             playerstatusdata.n_CurrentPlayerType = saveBase.i_LastForm;
@@ -482,6 +483,7 @@ public class StaticDataManager : Singleton<StaticDataManager>
     {
         LastPlayTime = 0;
         SavedTime = 0;
+        tmpplaytime = 0;
         PlayTime = 0;
     }
     public void ResetData() {
