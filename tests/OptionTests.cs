@@ -120,10 +120,9 @@ public class OptionTests : GameTest
         Assert.False(Screen.fullScreen || screen.isFullScreen);
         Press(KeyCode.DownArrow);
         Press(KeyCode.Z);
-        setting.VSyncToggle[0].isOn = false;
-        setting.VSyncToggle[1].isOn = true;
-        Press(KeyCode.Escape);
-        Assert.False(screen.isVSync);
+        Press(KeyCode.RightArrow);
+        Press(KeyCode.Z);
+        Assert.False(screen.isVSync || setting.b_Actived_VSync);
 
         Restart();
         Assert.Equal(0.7f, Singleton<OptionManager>.Instance.bgmSoundScale, 3);

@@ -180,6 +180,19 @@ public class UI_Setting : Singleton<UI_Setting>
                 || KeyMappingManager.InputRight_Down() || KeyMappingManager.FixedInputRight_Down_UI() || KeyMappingManager.InputUP_Down() || KeyMappingManager.FixedInputUp_Down_UI())
                 SwitchFullScrValue();
         }
+
+        if (b_Actived_VSync)
+        {
+            if (KeyMappingManager.InputPositive_Down() || KeyMappingManager.InputCancel_Down() || KeyMappingManager.FixedInputEnter_Down_UI() || KeyMappingManager.FixedInputESC_Down_UI())
+                SetFalse_VSync();
+
+            else if (KeyMappingManager.InputLeft_Down() || KeyMappingManager.FixedInputLeft_Down_UI() || KeyMappingManager.InputDown_Down() || KeyMappingManager.FixedInputDown_Down_UI()
+                || KeyMappingManager.InputRight_Down() || KeyMappingManager.FixedInputRight_Down_UI() || KeyMappingManager.InputUP_Down() || KeyMappingManager.FixedInputUp_Down_UI())
+            {
+                VSyncToggle[0].isOn = !VSyncToggle[0].isOn;
+                VSyncToggle[1].isOn = !VSyncToggle[0].isOn;
+            }
+        }
     }
 
     #region BGM
