@@ -74,13 +74,16 @@ public static class Menus
         return box;
     }
 
-    // The settings page: BGM, sound, language, resolution, full screen and V-Sync rows.
+    // The settings page: BGM, sound, language, resolution, full screen and V-Sync rows; the two sliders call
+    // SetBgmVolume / SetSoundVolume through onValueChanged, as the prefab wires them.
     public static UI_Setting SettingPage(Transform parent, UI_MenuKeyExplain explain)
     {
         GameObject page = UI("SettingPage", parent);
         page.SetActive(false);
         UI_Setting setting = page.AddComponent<UI_Setting>();
         Scenes.Wire(setting);
+        setting.Slider_BGM.onValueChanged.AddListener(setting.SetBgmVolume);
+        setting.Slider_Sound.onValueChanged.AddListener(setting.SetSoundVolume);
         setting.menukeyexplain = explain;
         setting.f_BGMChangeAmount = 0.1f;
         setting.f_SoundChangeAmount = 0.1f;

@@ -127,6 +127,8 @@ public class OptionTests : GameTest
         Restart();
         Assert.Equal(0.7f, Singleton<OptionManager>.Instance.bgmSoundScale, 3);
         Assert.Equal(0.8f, Singleton<OptionManager>.Instance.sfxSoundScale, 3);
+        Assert.Equal(0.8f, Singleton<UI_Setting>.Instance.Slider_Sound.value, 3);
+        Assert.Equal(0.8f, Bus("Bus:/"), 3);
         screen = Singleton<ScreenResolutionManager>.Instance;
         Assert.Equal(2, screen.CurrentResolution);
         Assert.False(screen.isFullScreen || screen.isVSync);

@@ -27,6 +27,8 @@ namespace FMODUnity
             }
             return bus;
         }
+
+        internal static void Reset() { buses.Clear(); }
     }
 
     public class EventRefAttribute : PropertyAttribute { }
