@@ -44,7 +44,10 @@ public class OptionTests : GameTest
         Assert.Equal("English", setting.dropdown_Lang.txt_Selected.text);
         UI_ETC_ByObj banner = Object.FindObjectOfType<UI_ETC_ByObj>();
         Assert.True(banner.engTuto.activeSelf && !banner.korTuto.activeSelf);
+        LangSetter_PosDifference logo = Object.FindObjectOfType<LangSetter_PosDifference>();
+        Assert.True(logo.LangSetedObject[1].activeSelf && !logo.LangSetedObject[0].activeSelf);
         UI_Ingame menu = Singleton<UIMainMenu>.Instance.ui_Ingame;
+        Assert.Equal("Options", menu.txtESCMenu[InGameMenu.OptionButton].text);
         menu.OnUI_on5off0();
         Assert.Equal("Yes", menu.obj_UI[InGameMenu.ToTitlePage].GetComponentInChildren<UI_YesorNo>().txt_Yes.text);
         Assert.Equal("Return to the title?", menu.obj_UI[InGameMenu.ToTitlePage].GetComponentInChildren<UI_ETC>().jsonui[0].TxtBox.text);
@@ -55,7 +58,7 @@ public class OptionTests : GameTest
         Restart();
         Assert.Equal(LangType.Eng, Singleton<OptionManager>.Instance.langType);
         Assert.Equal("Options", TitleLabel(2));
-        LangSetter_PosDifference logo = Object.FindObjectOfType<LangSetter_PosDifference>();
+        logo = Object.FindObjectOfType<LangSetter_PosDifference>();
         Assert.True(logo.LangSetedObject[1].activeSelf && !logo.LangSetedObject[0].activeSelf);
         GameObject worldMap = Singleton<WorldMapUI>.Instance.worldMapObj;
         worldMap.SetActive(true);

@@ -1,10 +1,13 @@
 using UnityEngine;
 
-// Puts the in-game menu's texts into the language just chosen in the settings; hidden pages set theirs when shown.
+// Puts the in-game menu's texts (its main page's and the open pages') into the language just chosen in the settings;
+// hidden pages set theirs when shown.
 public class ChangeLangauge_InGame : Singleton<ChangeLangauge_InGame>
 {
     public void ChangeLang()
     {
+        Singleton<UIMainMenu>.Instance.ui_Ingame.SetText();
+
         UI_ETC[] etcs = FindObjectsOfType<UI_ETC>();
         for (int i = 0; i < etcs.Length; i++)
             etcs[i].SetText();
