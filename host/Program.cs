@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 // Starts the game and runs its frames. Standard input, a line each: "KEY FRAMES" holds a KeyCode for that
-// many frames, "FRAMES" runs idle frames. The start path (logo, then title) runs first.
+// many frames, "FRAMES" runs idle frames. The start path (logo, then title) runs first; Quit in the game ends it.
 public static class Program
 {
     public const int StartPathFrames = 600;
@@ -14,11 +14,7 @@ public static class Program
             Application.logMessageReceived += (text, stack, type) => { if (stack != "") Console.WriteLine(stack); };
         Scenes.Boot();
         RunStartPath();
-        if (Console.IsInputRedirected)
-        {
-            string line;
-            while ((line = Console.ReadLine()) != null) RunLine(line);
-        }
+        if (Console.IsInputRedirected) RunLines(Console.In);
         PlayerBase player = Singleton<PlayerBase>.Instance;
         Console.WriteLine("[end] scene " + SceneManager.GetActiveScene().name + ", frame " + Time.frameCount
             + (player != null && player.gameObject.activeInHierarchy ? ", player at " + player.transform.position : ""));
@@ -35,6 +31,13 @@ public static class Program
             EngineLoop.Step();
             if (SceneManager.GetActiveScene().name == Scenes.MainMenu) titleFrames++;
         }
+    }
+
+    // Runs the input's lines until it ends or the game quits (Application.Quit), where Unity's player would close.
+    public static void RunLines(System.IO.TextReader input)
+    {
+        string line;
+        while (!Application.isQuitting && (line = input.ReadLine()) != null) RunLine(line);
     }
 
     public static void RunLine(string line)

@@ -24,5 +24,10 @@ public class StartTests : GameTest
         Assert.Equal(Scenes.MainMenu, ActiveScene);
         Assert.True(risingFrames > 10, "the fade-out went from clear to black over the frames");
         Assert.Equal(Color.black, fade.FadeImage.color);
+
+        Program.RunStartPath();
+        System.IO.StringReader input = new System.IO.StringReader("DownArrow 1\nDownArrow 1\nDownArrow 1\nDownArrow 1\nZ 1\n60\n");
+        Program.RunLines(input);
+        Assert.Equal("60", input.ReadLine());
     }
 }

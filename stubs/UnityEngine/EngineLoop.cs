@@ -64,7 +64,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.LoadPending();
         }
 
-        /// <summary>Destroys every object, prefabs and kept ones too, and restarts time, input and FMOD's buses (for tests).</summary>
+        /// <summary>Destroys every object, prefabs and kept ones too, and restarts time, input, the quit mark and FMOD's buses (for tests).</summary>
         public static void Reset()
         {
             foreach (GameObject go in roots.ToArray()) DestroyNow(go);
@@ -77,6 +77,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             SceneManagement.SceneManager.Reset();
+            Application.Reset();
             FMODUnity.RuntimeManager.Reset();
         }
 
