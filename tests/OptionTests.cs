@@ -44,7 +44,10 @@ public class OptionTests : GameTest
         Assert.Equal("English", setting.dropdown_Lang.txt_Selected.text);
         UI_ETC_ByObj banner = Object.FindObjectOfType<UI_ETC_ByObj>();
         Assert.True(banner.engTuto.activeSelf && !banner.korTuto.activeSelf);
+        LangSetter_PosDifference logo = Object.FindObjectOfType<LangSetter_PosDifference>();
+        Assert.True(logo.LangSetedObject[1].activeSelf && !logo.LangSetedObject[0].activeSelf);
         UI_Ingame menu = Singleton<UIMainMenu>.Instance.ui_Ingame;
+        Assert.Equal("Options", menu.txtESCMenu[InGameMenu.OptionButton].text);
         menu.OnUI_on5off0();
         Assert.Equal("Yes", menu.obj_UI[InGameMenu.ToTitlePage].GetComponentInChildren<UI_YesorNo>().txt_Yes.text);
         Assert.Equal("Return to the title?", menu.obj_UI[InGameMenu.ToTitlePage].GetComponentInChildren<UI_ETC>().jsonui[0].TxtBox.text);
@@ -55,7 +58,7 @@ public class OptionTests : GameTest
         Restart();
         Assert.Equal(LangType.Eng, Singleton<OptionManager>.Instance.langType);
         Assert.Equal("Options", TitleLabel(2));
-        LangSetter_PosDifference logo = Object.FindObjectOfType<LangSetter_PosDifference>();
+        logo = Object.FindObjectOfType<LangSetter_PosDifference>();
         Assert.True(logo.LangSetedObject[1].activeSelf && !logo.LangSetedObject[0].activeSelf);
         GameObject worldMap = Singleton<WorldMapUI>.Instance.worldMapObj;
         worldMap.SetActive(true);
@@ -120,14 +123,15 @@ public class OptionTests : GameTest
         Assert.False(Screen.fullScreen || screen.isFullScreen);
         Press(KeyCode.DownArrow);
         Press(KeyCode.Z);
-        setting.VSyncToggle[0].isOn = false;
-        setting.VSyncToggle[1].isOn = true;
-        Press(KeyCode.Escape);
-        Assert.False(screen.isVSync);
+        Press(KeyCode.RightArrow);
+        Press(KeyCode.Z);
+        Assert.False(screen.isVSync || setting.b_Actived_VSync);
 
         Restart();
         Assert.Equal(0.7f, Singleton<OptionManager>.Instance.bgmSoundScale, 3);
         Assert.Equal(0.8f, Singleton<OptionManager>.Instance.sfxSoundScale, 3);
+        Assert.Equal(0.8f, Singleton<UI_Setting>.Instance.Slider_Sound.value, 3);
+        Assert.Equal(0.8f, Bus("Bus:/"), 3);
         screen = Singleton<ScreenResolutionManager>.Instance;
         Assert.Equal(2, screen.CurrentResolution);
         Assert.False(screen.isFullScreen || screen.isVSync);
