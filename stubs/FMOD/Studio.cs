@@ -9,8 +9,6 @@ namespace FMOD
 
 namespace FMOD.Studio
 {
-    public enum PLAYBACK_STATE { PLAYING = 0, SUSTAINING = 1, STOPPED = 2, STARTING = 3, STOPPING = 4 }
-
     public enum STOP_MODE { ALLOWFADEOUT = 0, IMMEDIATE = 1 }
 
     public struct EventInstance
@@ -47,18 +45,6 @@ namespace FMOD.Studio
             return RESULT.OK;
         }
 
-        public RESULT getPaused(out bool paused)
-        {
-            paused = state != null && state.paused;
-            return state == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
-        }
-
-        public RESULT getPlaybackState(out PLAYBACK_STATE playbackState)
-        {
-            playbackState = state != null && state.playing ? PLAYBACK_STATE.PLAYING : PLAYBACK_STATE.STOPPED;
-            return state == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK;
-        }
-
         public RESULT setParameterValue(string name, float value)
         {
             if (state == null) return RESULT.ERR_INVALID_HANDLE;
@@ -84,14 +70,6 @@ namespace FMOD.Studio
         {
             if (values == null) return RESULT.ERR_INVALID_HANDLE;
             values[name] = value;
-            return RESULT.OK;
-        }
-
-        public RESULT getValue(out float value)
-        {
-            value = 0f;
-            if (values == null) return RESULT.ERR_INVALID_HANDLE;
-            values.TryGetValue(name, out value);
             return RESULT.OK;
         }
     }

@@ -25,16 +25,13 @@ namespace UnityEngine
             }
             set { dataFolder = value; }
         }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static string productName { get { return "Game"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
         public static bool isQuitting { get; private set; }
         public static string lastOpenedURL { get; private set; }
         public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
-        public static int loadedLevel { get { return SceneManagement.SceneManager.GetActiveScene().buildIndex; } }
 
         public static void OpenURL(string url) { lastOpenedURL = url; }
 

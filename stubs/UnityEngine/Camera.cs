@@ -7,8 +7,6 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public bool orthographic { get; set; } = true;
         public float fieldOfView { get; set; } = 60f;
-        public Color backgroundColor { get; set; } = Color.black;
-        public int cullingMask { get; set; } = -1;
         public float depth { get; set; }
         public float aspect { get { return (float)pixelWidth / pixelHeight; } }
         public int pixelWidth { get { return Screen.width; } }
@@ -35,14 +33,6 @@ namespace UnityEngine
             Vector3 v = WorldToViewportPoint(p);
             return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
         }
-
-        public Vector3 ViewportToWorldPoint(Vector3 v)
-        {
-            Vector3 c = transform.position;
-            return new Vector3(c.x + (v.x - 0.5f) * 2f * orthographicSize * aspect, c.y + (v.y - 0.5f) * 2f * orthographicSize, c.z + v.z);
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z)); }
     }
 
     public struct Resolution
@@ -61,7 +51,6 @@ namespace UnityEngine
         public static int height { get; private set; } = 1080;
         public static bool fullScreen { get; set; } = true;
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
         public static Resolution[] resolutions
         {
             get

@@ -92,7 +92,6 @@ namespace UnityEngine
         internal static void AddRoot(GameObject go) { roots.Add(go); }
         internal static void RemoveRoot(GameObject go) { roots.Remove(go); }
         internal static void Register(Component c) { registered.Add(c); }
-        internal static List<GameObject> Roots { get { return roots; } }
 
         internal static IEnumerable<GameObject> AllGameObjects(bool includeInactive)
         {

@@ -77,7 +77,6 @@ namespace UnityEngine
 
         public static bool GetButton(string buttonName) { foreach (KeyCode k in ButtonKeys(buttonName)) if (GetKey(k)) return true; return false; }
         public static bool GetButtonDown(string buttonName) { foreach (KeyCode k in ButtonKeys(buttonName)) if (GetKeyDown(k)) return true; return false; }
-        public static bool GetButtonUp(string buttonName) { foreach (KeyCode k in ButtonKeys(buttonName)) if (GetKeyUp(k)) return true; return false; }
 
         public static float GetAxisRaw(string axisName)
         {
@@ -85,13 +84,7 @@ namespace UnityEngine
             if (axisName == "Vertical") return (GetKey(KeyCode.UpArrow) ? 1f : 0f) - (GetKey(KeyCode.DownArrow) ? 1f : 0f);
             return 0f;
         }
-        public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
 
-        public static string[] GetJoystickNames() { return new string[0]; }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
 
         static int VirtualKey(KeyCode key)
         {

@@ -10,24 +10,13 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; }
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
-        public void SetFloat(string name, float value) { values[name] = value; }
         public float GetFloat(string name) { object v; return values.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-        public void SetColor(string name, Color value) { values[name] = value; }
-        public Color GetColor(string name) { object v; return values.TryGetValue(name, out v) && v is Color ? (Color)v : Color.clear; }
         public void SetInt(string name, int value) { values[name] = value; }
         public int GetInt(string name) { object v; return values.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-        public void SetVector(string name, Vector4 value) { values[name] = value; }
-        public bool HasProperty(string name) { return values.ContainsKey(name); }
     }
 
     public class Shader : Object
     {
         public static Shader Find(string name) { Shader s = new Shader(); s.name = name; return s; }
-    }
-
-    public struct Vector4
-    {
-        public float x, y, z, w;
-        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
     }
 }

@@ -36,15 +36,12 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Data.strings[key] = value; Data.ints.Remove(key); Data.floats.Remove(key); }
         public static void SetInt(string key, int value) { Data.ints[key] = value; Data.strings.Remove(key); Data.floats.Remove(key); }
-        public static void SetFloat(string key, float value) { Data.floats[key] = value; Data.strings.Remove(key); Data.ints.Remove(key); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
         public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }
-        public static bool HasKey(string key) { return Data.strings.ContainsKey(key) || Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key); }
-        public static void DeleteKey(string key) { Data.strings.Remove(key); Data.ints.Remove(key); Data.floats.Remove(key); }
         public static void DeleteAll() { Data.strings.Clear(); Data.ints.Clear(); Data.floats.Clear(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Data)); }
 

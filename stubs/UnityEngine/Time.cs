@@ -10,14 +10,10 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = EngineLoop.FrameTime;
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime { get { return frameDelta; } }
         public static float time { get; private set; }
-        public static float fixedTime { get { return time; } }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static int frameCount { get; private set; }
-        static float levelLoadTime;
 
         internal static void BeginFrame()
         {
@@ -28,8 +24,6 @@ namespace UnityEngine
             time += frameDelta;
         }
 
-        internal static void LevelLoaded() { levelLoadTime = time; }
-
         internal static void Reset()
         {
             frameDelta = 0f;
@@ -39,7 +33,6 @@ namespace UnityEngine
             time = 0f;
             unscaledTime = 0f;
             frameCount = 0;
-            levelLoadTime = 0f;
             inFixedStep = false;
         }
     }

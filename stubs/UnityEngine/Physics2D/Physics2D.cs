@@ -67,7 +67,6 @@ namespace UnityEngine
         public Collider2D collider { get { return other; } }
         public GameObject gameObject { get { return other.gameObject; } }
         public Transform transform { get { return other.transform; } }
-        public Rigidbody2D rigidbody { get { return other.attachedRigidbody; } }
     }
 
     public static class Physics2D

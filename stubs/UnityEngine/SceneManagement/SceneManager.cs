@@ -13,8 +13,6 @@ namespace UnityEngine.SceneManagement
         internal string sceneName;
         internal int index;
         public string name { get { return sceneName; } }
-        public int buildIndex { get { return index; } }
-        public bool isLoaded { get { return sceneName != null; } }
     }
 
     public static class SceneManager
@@ -28,7 +26,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return active; }
 
         public static void LoadScene(string sceneName) { pending = sceneName; }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { pending = sceneName; }
 
         /// <summary>Stand-in only: loads a pending scene now, as the end of a frame does.</summary>
         public static void LoadPending()
@@ -39,7 +36,6 @@ namespace UnityEngine.SceneManagement
             EngineLoop.DestroyScene();
             if (!known.Contains(name)) known.Add(name);
             active = new Scene { sceneName = name, index = known.IndexOf(name) };
-            Time.LevelLoaded();
             if (sceneLoaded != null) sceneLoaded(active, LoadSceneMode.Single);
             EngineLoop.BroadcastAll("OnLevelWasLoaded", active.index);
         }

@@ -8,7 +8,6 @@ namespace UnityEngine.UI
         Material m_Material;
 
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         // As in Unity, a Graphic without a material of its own uses the shared default UI material.
         public virtual Material material
@@ -22,7 +21,6 @@ namespace UnityEngine.UI
             set { m_Material = value; }
         }
         public virtual Material materialForRendering { get { return material; } }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = color; c.a = alpha; color = c; }
     }
 
     public class MaskableGraphic : Graphic { }
@@ -30,12 +28,8 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-        public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
         public Sprite sprite { get; set; }
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
         public float fillAmount { get; set; } = 1f;
-        public bool preserveAspect { get; set; }
-        public void SetNativeSize() { }
     }
 }
