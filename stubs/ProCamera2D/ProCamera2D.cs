@@ -29,8 +29,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         {
             CameraTarget target = new CameraTarget();
             target.TargetTransform = targetTransform;
-            target.TargetInfluenceH = targetInfluenceH;
-            target.TargetInfluenceV = targetInfluenceV;
             target.TargetOffset = targetOffset;
             CameraTargets.Add(target);
             return target;
@@ -42,8 +40,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
     public class CameraTarget
     {
         public Transform TargetTransform;
-        public float TargetInfluenceH = 1f;
-        public float TargetInfluenceV = 1f;
         public Vector2 TargetOffset;
     }
 }

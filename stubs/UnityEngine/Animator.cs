@@ -51,10 +51,8 @@ namespace UnityEngine
         }
 
         public void Play(string stateName) { Play(StateHash(stateName), -1, float.NegativeInfinity); }
-        public void Play(string stateName, int layer) { Play(StateHash(stateName), layer, float.NegativeInfinity); }
         public void Play(string stateName, int layer, float normalizedTime) { Play(StateHash(stateName), layer, normalizedTime); }
         public void Play(int stateNameHash) { Play(stateNameHash, -1, float.NegativeInfinity); }
-        public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, float.NegativeInfinity); }
         // Without a time, playing the state already playing goes on from where it is, as in Unity.
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {

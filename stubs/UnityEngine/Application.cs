@@ -5,8 +5,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsPlayer = 2, LinuxPlayer = 13 }
-
     public static class Application
     {
         static string dataFolder;
@@ -26,8 +24,6 @@ namespace UnityEngine
             set { dataFolder = value; }
         }
         public static string productName { get { return "Game"; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
-        public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
         public static bool isQuitting { get; private set; }
         public static string lastOpenedURL { get; private set; }

@@ -17,13 +17,11 @@ namespace UnityEngine
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         readonly float until;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; until = Time.realtimeSinceStartup + time; }
+        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
         public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -33,41 +31,24 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum Phase { Frame, Fixed, EndOfFrame }
+        internal enum Phase { Frame, EndOfFrame }
 
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator root;
-        internal string methodName;
         internal bool finished;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         Phase phase;
         int readyFrame;
         float readyTime;
-        bool realtime;
         CustomYieldInstruction custom;
         Coroutine awaited;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
             root = routine;
-            this.methodName = methodName;
             stack.Push(routine);
         }
 
@@ -116,7 +97,6 @@ namespace UnityEngine
                 if (y is CustomYieldInstruction) { custom = (CustomYieldInstruction)y; readyFrame = Time.frameCount; }
                 else if (y is IEnumerator) { stack.Push((IEnumerator)y); continue; }
                 else if (y is WaitForSeconds) readyTime = Time.time + ((WaitForSeconds)y).seconds;
-                else if (y is WaitForFixedUpdate) { phase = Phase.Fixed; readyFrame = Time.frameCount; }
                 else if (y is WaitForEndOfFrame) { phase = Phase.EndOfFrame; readyFrame = Time.frameCount; }
                 else if (y is Coroutine) { awaited = (Coroutine)y; readyFrame = Time.frameCount; }
                 return;

@@ -10,23 +10,15 @@ namespace UnityEngine
     {
         static void Write(LogType type, string text, string stackTrace)
         {
-            string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
+            string prefix = type == LogType.Log ? "" : type == LogType.Exception ? "Exception: " : "Error: ";
             Console.WriteLine(prefix + text);
             Application.RaiseLog(text, stackTrace, type);
         }
 
         public static void Log(object message) { Write(LogType.Log, message == null ? "Null" : message.ToString(), ""); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Write(LogType.Warning, message == null ? "Null" : message.ToString(), ""); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write(LogType.Error, message == null ? "Null" : message.ToString(), ""); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? ""); }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
         public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
 }

@@ -47,7 +47,6 @@ namespace UnityEngine
                 Time.inFixedStep = true;
                 Broadcast("FixedUpdate");
                 if (PhysicsStep != null) PhysicsStep();
-                RunCoroutines(Coroutine.Phase.Fixed);
                 Time.inFixedStep = false;
             }
             Broadcast("Update");

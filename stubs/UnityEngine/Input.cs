@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input: keys held through the stand-in-only Input.SetKey (the host's input lines and
-// the tests); Down and Up last the one frame after the change. No pad is connected. Each change is also
+// the tests); Down lasts the one frame after the press. No pad is connected. Each change is also
 // told to the user32 keyboard stand-in (stubs/user32), by Windows virtual-key code, for GetAsyncKeyState.
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static readonly Dictionary<KeyCode, int> downFrame = new Dictionary<KeyCode, int>();
-        static readonly Dictionary<KeyCode, int> upFrame = new Dictionary<KeyCode, int>();
         internal static KeyCode lastPressed = KeyCode.None;
         internal static int lastPressedFrame = -1;
 
@@ -28,11 +27,7 @@ namespace UnityEngine
                 lastPressed = key;
                 lastPressedFrame = Time.frameCount + 1;
             }
-            else
-            {
-                held.Remove(key);
-                upFrame[key] = Time.frameCount + 1;
-            }
+            else held.Remove(key);
             int vk = VirtualKey(key);
             if (vk > 0) SetKeyState(vk, down ? 1 : 0);
         }
@@ -43,14 +38,12 @@ namespace UnityEngine
         {
             foreach (KeyCode k in new List<KeyCode>(held)) SetKey(k, false);
             downFrame.Clear();
-            upFrame.Clear();
             lastPressed = KeyCode.None;
             lastPressedFrame = -1;
         }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { int f; return downFrame.TryGetValue(key, out f) && f == Time.frameCount; }
-        public static bool GetKeyUp(KeyCode key) { int f; return upFrame.TryGetValue(key, out f) && f == Time.frameCount; }
 
         public static bool anyKey { get { return held.Count > 0; } }
         public static bool anyKeyDown

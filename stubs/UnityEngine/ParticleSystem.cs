@@ -17,7 +17,6 @@ namespace UnityEngine
         // Play and Stop act on the child systems too, and Clear(true) does, as in Unity.
         ParticleSystem[] Systems(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
         public void Play() { foreach (ParticleSystem ps in Systems(true)) ps.isPlaying = true; }
-        public void Stop() { foreach (ParticleSystem ps in Systems(true)) ps.isPlaying = false; }
         public void Clear(bool withChildren) { foreach (ParticleSystem ps in Systems(withChildren)) ps.particles.Clear(); }
 
         public int GetParticles(Particle[] particles)

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Transform and RectTransform: position, rotation and scale in a parent chain
 // (world values computed through TRS matrices), children, Find; RectTransform's layout values are data.
-using System.Collections;
 using System.Collections.Generic;
 using SN = System.Numerics;
 
@@ -8,7 +7,7 @@ namespace UnityEngine
 {
     public enum Space { World = 0, Self = 1 }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -37,7 +36,7 @@ namespace UnityEngine
             if (a != null && b != null)
             {
                 a.sizeDelta = b.sizeDelta; a.anchorMin = b.anchorMin; a.anchorMax = b.anchorMax;
-                a.pivot = b.pivot; a.offsetMin = b.offsetMin; a.offsetMax = b.offsetMax;
+                a.pivot = b.pivot;
             }
         }
 
@@ -121,12 +120,10 @@ namespace UnityEngine
             this.rotation = rotation;
         }
 
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position += relativeTo == Space.World ? translation : TransformDirection(translation);
         }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
         public void Rotate(Vector3 eulers, Space relativeTo)
@@ -136,8 +133,6 @@ namespace UnityEngine
             else rotation = q * rotation;
         }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
-        public void Rotate(Vector3 axis, float angle) { m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis); }
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
         public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
@@ -183,8 +178,6 @@ namespace UnityEngine
             }
             return current;
         }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 
     public sealed class RectTransform : Transform
@@ -193,8 +186,5 @@ namespace UnityEngine
         public Vector2 anchorMin { get; set; }
         public Vector2 anchorMax { get; set; }
         public Vector2 pivot { get; set; }
-        public Vector2 offsetMin { get; set; }
-        public Vector2 offsetMax { get; set; }
-        public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
     }
 }

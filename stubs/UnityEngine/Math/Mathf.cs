@@ -8,11 +8,9 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / PI;
 
         public static float Abs(float f) { return System.Math.Abs(f); }
-        public static int Abs(int v) { return System.Math.Abs(v); }
         public static float Sin(float f) { return (float)System.Math.Sin(f); }
         public static float Cos(float f) { return (float)System.Math.Cos(f); }
         public static float Tan(float f) { return (float)System.Math.Tan(f); }
-        public static float Atan(float f) { return (float)System.Math.Atan(f); }
         public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
@@ -22,7 +20,6 @@ namespace UnityEngine
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Round(float f) { return (float)System.Math.Round(f, System.MidpointRounding.ToEven); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
-        public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static float MoveTowards(float current, float target, float maxDelta)
         {

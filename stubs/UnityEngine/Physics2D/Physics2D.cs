@@ -24,7 +24,6 @@ namespace UnityEngine
 
         int mask;
 
-        public int value { get { return mask; } set { mask = value; } }
 
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int intVal) { LayerMask m; m.mask = intVal; return m; }
@@ -52,22 +51,12 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
 
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
-    public class Collision2D
-    {
-        internal Collider2D other;
-
-        /// <summary>The other collider of the contact.</summary>
-        public Collider2D collider { get { return other; } }
-        public GameObject gameObject { get { return other.gameObject; } }
-        public Transform transform { get { return other.transform; } }
-    }
+    public class Collision2D { }
 
     public static class Physics2D
     {
@@ -97,31 +86,25 @@ namespace UnityEngine
             {
                 Box2D b = c.WorldBox;
                 float t;
-                Vector2 normal;
-                if (!RayHitsBox(origin, dir, b, out t, out normal) || t > bestT) continue;
+                if (!RayHitsBox(origin, dir, b, out t) || t > bestT) continue;
                 if (best.collider != null && t == bestT) continue;
                 bestT = t;
                 best.collider = c;
-                best.distance = t;
                 best.point = origin + dir * t;
-                best.normal = normal;
             }
             return best;
         }
 
         // Slab test; a ray starting inside a box hits it at distance 0.
-        static bool RayHitsBox(Vector2 o, Vector2 d, Box2D b, out float t, out Vector2 normal)
+        static bool RayHitsBox(Vector2 o, Vector2 d, Box2D b, out float t)
         {
             t = 0f;
-            normal = -d;
             if (o.x >= b.minX && o.x <= b.maxX && o.y >= b.minY && o.y <= b.maxY) return true;
             float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
-            Vector2 nx = Vector2.zero, ny = Vector2.zero;
             if (d.x == 0f) { if (o.x < b.minX || o.x > b.maxX) return false; }
             else
             {
                 float t1 = (b.minX - o.x) / d.x, t2 = (b.maxX - o.x) / d.x;
-                nx = d.x > 0f ? Vector2.left : Vector2.right;
                 tMin = Mathf.Min(t1, t2);
                 tMax = Mathf.Max(t1, t2);
             }
@@ -130,12 +113,10 @@ namespace UnityEngine
             else
             {
                 float t1 = (b.minY - o.y) / d.y, t2 = (b.maxY - o.y) / d.y;
-                ny = d.y > 0f ? Vector2.down : Vector2.up;
                 yMin = Mathf.Min(t1, t2);
                 tMax = Mathf.Min(tMax, Mathf.Max(t1, t2));
             }
-            if (yMin > tMin) { tMin = yMin; normal = ny; }
-            else normal = nx;
+            if (yMin > tMin) tMin = yMin;
             if (tMin > tMax || tMin < 0f) return false;
             t = tMin;
             return true;
@@ -305,13 +286,7 @@ namespace UnityEngine
         // Physics2D.callbacksOnDisable).
         static void Deliver(Collider2D own, Collider2D other, string message, bool trigger)
         {
-            object arg = other;
-            if (!trigger)
-            {
-                Collision2D col = new Collision2D();
-                col.other = other;
-                arg = col;
-            }
+            object arg = trigger ? other : (object)new Collision2D();
             GameObject go = own.gameObject;
             DeliverTo(go, message, arg);
             Rigidbody2D body = own.attachedRigidbody;
