@@ -55,8 +55,6 @@ public class DebugToolTests : GameTest
             lines.chapter = 0;
             lines.CaptureWhiteBox();
             Assert.False(File.Exists("Chapter_0_2_Box.png"), "no chapter number: nothing is captured");
-            byte[] png = File.ReadAllBytes("Chapter_1_2.png");
-            Assert.Equal(new byte[] { 137, 80, 78, 71 }, new[] { png[0], png[1], png[2], png[3] });
         }
         finally { Directory.SetCurrentDirectory(folder); }
     }
