@@ -148,6 +148,7 @@ public static class Kept
         PlayerAttacker attacker = go.AddComponent<PlayerAttacker>();
         PlayerStatus status = go.AddComponent<PlayerStatus>();
         PlayerEffector effector = go.AddComponent<PlayerEffector>();
+        go.AddComponent<PlayerMaskController>();
         player._Mover = mover;
         player._Attacker = attacker;
         player._Status = status;

@@ -119,7 +119,7 @@ public class SecretAreaTests : WorldTest
         Vector3 at = Player.transform.position;
         Obj_SpriteLayerChange pillar = World.LayerArea("Pillar", at + new Vector3(3f, 1.5f, 0f), 10, -10);
         pillar.gameObject.SetActive(true);
-        PlayerMaskController mask = Player.gameObject.AddComponent<PlayerMaskController>();
+        PlayerMaskController mask = Player.GetComponent<PlayerMaskController>();
         EngineLoop.Step();
         WalkRightTo(at.x + 3f);
         EngineLoop.Step();
