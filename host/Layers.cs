@@ -20,6 +20,8 @@ public static class Layers
         Ignore("Monster_Physics", "Player_Physics", "Player_Physics_Evade");
         Ignore("Monster_Physics_Evade", "Player_Physics", "Player_Physics_Evade");
         Ignore("Blocker_Evadeable", "Player_Physics_Evade");
+        // Coins lie on the ground for the player's coin collecter to pick up; the body walks through them.
+        Ignore("Coin", "Player_Physics", "Player_Physics_Evade", "Player_Physics_PassPlatform");
     }
 
     static readonly string[] Standable = { "Platform", "Platform_PlayerPass", "Object", "Monster_Physics", "Monster_Physics_Evade" };

@@ -224,7 +224,7 @@ public static class Monsters
     }
 
     // A monster that summons: its attack turns on a BulletShooter firing summoning bullets; while it has fewer
-    // than `most` summons out its summoning action is on (MonsterModule_Summon), or for a totem its finder.
+    // than `most` summons out its summoning action is on (MonsterModule_Summon), or for a totem the parent of its finder.
     public static T Summoner<T>(string name, Vector3 position, GameObject summoned, int most) where T : MonsterBase
     {
         GameObject go = Scenes.Inactive(name, null);
@@ -247,7 +247,8 @@ public static class Monsters
             totem.SummonMonster = summoned;
             totem.n_WhenSummonMonster = most;
             totem.e_whenSummon = Monster_SummonTotem.e_WhenSummonMonster.LessThan;
-            totem.BlockedFinder = monster.actiondata[1].col_FindPlayerArea.gameObject;
+            totem.BlockedFinder = Part<PlayerFinder>("BlockedFinder", go, "PlayerFinder").gameObject;
+            monster.actiondata[1].col_FindPlayerArea.transform.SetParent(totem.BlockedFinder.transform, false);
         }
         else
         {

@@ -440,6 +440,7 @@ public static class World
         go.SetActive(false);
         go.transform.SetParent(player.transform, false);
         go.layer = LayerMask.NameToLayer("GroundChecker");
+        go.AddComponent<GroundChecker>();
         Scenes.Trigger(go, new Vector2(0.5f, 0.2f));
         FMod_FootStep steps = go.AddComponent<FMod_FootStep>();
         steps.InputFootSteps = "event:/SFX/Player/FootSteps";

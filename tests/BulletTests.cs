@@ -40,6 +40,9 @@ public class BulletTests : GameTest
         turret.gameObject.SetActive(false);
         turret.gameObject.SetActive(true);
         Assert.Same(orb, Assert.Single(Flying()));
+
+        Assert.Equal(0, ErrorsLogged(() => { SceneLoader.loadScene(Scenes.FirstStage); EngineLoop.Step(); }));
+        Assert.Empty(Flying());
     }
 
     [Fact]

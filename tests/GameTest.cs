@@ -38,6 +38,17 @@ public abstract class GameTest : IDisposable
             EngineLoop.Step();
     }
 
+    // Runs some frames' work and counts the errors and exceptions it logs.
+    protected static int ErrorsLogged(Action run)
+    {
+        int errors = 0;
+        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Error || type == LogType.Exception) errors++; };
+        Application.logMessageReceived += count;
+        run();
+        Application.logMessageReceived -= count;
+        return errors;
+    }
+
     public void Dispose()
     {
         EngineLoop.Reset();

@@ -116,13 +116,7 @@ public class NpcTests : GameTest
         NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 8f, "NPC_Villager");
         NPC_TextReader reader = npc.gameObject.AddComponent<NPC_TextReader>();
         reader.str_FileName = "NPC_Villager";
-        int errors = 0;
-        Application.LogCallback count = (text, stack, type) => { if (type == LogType.Error || type == LogType.Exception) errors++; };
-        Application.logMessageReceived += count;
-        npc.gameObject.SetActive(true);
-        Application.logMessageReceived -= count;
-
-        Assert.Equal(0, errors);
+        Assert.Equal(0, ErrorsLogged(() => npc.gameObject.SetActive(true)));
         Assert.Equal(7, reader.l_Dialog.Count);
         Assert.Equal(2, reader.l_Dialog[3].num);
         Assert.Equal(2, reader.l_Dialog[3].npc_num);

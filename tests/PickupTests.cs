@@ -14,17 +14,18 @@ public class PickupTests : GameTest
     }
 
     [Fact]
-    public void WalkingIntoACoinAddsItsPriceAndReturnsItToThePool()
+    public void WalkingIntoCoinsAddsTheirPricesAndReturnsThemToThePool()
     {
         NewGame();
         GameObject coin = Drop(EDropItem.Coin_5, new Vector3(2f, 1f, 0f));
+        GameObject one = Drop(EDropItem.Coin_1, new Vector3(4f, 1f, 0f));
         EngineLoop.Run(60);
-        Assert.True(coin.activeSelf, "the coin lies on the ground until the player comes");
-        Press(KeyCode.RightArrow, 30);
+        Assert.True(coin.activeSelf && one.activeSelf, "the coins lie on the ground until the player comes");
+        Press(KeyCode.RightArrow, 60);
 
-        Assert.Equal(5, Data.n_CurrentCoin);
-        Assert.Equal("5", Singleton<StatusUI>.Instance.txt_Coin.text);
-        Assert.False(coin.activeSelf);
+        Assert.Equal(6, Data.n_CurrentCoin);
+        Assert.Equal("6", Singleton<StatusUI>.Instance.txt_Coin.text);
+        Assert.False(coin.activeSelf || one.activeSelf);
         Assert.Same(coin, Singleton<ObjectPooler_DropItem>.Instance.GetObject(EDropItem.Coin_5));
     }
 

@@ -14,14 +14,14 @@ public class PlatformTests : WorldTest
     {
         NewGame();
         Vector3 at = Player.transform.position;
-        Platform_Moving lift = World.MovingPlatform("Lift", Platform_Moving.E_Platform_MovingType.e_Always, at + new Vector3(0f, 2f, 0f), at + new Vector3(6f, 2f, 0f), at + new Vector3(6f, 5f, 0f));
+        Platform_Moving lift = World.MovingPlatform("Lift", Platform_Moving.E_Platform_MovingType.e_Always, at + new Vector3(0f, 2f, 0f), at + new Vector3(0f, 5f, 0f), at + new Vector3(6f, 5f, 0f));
         lift.gameObject.SetActive(true);
         EngineLoop.Step();
         DropPlayerOnto(lift.transform.position);
         Assert.Same(lift.transform, Player.transform.parent);
         Vector3 offset = Player.transform.position - lift.transform.position;
 
-        foreach (Vector3 point in new[] { at + new Vector3(6f, 2f, 0f), at + new Vector3(6f, 5f, 0f), at + new Vector3(0f, 2f, 0f) })
+        foreach (Vector3 point in new[] { at + new Vector3(0f, 5f, 0f), at + new Vector3(6f, 5f, 0f), at + new Vector3(0f, 2f, 0f), at + new Vector3(0f, 5f, 0f) })
         {
             for (int i = 0; i < 120 && lift.transform.position != point; i++) EngineLoop.Step();
             Assert.Equal(point, lift.transform.position);

@@ -84,9 +84,10 @@ public class SceneryTests : GameTest
         Assert.Equal(2f, steps.f_GroundType);
         Assert.False(steps.b_isMoving);
         Input.SetKey(KeyCode.RightArrow, true);
-        EngineLoop.Run(30);
+        Assert.Equal(0, ErrorsLogged(() => EngineLoop.Run(30)));
         Input.SetKey(KeyCode.RightArrow, false);
         Assert.True(steps.b_isMoving);
+        Assert.Equal(2f, steps.f_GroundType);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -7,8 +8,10 @@ public class SpawnTests : GameTest
 {
     static PlayerData Data { get { return Singleton<StaticDataManager>.Instance.playerstatusdata; } }
 
+    static readonly HashSet<BulletBase> hatched = new HashSet<BulletBase>();
+
     // Runs frames playing the clips' events: a summoner's attack clip turns its shooter on, a summoning bullet's
-    // clip hatches its summoner.
+    // clip turns its summoner on for a frame, once while it flies.
     static bool RunUntil(Func<bool> done, int frames, params MonsterBase[] summoners)
     {
         for (int i = 0; i < frames && !done(); i++)
@@ -18,10 +21,12 @@ public class SpawnTests : GameTest
             for (int m = 0; m < summoners.Length; m++)
                 if (before[m] != summoners[m].e_CurrentAction && summoners[m].e_CurrentAction == MonsterBase.E_Action.e_Attacking)
                     summoners[m]._Attacker.BasicAttack();
+            hatched.RemoveWhere(b => !b || !b.gameObject.activeInHierarchy);
             foreach (BulletBase bullet in UnityEngine.Object.FindObjectsOfType<BulletBase>())
             {
                 Transform hatch = bullet.transform.Find("Summoner");
-                if (hatch != null && !hatch.gameObject.activeSelf) hatch.gameObject.SetActive(true);
+                if (hatch != null && hatch.gameObject.activeSelf) hatch.gameObject.SetActive(false);
+                else if (hatch != null && hatched.Add(bullet)) hatch.gameObject.SetActive(true);
             }
         }
         return done();
@@ -92,11 +97,14 @@ public class SpawnTests : GameTest
         EngineLoop.Run(2);
         Assert.Equal(mana + 8, Data.n_DirtManaCount);
 
-        Monster_SummonTotem totem = Monsters.Summoner<Monster_SummonTotem>("Totem", Player.transform.position + new Vector3(-6f, 0.5f, 0f), imp, 3);
-        Assert.True(RunUntil(() => totem.n_CurrentSummonedMonster == 1, 200, totem));
+        Monster_SummonTotem totem = Monsters.Summoner<Monster_SummonTotem>("Totem", Player.transform.position + new Vector3(-6f, 0.5f, 0f), imp, 2);
+        Assert.True(RunUntil(() => totem.n_CurrentSummonedMonster == 2, 400, totem), "the totem summons two imps");
+        RunUntil(() => false, 300, totem);
+        Assert.Equal(2, totem.n_CurrentSummonedMonster);
         Array.Find(Summoned(), s => s.GetComponent<MonsterBase>().WhoSummonedMe == totem).GetComponent<MonsterBase>().Damaged(Player.transform.position, 100, false);
         EngineLoop.Run(2);
-        Assert.Equal(0, totem.n_CurrentSummonedMonster);
+        Assert.Equal(1, totem.n_CurrentSummonedMonster);
+        Assert.True(RunUntil(() => totem.n_CurrentSummonedMonster == 2, 400, totem), "the totem summons again");
     }
 
     static void Hatch(GameObject egg) { egg.transform.Find("Summoner").gameObject.SetActive(true); }

@@ -262,10 +262,12 @@ namespace UnityEngine
                 List<GameObject> subtree = new List<GameObject>();
                 Collect(go, subtree);
                 bool inScene = go.InScene;
+                // As Unity: every OnDisable of the objects being destroyed before any of them is freed.
+                foreach (GameObject g in subtree)
+                    if (inScene && g.activeInHierarchy) foreach (Component c in g.components.ToArray()) Deactivate(c);
                 foreach (GameObject g in subtree)
                 {
-                    bool wasActive = g.activeInHierarchy;
-                    foreach (Component c in g.components.ToArray()) DestroyComponent(c, inScene && wasActive, inScene);
+                    foreach (Component c in g.components.ToArray()) DestroyComponent(c, false, inScene);
                     g.destroyed = true;
                 }
                 Transform parent = go.transform.parentTransform;

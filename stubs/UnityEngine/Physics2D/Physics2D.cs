@@ -170,6 +170,8 @@ namespace UnityEngine
 
         // Pairs in contact after the last step, by the two colliders' instance ids.
         static Dictionary<long, Contact> contacts = new Dictionary<long, Contact>();
+        // The boxes of the enabled colliders after the last step.
+        static Dictionary<Collider2D, Box2D> lastBoxes = new Dictionary<Collider2D, Box2D>();
 
         class Contact
         {
@@ -192,7 +194,8 @@ namespace UnityEngine
             }
             foreach (Rigidbody2D body in EngineLoop.Components<Rigidbody2D>(false))
                 Move(body, all, boxes, bodies, dt);
-            for (int i = 0; i < all.Count; i++) boxes[i] = all[i].WorldBox;
+            lastBoxes = new Dictionary<Collider2D, Box2D>();
+            for (int i = 0; i < all.Count; i++) lastBoxes[all[i]] = boxes[i] = all[i].WorldBox;
             SendMessages(all, boxes, bodies);
         }
 
@@ -227,7 +230,8 @@ namespace UnityEngine
         }
 
         // How far the boxes can move along one axis before a face meets another box; boxes already
-        // overlapping on that axis don't block.
+        // overlapping on that axis don't block, but a falling one that a box has risen into since the last step goes
+        // up onto its top.
         static float Sweep(List<Collider2D> all, Box2D[] boxes, List<int> own, List<int> others, float d, float movedX, bool alongX)
         {
             if (d == 0f) return 0f;
@@ -246,6 +250,8 @@ namespace UnityEngine
                     if (!across) continue;
                     if (d > 0f && aMax <= oMin + Slack) allowed = Mathf.Min(allowed, Mathf.Max(0f, oMin - aMax));
                     if (d < 0f && aMin >= oMax - Slack) allowed = Mathf.Max(allowed, Mathf.Min(0f, oMax - aMin));
+                    Box2D was;
+                    if (!alongX && d < 0f && aMin < oMax - Slack && lastBoxes.TryGetValue(all[j], out was) && aMin >= was.maxY - Slack) allowed = Mathf.Max(allowed, oMax - aMin);
                 }
             }
             return allowed;
