@@ -24,7 +24,6 @@ namespace UnityEngine
 
         int mask;
 
-
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int intVal) { LayerMask m; m.mask = intVal; return m; }
 
@@ -151,7 +150,7 @@ namespace UnityEngine
         // Pairs in contact after the last step, by the two colliders' instance ids.
         static Dictionary<long, Contact> contacts = new Dictionary<long, Contact>();
         // The boxes of the enabled colliders after the last step.
-        static Dictionary<Collider2D, Box2D> lastBoxes = new Dictionary<Collider2D, Box2D>();
+        static readonly Dictionary<Collider2D, Box2D> lastBoxes = new Dictionary<Collider2D, Box2D>();
 
         class Contact
         {
@@ -174,7 +173,7 @@ namespace UnityEngine
             }
             foreach (Rigidbody2D body in EngineLoop.Components<Rigidbody2D>(false))
                 Move(body, all, boxes, bodies, dt);
-            lastBoxes = new Dictionary<Collider2D, Box2D>();
+            lastBoxes.Clear();
             for (int i = 0; i < all.Count; i++) lastBoxes[all[i]] = boxes[i] = all[i].WorldBox;
             SendMessages(all, boxes, bodies);
         }
