@@ -85,9 +85,12 @@ public class SaveTests : GameTest
         Assert.Equal(Data.playerstatusdata.n_MaxHP, Data.playerstatusdata.n_CurrentHP);
     }
 
-    // After a choice on the title: the play time when the stage comes in, and a second later.
-    static int[] PlayTimeAsTheStageComesAndASecondLater()
+    // Back to the title and a choice there (its entry's keys): the play time when the stage comes in, and a second later.
+    static int[] PlayTimeAfterTheTitle(params KeyCode[] keys)
     {
+        SceneLoader.loadScene(Scenes.MainMenu);
+        Program.RunStartPath();
+        foreach (KeyCode key in keys) Press(key);
         for (int i = 0; i < 600 && ActiveScene != Scenes.FirstStage; i++) EngineLoop.Step();
         int first = Data.PlayTime;
         EngineLoop.Run(60);
@@ -111,15 +114,8 @@ public class SaveTests : GameTest
         Assert.True(Data.PlayTime > paused);
         Data.SaveData(Data.n_CurrentSlot);
         int saved = Data.PlayTime;
-        SceneLoader.loadScene(Scenes.MainMenu);
-        Program.RunStartPath();
-        Press(KeyCode.DownArrow);
-        Press(KeyCode.Z);
-        Assert.Equal(new[] { 9, 10 }, PlayTimeAsTheStageComesAndASecondLater());
-        SceneLoader.loadScene(Scenes.MainMenu);
-        Program.RunStartPath();
-        Press(KeyCode.Z);
-        Assert.Equal(new[] { 0, 1 }, PlayTimeAsTheStageComesAndASecondLater());
+        Assert.Equal(new[] { 9, 10 }, PlayTimeAfterTheTitle(KeyCode.DownArrow, KeyCode.Z));
+        Assert.Equal(new[] { 0, 1 }, PlayTimeAfterTheTitle(KeyCode.Z));
         Restart();
         Assert.Equal(saved, Data.maindata[0].n_PlayTime);
         Assert.Equal(saved, Data.PlayTime);

@@ -11,11 +11,13 @@ public class TutorialTests : WorldTest
         EngineLoop.Step();
     }
 
+    static TutorialScript DashTutorial() { return MenuPages.Tutorial("DashTuto", new Vector3(8f, 0f, 0f), new Vector2(2f, 4f), 0); }
+
     [Fact]
     public void ATutorialAreaShowsItsHintOnceAndTheConfirmKeyClosesIt()
     {
         NewGame();
-        TutorialScript tuto = MenuPages.Tutorial("DashTuto", new Vector3(8f, 0f, 0f), new Vector2(2f, 4f), 0);
+        TutorialScript tuto = DashTutorial();
         GameObject popup = tuto.tutoCanvas.obj_Canvas;
         UI_Tuto_ExplainBox box = popup.GetComponent<UI_Tuto_ExplainBox>();
 
@@ -36,13 +38,13 @@ public class TutorialTests : WorldTest
 
         ReloadScene();
         RunUntilPlayable(Scenes.FirstStage);
-        tuto = MenuPages.Tutorial("DashTuto", new Vector3(8f, 0f, 0f), new Vector2(2f, 4f), 0);
+        tuto = DashTutorial();
         RunRightUntil(12f);
         Assert.False(tuto.tutoCanvas.obj_Canvas.activeSelf, "a tutorial seen stays seen after a reload");
         Singleton<StaticDataManager>.Instance.SaveData(Singleton<StaticDataManager>.Instance.n_CurrentSlot);
         SaveTests.Restart();
         SaveTests.Continue();
-        tuto = MenuPages.Tutorial("DashTuto", new Vector3(8f, 0f, 0f), new Vector2(2f, 4f), 0);
+        tuto = DashTutorial();
         RunRightUntil(12f);
         Assert.False(tuto.tutoCanvas.obj_Canvas.activeSelf, "and after a save and Continue");
         Assert.True(Player.transform.position.x > 9f);
