@@ -17,8 +17,8 @@ public static class Layers
             Physics2D.IgnoreLayerCollision(LayerMask.NameToLayer("PlayerFinder"), i, i != LayerMask.NameToLayer("Player_Hit"));
         // The player's body passes through monster bodies and is stopped by their blockers, a Blocker_Evadeable one
         // only while not rolling or dashing.
-        Ignore("Monster_Physics", "Player_Physics", "Player_Physics_Evade");
-        Ignore("Monster_Physics_Evade", "Player_Physics", "Player_Physics_Evade");
+        Ignore("Monster_Physics", "Player_Physics", "Player_Physics_Evade", "Player_Physics_PassPlatform");
+        Ignore("Monster_Physics_Evade", "Player_Physics", "Player_Physics_Evade", "Player_Physics_PassPlatform");
         Ignore("Blocker_Evadeable", "Player_Physics_Evade");
         // Coins lie on the ground for the player's coin collecter to pick up; the body walks through them.
         Ignore("Coin", "Player_Physics", "Player_Physics_Evade", "Player_Physics_PassPlatform");
