@@ -81,6 +81,10 @@ public class LangSetter : MonoBehaviour
             {
                 langsetImg[i].sr.sprite = langsetImg[i].sprite[(int)Singleton<OptionManager>.Instance.langType];
             }
+            else if (langsetImg[i].img)
+            {
+                langsetImg[i].img.sprite = langsetImg[i].sprite[(int)Singleton<OptionManager>.Instance.langType];
+            }
         }
 
         if (langsetObj != null)
