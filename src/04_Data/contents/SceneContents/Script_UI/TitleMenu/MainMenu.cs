@@ -192,11 +192,11 @@ public class MainMenu : MonoBehaviour
     {
         switch (_resolutionname)
         {
-            case "1280 x 720": this.SetResolution(0); break;
-            case "1360 x 768": this.SetResolution(1); break;
-            case "1366 x 768": this.SetResolution(2); break;
-            case "1600 x 900": this.SetResolution(3); break;
-            case "1920 x 1080": this.SetResolution(4); break;
+            case "1280 x 720": UnityEngine.Screen.SetResolution(1280, 720, UnityEngine.Screen.fullScreen); break;
+            case "1360 x 768": UnityEngine.Screen.SetResolution(1360, 768, UnityEngine.Screen.fullScreen); break;
+            case "1366 x 768": UnityEngine.Screen.SetResolution(1366, 768, UnityEngine.Screen.fullScreen); break;
+            case "1600 x 900": UnityEngine.Screen.SetResolution(1600, 900, UnityEngine.Screen.fullScreen); break;
+            case "1920 x 1080": UnityEngine.Screen.SetResolution(1920, 1080, UnityEngine.Screen.fullScreen); break;
         }
     }
     //해상도 변경 메서드.
