@@ -676,9 +676,9 @@ public class PlayerStatus : MonoBehaviour
 
     public void SetAideOnHead(bool _bEnable)
     {
-        b_AideOn = true;
-        Singleton<StaticDataManager>.Instance.playerstatusdata.b_AbilityEnabled[19].b_Enabled = true;
-        Singleton<StaticDataManager>.Instance.playerstatusdata.b_AbilityEnabled[19].b_Enabled = true;
+        b_AideOn = _bEnable;
+        Singleton<StaticDataManager>.Instance.playerstatusdata.b_AbilityEnabled[19].b_Enabled = _bEnable;
+        Singleton<StaticDataManager>.Instance.playerstatusdata.b_AbilityEnabled[19].b_Enabled = _bEnable;
         if (b_AideOn)
         {
             AideSprite.SetActive(true);
