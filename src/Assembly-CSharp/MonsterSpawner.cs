@@ -65,7 +65,7 @@ public class MonsterSpawner : Singleton<MonsterSpawner>
             else
                 n_Chapter = -1;
         }
-        for (int stNo = 0; stNo < 30; stNo++)
+        for (int stNo = 29; stNo >= 0; stNo--)
         {
             if (Application.loadedLevelName.Contains("_" + stNo))
             {
@@ -107,8 +107,8 @@ public class MonsterSpawner : Singleton<MonsterSpawner>
                         if (spawndata[i].SpawnPosData[j].Tr_SpawnPos.GetComponent<MonsterSetTelPos>())
                         {
                             MonsterSetTelPos tr = spawndata[i].SpawnPosData[j].Tr_SpawnPos.GetComponent<MonsterSetTelPos>();
-                            tempMonster.GetComponent<MonsterBase>()._Attacker.monsterattack[tr.n_AttackPatternNo].attackprocess[tr.n_AttackActionNo].Tr_SceneTeleportPos = new Transform[tr.TR_SceneTelPos.Length];
-                            tempMonster.GetComponent<MonsterBase>()._Attacker.monsterattack[tr.n_AttackPatternNo].attackprocess[tr.n_AttackActionNo].Tr_SceneTeleportPos = tr.TR_SceneTelPos;
+                            spawndata[i].SpawnPosData[j].SpawnedMonster._Attacker.monsterattack[tr.n_AttackPatternNo].attackprocess[tr.n_AttackActionNo].Tr_SceneTeleportPos = new Transform[tr.TR_SceneTelPos.Length];
+                            spawndata[i].SpawnPosData[j].SpawnedMonster._Attacker.monsterattack[tr.n_AttackPatternNo].attackprocess[tr.n_AttackActionNo].Tr_SceneTeleportPos = tr.TR_SceneTelPos;
                         }
                         tempMonster.transform.rotation = spawndata[i].SpawnPosData[j].Tr_SpawnPos.rotation;
 
