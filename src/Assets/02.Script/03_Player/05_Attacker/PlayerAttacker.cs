@@ -1283,12 +1283,16 @@ public class PlayerAttacker : MonoBehaviour, StopInterface
     {
         if (_CoroutineLandAttack != null)
         {
-            StopCoroutine(CoroutineLandAttack());
+            StopCoroutine(_CoroutineLandAttack);
         }
 
         if (_CoroutineAttackMove != null)
         {
-            StopCoroutine(CoroutineAttackMove());
+            StopCoroutine(_CoroutineAttackMove);
+            if (b_AttackMove_Start)
+            {
+                StopAttackMove();
+            }
         }
 
 
@@ -1364,11 +1368,8 @@ public class PlayerAttacker : MonoBehaviour, StopInterface
         {
             StopCoroutine(_CoroutineComboAttack);
         }
-        else
-        {
 
-            _CoroutineComboAttack = StartCoroutine(CoroutineComboAttack());
-        }
+        _CoroutineComboAttack = StartCoroutine(CoroutineComboAttack());
     }
 
     public void EndComboAttack()
@@ -1819,7 +1820,7 @@ public class PlayerAttacker : MonoBehaviour, StopInterface
 
         if (_CoroutineActiveSkill != null)
         {
-            StopCoroutine(CoroutineActiveSkill());
+            StopCoroutine(_CoroutineActiveSkill);
         }
 
 
