@@ -552,8 +552,6 @@ public class Object_Base : MonoBehaviour
 							itemGet.transform.position = tr_DropItemPos[0].position;
 							itemGet.transform.rotation = tr_DropItemPos[0].rotation;
 						}
-						itemGet.transform.position = gameObject.transform.position;
-						itemGet.transform.rotation = gameObject.transform.rotation;
 					}
 					else
 					{
