@@ -69,7 +69,7 @@ public class Platform_Base : MonoBehaviour
 			b_isMovePlatformOn = true;
 			objcol = collision;
 		}
-		else
+		else if (collision == objcol)
 		{
 			b_isMovePlatformOn = false;
 			objcol = null;
@@ -384,6 +384,7 @@ public class Platform_Base : MonoBehaviour
 			else
 			{
 				FootCheck = FootChecker.position;
+				return;
 			}
 		}
 		FootCheck = new Vector3(transform.position.x, transform.position.y + (transform.localScale.y * boxcol.size.y * 0.5f + boxcol.offset.y));
