@@ -61,7 +61,7 @@ public class GroundChecker : MonoBehaviour
         else
         {
             //Platform layer 에서 체크됨
-            if (LayerController.IsSameLayer(collision.gameObject, "Platform"))
+            if (LayerController.IsSameLayer(col.gameObject, "Platform"))
             {
                 //땅
                 if (col.CompareTag("Ground"))
@@ -109,7 +109,7 @@ public class GroundChecker : MonoBehaviour
                 }
             }
             //오브젝트 layer에서 체크됨
-            else if (LayerController.IsSameLayer(collision.gameObject, "Object"))
+            else if (LayerController.IsSameLayer(col.gameObject, "Object"))
             {
                 isOnground(true);
                 CurrentAttached = col;
@@ -117,8 +117,8 @@ public class GroundChecker : MonoBehaviour
             }
 
             //Monster layer에서 체크됨
-            else if (LayerController.IsSameLayer(collision.gameObject, "Monster_Physics") || 
-                        LayerController.IsSameLayer(collision.gameObject, "Monster_Physics_Evade"))
+            else if (LayerController.IsSameLayer(col.gameObject, "Monster_Physics") || 
+                        LayerController.IsSameLayer(col.gameObject, "Monster_Physics_Evade"))
             {
                 isOnground(false);
                 b_isOnMonster = true;
