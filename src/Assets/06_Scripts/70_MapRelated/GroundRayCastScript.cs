@@ -34,6 +34,10 @@ public class GroundRayCastScript : MonoBehaviour
 
             if (target != null)
             {
+                isGround = false;
+                isObj = false;
+                n_GroundType = 0;
+
                 if (target.CompareTag("Ground"))
                 {
                     isGround = true;
