@@ -38,6 +38,7 @@ public class GroundRayCastScript_Horizontal : MonoBehaviour
 
             if (target != null)
             {
+                isObj = false;
                 if (target.CompareTag("Ground"))
                 {
                     isGround = true;
@@ -66,6 +67,8 @@ public class GroundRayCastScript_Horizontal : MonoBehaviour
                 else if (target.CompareTag("Object_Moveable"))
                 {
                     isObj = true;
+                    isGround = false;
+                    n_GroundType = 0;
                 }
 
              
