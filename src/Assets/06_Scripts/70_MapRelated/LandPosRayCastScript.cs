@@ -35,6 +35,8 @@ public class LandPosRayCastScript : MonoBehaviour
 
             if (target != null)
             {
+                isObj = target.GetComponent<Object_Base>() != null;
+
                 if (target.CompareTag("Ground"))
                 {
                     isGround = true;
