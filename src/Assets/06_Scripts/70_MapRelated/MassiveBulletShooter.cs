@@ -289,6 +289,7 @@ public class MassiveBulletShooter : MonoBehaviour, StopInterface
     }
     public IEnumerator CoroutineInorder()
     {
+        InorderCurrent = 0;
   
         while (true)
         {
