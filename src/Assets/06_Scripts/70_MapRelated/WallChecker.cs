@@ -34,29 +34,17 @@ public class WallChecker : MonoBehaviour
         {
             b_isOnWall = true;
         }
-        else
-        {
-            b_isOnWall = false;
-        }
 
         //ObjMon_Hit or Monster_Evade 와 접촉 --> 움직이지 못함.
         if (LayerController.IsSameLayer(collision.gameObject, "ObjMon_Hit") || LayerController.IsSameLayer(collision.gameObject, "Monster_Evade"))
         {
             b_isOnMonster = true;
         }
-        else
-        {
-            b_isOnMonster = false;
-        }
 
         //don't pass through obstacle bullet
         if (LayerController.IsSameLayer(collision.gameObject, "Obstacle"))
         {
             b_isOnObstacle = true;
-        }
-        else
-        {
-            b_isOnObstacle = false;
         }
 
     }
