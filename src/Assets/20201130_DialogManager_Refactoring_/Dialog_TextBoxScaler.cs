@@ -129,7 +129,7 @@ public class Dialog_TextBoxScaler : MonoBehaviour
         }
         else
         {
-            if(CalledNPC.b_isOnlyEvent)
+            if(CalledNPC != null && CalledNPC.b_isOnlyEvent)
             {
                 KeyExplain.SetActive(false);
             }
@@ -253,9 +253,13 @@ public class Dialog_TextBoxScaler : MonoBehaviour
     {
         f_TmpWholeLengthX = 0;
         f_TmpWholeLengthY = 0;
-        if (CalledNPC != null)
+        if (CalledNPC != null && CalledNPC.Tr_DialogPos[CalledNPC.n_DialogPos] != null)
         {
              _Effector[0].transform.position = CalledNPC.Tr_DialogPos[CalledNPC.n_DialogPos].position;
+        }
+        else if (CalledNPC != null)
+        {
+            _Effector[0].transform.position = transform.position;
         }
        
 
@@ -274,7 +278,7 @@ public class Dialog_TextBoxScaler : MonoBehaviour
         }
 
         _Effector[0]._writer.CheckTxtFunction();
-        if (CalledNPC.n_DialogPos!=0)
+        if (CalledNPC != null && CalledNPC.n_DialogPos!=0)
         {
             if(CalledNPC.n_DialogPos==1)
             {
