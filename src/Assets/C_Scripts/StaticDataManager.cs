@@ -292,6 +292,7 @@ public class StaticDataManager : Singleton<StaticDataManager>
         InitalAll();
 
         Load_SaveBase();
+        playerstatusdata.Item_Importantdata[4].n_MaxItem = 4;
         Load_SavePassive();
         Load_SaveShopitem();
         Load_SaveCoin();
@@ -489,6 +490,8 @@ public class StaticDataManager : Singleton<StaticDataManager>
     public void ResetData() {
         SecurityPlayerPrefs.DeleteAll();
         SecurityPlayerPrefs.Save();
+        SaveGame.DeleteAll();
+        Save_SaveOptionSetting();
         InitalAll();
     }
 
