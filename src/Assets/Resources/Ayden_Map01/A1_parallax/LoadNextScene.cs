@@ -73,7 +73,7 @@ public class LoadNextScene : MonoBehaviour
         }
         else
         {
-            GoNextScene();
+            Invoke("GoNextScene", 0f);
         }
     }
 
