@@ -38,7 +38,7 @@ public class MonsterTests : GameTest
     }
 
     [Fact]
-    public void APatrollerTurnsAtLedgeEndsAWallWalkerTurnsAtTheWallsEndsAndAFlyerKeepsItsHeight()
+    public void APatrollerTurnsAtLedgeEndsAWallWalkerTurnsAtTheWallsEndsAndAFlyerComesToThePlayersHeightAndBack()
     {
         NewGame();
         Stage.Ground("Ledge", new Vector3(30f, 2f, 0f), new Vector2(6f, 1f));
@@ -65,7 +65,11 @@ public class MonsterTests : GameTest
         Assert.True(minY < 1f && maxY > 5f && turns >= 3, "the crawler climbs up and down its wall: " + minY + ".." + maxY + ", turns " + turns);
         Assert.Equal(16f, crawler.transform.position.x, 2);
         Assert.True(bat.transform.position.x < 7f, "the bat flew to the player: " + bat.transform.position);
-        Assert.Equal(2f, bat.transform.position.y, 2);
+        Assert.True(Mathf.Abs(bat.transform.position.y - 1f) < 0.1f, "the bat came down to the player's height: " + bat.transform.position);
+
+        Player.transform.position = new Vector3(-40f, 0f, 0f);
+        Assert.True(RunUntil(() => bat.e_CurrentAction == MonsterBase.E_Action.e_Idle, 300), "the bat flies back to its start and idles");
+        Assert.True(Mathf.Abs(bat.transform.position.x - 10f) < 0.6f && Mathf.Abs(bat.transform.position.y - 2f) < 0.6f, "back at its start: " + bat.transform.position);
     }
 
     [Fact]

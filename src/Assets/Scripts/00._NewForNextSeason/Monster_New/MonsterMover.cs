@@ -753,7 +753,7 @@ public class MonsterMover : MonoBehaviour, StopInterface
 
         if (
             Mathf.Abs(this.transform.position.y - Singleton<PlayerBase>.Instance.transform.position.y)
-            < movepattern[n_CurrentMovepattern].f_MoveYStopRanage)
+            > movepattern[n_CurrentMovepattern].f_MoveYStopRanage)
         {
             if (b_isFacingUp)
             {
@@ -817,9 +817,9 @@ public class MonsterMover : MonoBehaviour, StopInterface
         #region 비공중형이면 (지상형)
         if (!monster.b_isLanded)
         {
-            if (Mathf.Abs(this.transform.localScale.x * monster.PhysicsCol.size.x) * 0.5f < Mathf.Abs(this.transform.position.x - v_StartPos.x))
+            if (Mathf.Abs(this.transform.localScale.x * monster.PhysicsCol.size.x) * 0.5f < Mathf.Abs(this.transform.position.x - v_StartPos.x) || Mathf.Abs(this.transform.localScale.y * monster.PhysicsCol.size.y) * 0.5f < Mathf.Abs(this.transform.position.y - v_StartPos.y))
             {
-                if (Mathf.Abs(this.transform.localScale.y * monster.PhysicsCol.size.y) * 0.5f < Mathf.Abs(this.transform.position.y - v_StartPos.y))
+                if (Mathf.Abs(this.transform.localScale.x * monster.PhysicsCol.size.x) * 0.5f < Mathf.Abs(this.transform.position.x - v_StartPos.x) || Mathf.Abs(this.transform.localScale.y * monster.PhysicsCol.size.y) * 0.5f < Mathf.Abs(this.transform.position.y - v_StartPos.y))
                 {
                     FlipToStartPos();
                     b_isGoToStartpos = true;
@@ -883,7 +883,7 @@ public class MonsterMover : MonoBehaviour, StopInterface
         {
             Flip();
         }
-        VelocityChange(0, movepattern[n_CurrentMovepattern].f_MoveSpeedY);
+        VelocityChange(_Velocity.x, movepattern[n_CurrentMovepattern].f_MoveSpeedY);
         monster.SetState(MonsterBase.E_Action.e_Moving);
     }
     public void MoveDown()
@@ -892,7 +892,7 @@ public class MonsterMover : MonoBehaviour, StopInterface
         {
             Flip();
         }
-        VelocityChange(0, -movepattern[n_CurrentMovepattern].f_MoveSpeedY);
+        VelocityChange(_Velocity.x, -movepattern[n_CurrentMovepattern].f_MoveSpeedY);
         monster.SetState(MonsterBase.E_Action.e_Moving);
     }
 
