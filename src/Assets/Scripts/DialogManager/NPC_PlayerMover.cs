@@ -298,6 +298,10 @@ public class NPC_PlayerMover : MonoBehaviour
                         b_isLeftMoving = false;
 
                         Singleton<PlayerBase>.Instance._Mover.b_ForcedMove = false;
+                        n_PlayerPos = 0;
+                        b_isGoToBack = false;
+                        Singleton<PlayerBase>.Instance.UnBlockInput();
+                        npcbase._ForceDialog.b_Used = false;
                     }
                 }
             }
@@ -322,9 +326,26 @@ public class NPC_PlayerMover : MonoBehaviour
                         b_isLeftMoving = false;
 
                         Singleton<PlayerBase>.Instance._Mover.b_ForcedMove = false;
+                        n_PlayerPos = 0;
+                        b_isGoToBack = false;
+                        Singleton<PlayerBase>.Instance.UnBlockInput();
+                        npcbase._ForceDialog.b_Used = false;
                     }
                 }
             }
+        }
+
+        else
+        {
+            SetPlayPosSetting(false);
+            b_isRightMoving = false;
+            b_isLeftMoving = false;
+
+            Singleton<PlayerBase>.Instance._Mover.b_ForcedMove = false;
+            n_PlayerPos = 0;
+            b_isGoToBack = false;
+            Singleton<PlayerBase>.Instance.UnBlockInput();
+            npcbase._ForceDialog.b_Used = false;
         }
     }
 }
