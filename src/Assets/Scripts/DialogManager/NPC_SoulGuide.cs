@@ -10,7 +10,7 @@ public class NPC_SoulGuide : MonoBehaviour
 
     public int CheckCollectedSoul()
     {
-        n_CurrentRewardLV = 0;
+        n_CurrentRewardLV = soulcount.Length - 1;
         n_AfterRecievedLV = 0;
 
 
@@ -27,7 +27,8 @@ public class NPC_SoulGuide : MonoBehaviour
         {
             Debug.LogError("" + Singleton<UserData_WorldMap>.Instance.GetFugitiveReceiveRunnerCount() + "/" + soulcount[n_CurrentRewardLV].n_SoulRange);
 
-            if (Singleton<UserData_WorldMap>.Instance.GetFugitiveReceiveRunnerCount() >= soulcount[n_CurrentRewardLV].n_SoulRange)
+            if (Singleton<UserData_WorldMap>.Instance.GetFugitiveReceiveRunnerCount() >= soulcount[n_CurrentRewardLV].n_SoulRange
+                && Singleton<UserData_WorldMap>.Instance.runnerReceiveData.Count < soulcount[n_CurrentRewardLV].n_SoulRange)
             {
                 n_AfterRecievedLV = n_CurrentRewardLV + 1;
             }
