@@ -48,7 +48,7 @@ public class Obj_UpDown : MonoBehaviour
             tmpDirection = -1;
         }
 
-        transform.position = new Vector3(transform.position.x + tmpDirection * v_MoveSpeed.x * 0.01f, transform.position.y + tmpDirection * v_MoveSpeed.y * 0.01f, transform.position.z + tmpDirection * v_MoveSpeed.z * 0.01f);
+        transform.position = new Vector3(transform.position.x + tmpDirection * v_MoveSpeed.x * 0.01f * 60f * Time.deltaTime, transform.position.y + tmpDirection * v_MoveSpeed.y * 0.01f * 60f * Time.deltaTime, transform.position.z + tmpDirection * v_MoveSpeed.z * 0.01f * 60f * Time.deltaTime);
     }
 
     void SetDirectionByTime()
