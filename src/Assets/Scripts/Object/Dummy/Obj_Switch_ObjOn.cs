@@ -252,7 +252,7 @@ public class Obj_Switch_ObjOn : MonoBehaviour
         if (groundraycast.Length > 0)
         {
             // 스위치가 전부 오브젝트에 의해 작동될 경우
-            if (groundraycast[0].isObj && groundraycast[1].isObj)
+            if (groundraycast[0].isObj && (groundraycast.Length < 2 || groundraycast[1].isObj))
             {
                 ObjOn();
             }
