@@ -205,6 +205,17 @@ public class Object_OnOff : MonoBehaviour, StopInterface
         b_isOn = false;
     }
 
+    // OnOff 오브젝트 중 하나라도 해당 활성 상태인지 확인
+    private bool HasObjectInState(bool _active)
+    {
+        for (int i = 0; i < OnOffObject.Length; ++i)
+        {
+            if (OnOffObject[i].activeSelf == _active)
+                return true;
+        }
+        return false;
+    }
+
     // 각 타입별에 따른 온오프 수식이 들어가는 부분
 
     // 시간 단계에 따라 온오프가 바뀌기
@@ -334,7 +345,8 @@ public class Object_OnOff : MonoBehaviour, StopInterface
                 // 그냥 끄기
                 else
                 {
-                    OffObject();
+                    if (b_isOn || HasObjectInState(true))
+                        OffObject();
                     // Delay를 사용하면 머물기만 하고 벗어나지 않을 시 꺼지지 않게 만들기 위해서 초기화
                     if (b_UseStayDelay == true)
                     {
@@ -379,7 +391,8 @@ public class Object_OnOff : MonoBehaviour, StopInterface
             // 특정 구역에 들어가있지 않고 On시키고자 할 때
             else
             {
-                OnObject();
+                if (!b_isOn || HasObjectInState(false))
+                    OnObject();
                 // Delay를 사용하면 머물기만 하고 벗어나지 않을 시 켜지지 않게 만들기 위해서 초기화
                 if (b_UseStayDelay == true)
                 {
@@ -412,9 +425,10 @@ public class Object_OnOff : MonoBehaviour, StopInterface
         }
 
 
-        if (b_isPlayerOn.Equals(true))
+        if (b_isPlayerOn.Equals(true) && b_OnceWorked.Equals(false))
         {
             OnObject();
+            b_OnceWorked = true;
         }
     }
 
@@ -436,9 +450,10 @@ public class Object_OnOff : MonoBehaviour, StopInterface
         }
 
 
-        if (b_isPlayerOn.Equals(true))
+        if (b_isPlayerOn.Equals(true) && b_OnceWorked.Equals(false))
         {
             OffObject();
+            b_OnceWorked = true;
         }
     }
 
