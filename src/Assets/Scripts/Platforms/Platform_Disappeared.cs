@@ -78,7 +78,6 @@ public class Platform_Disappeared : MonoBehaviour
                     {
                         if (platformbase.b_isPlayerOn)
                         {
-                            DisAppearedPlatform();
                             f_Timer += Time.deltaTime;
                         }
                         else
