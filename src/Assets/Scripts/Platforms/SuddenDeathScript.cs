@@ -91,11 +91,11 @@ public class SuddenDeathScript : MonoBehaviour
             }
             if (b_isMovePositive)
             {
-                VelocityChange(_Velocity.x + v_MoveWaving.x, v_MoveWaving.y);
+                VelocityChange(_Velocity.x + v_MoveWaving.x, _Velocity.y + v_MoveWaving.y);
             }
             else
             {
-                VelocityChange(_Velocity.x - v_MoveWaving.x, -v_MoveWaving.y);
+                VelocityChange(_Velocity.x - v_MoveWaving.x, _Velocity.y - v_MoveWaving.y);
             }
         }
         else
