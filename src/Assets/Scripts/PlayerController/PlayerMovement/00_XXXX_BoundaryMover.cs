@@ -59,7 +59,7 @@ public class BoundaryMover : MonoBehaviour
         if (obj_CamLight != null)
             obj_CamLight.SetActive(false);
 
-        if (PosData.StartPos.position.x < PosData.TargetPos.position.x)
+        if (PosData.TargetPos != null && (PosData.StartPos != null ? PosData.StartPos.position.x : transform.position.x) < PosData.TargetPos.position.x)
         {
             b_isTargetRight = true;
         }
@@ -144,7 +144,7 @@ public class BoundaryMover : MonoBehaviour
     public void SetPlayerPos()
     {
 
-        if (PosData.StartPos.position.x < PosData.TargetPos.position.x)
+        if (PosData.TargetPos != null && (PosData.StartPos != null ? PosData.StartPos.position.x : transform.position.x) < PosData.TargetPos.position.x)
         {
             b_isTargetRight = true;
         }
@@ -168,7 +168,7 @@ public class BoundaryMover : MonoBehaviour
         }
         else
         {
-            PlayerBase.Instance.transform.position = this.gameObject.transform.position;
+            PlayerBase.Instance.transform.position = TargetBoundaryMover.gameObject.transform.position;
         }
 
         if (TargetBoundaryMover.PosData.b_UseFadeInOut)
