@@ -428,12 +428,14 @@ public class AttackHitBox : MonoBehaviour, StopInterface
                     if (b_isBullet && !b_beforeAttack)
                     {
                         BulletDestroy();
+                        return;
                     }
                     
                 }
                 else if(LayerController.IsSameLayer(Attachedcol[i].gameObject,"Platform") && b_isBullet)
                 {
                     BulletDestroy();
+                    return;
                 }
                 else if(LayerController.IsSameLayer(Attachedcol[i].gameObject,"Attack") && b_CanReflectBullet)
                 {
