@@ -935,7 +935,7 @@ public e_NPCType e_Npctype;
         //0 : 일반위치
         //1 : NPC 위 (타일보다 높은 경우)
 
-        if (b_DialogPosOnPlayerHead)
+        if (b_DialogPosOnPlayerHead && Tr_DialogPos[n_DialogPos] != null)
         {
             Tr_DialogPos[n_DialogPos].position = new Vector3(Singleton<PlayerBase>.Instance.transform.position.x + v_Offset.x, Singleton<PlayerBase>.Instance.transform.position.y + v_Offset.y, 0);
         }
@@ -1315,6 +1315,7 @@ public e_NPCType e_Npctype;
 
             //페이지 변화도 초기화 해줌
             n_PageChangeTo = -1;
+            b_PageChangeRequested = false;
         }
         //progress 변경
         if (b_NPCProgressChangeRequested)
