@@ -3893,6 +3893,7 @@ public class PlayerMover : MonoBehaviour, StopInterface {
 
     public void SetLocalScale(int _lrtype)
     {
+        n_LRType = b_isFacingRight ? 1 : -1;
         transform.localScale = new Vector3(n_LRType, 1, 1);
         transform.localRotation = Quaternion.Euler(0, 0, 0);
     }
