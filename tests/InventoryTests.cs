@@ -12,6 +12,7 @@ public class InventoryTests : GameTest
         data.SetPlayerDataAbility(3, true);
         Player._Status.SetWeaponTrue(1);
         data.playerstatusdata.item_Flowerdata[2].b_ItemEnabled = true;
+        data.playerstatusdata.Item_Importantdata[3].b_ItemEnabled = true;
         Singleton<UserData_WorldMap>.Instance.SetLoadVisitMap(new[] { 1, 2 });
         UI_Inventory inv = Singleton<UIMainMenu>.Instance.ui_Ingame.ui_inventory;
 
@@ -52,7 +53,9 @@ public class InventoryTests : GameTest
         Press(KeyCode.UpArrow);
         Press(KeyCode.UpArrow);
         Press(KeyCode.Z);
-        for (int i = 0; i < 3; i++) Press(KeyCode.RightArrow);
+        for (int i = 0; i < 2; i++) Press(KeyCode.RightArrow);
+        Assert.Equal("소지품", inv.txt_ExplainName.text);
+        Press(KeyCode.RightArrow);
         Assert.True(inv.DataObj.activeSelf);
         Assert.Equal("탐험한 지역", inv.txt_Data_Explored_Name.text);
         Assert.Equal("67", inv.txt_Data_Explored_Data.text);

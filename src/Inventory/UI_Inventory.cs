@@ -511,7 +511,7 @@ public class UI_Inventory : MonoBehaviour
     {
         if (this.selecter_Important.gameObject.active)
         {
-            if (Item_Important[selecter_Important.n_Selected_X].e_Itemstate == itemstate.Null)
+            if (Item_Important[selecter_Important.n_Selected_X].e_Itemstate == itemstate.Null || Item_Important[selecter_Important.n_Selected_X].e_Itemstate == itemstate.Locked)
             {
                 InitExplain();
                 InitSubExplain();
@@ -609,7 +609,7 @@ public class UI_Inventory : MonoBehaviour
         }
         else if(this.selecter_Flower.gameObject.active)
         {
-            if (Item_Flower[selecter_Flower.n_Selected_X].e_Itemstate == itemstate.Null)
+            if (Item_Flower[selecter_Flower.n_Selected_X].e_Itemstate == itemstate.Null || Item_Flower[selecter_Flower.n_Selected_X].e_Itemstate == itemstate.Locked)
             {
                 InitExplain();
                 InitSubExplain();
@@ -627,7 +627,7 @@ public class UI_Inventory : MonoBehaviour
         }
         else if(this.selecter_Weapon.gameObject.active)
         {
-            if (Item_Weapon[selecter_Weapon.n_Selected_X].e_Itemstate == itemstate.Null)
+            if (Item_Weapon[selecter_Weapon.n_Selected_X].e_Itemstate == itemstate.Null || Item_Weapon[selecter_Weapon.n_Selected_X].e_Itemstate == itemstate.Locked)
             {
                 InitExplain();
                 InitSubExplain();
