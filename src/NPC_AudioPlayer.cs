@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using FMODUnity;
 
@@ -11,7 +12,7 @@ public class NPC_AudioPlayer : MonoBehaviour {
         if (str_SFXtoPlayLoc[_AudioNo] != null && str_SFXtoPlayLoc[_AudioNo] != string.Empty)
         {
             n_TmpNo = _AudioNo;
-            Invoke("PlayAudio", _Time);
+            StartCoroutine(PlayAudioDelayed(_AudioNo, _Time));
         }
     }
 
@@ -19,6 +20,12 @@ public class NPC_AudioPlayer : MonoBehaviour {
     public void PlayAudio()
     {
         RuntimeManager.PlayOneShot(str_SFXtoPlayLoc[n_TmpNo], this.gameObject.transform.position);
+    }
+
+    private IEnumerator PlayAudioDelayed(int _AudioNo, float _Time)
+    {
+        yield return new WaitForSeconds(_Time);
+        RuntimeManager.PlayOneShot(str_SFXtoPlayLoc[_AudioNo], this.gameObject.transform.position);
     }
 
 
