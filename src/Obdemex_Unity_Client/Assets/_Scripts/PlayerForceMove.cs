@@ -29,6 +29,10 @@ public class PlayerForceMove : Singleton<PlayerForceMove>
 
     public void JumpToTargetPos(Transform _startPos, Transform _targetPos)
     {
+        if (_startPos != null)
+        {
+            Singleton<PlayerBase>.Instance.transform.position = _startPos.position;
+        }
         Singleton<PlayerBase>.Instance._Mover.Jump();
         StartMove(_targetPos, null, true);
     }
