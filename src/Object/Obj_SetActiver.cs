@@ -255,6 +255,7 @@ public class Obj_SetActiver : MonoBehaviour
 
         if (!isHideMask)
         {
+            float f_PrevAlpha = f_alpha;
             if (b_Active)
             {
                 for (int i = 0; i < obj.Length; i++)
@@ -271,9 +272,9 @@ public class Obj_SetActiver : MonoBehaviour
 
                             if (b_UseCustomAlpha)
                             {
-                                if (f_alpha < f_AlphaChangeTo)
+                                if (f_PrevAlpha < f_AlphaChangeTo)
                                 {
-                                    f_alpha += Time.deltaTime * f_AlphaChangeSpeed;
+                                    f_alpha = f_PrevAlpha + Time.deltaTime * f_AlphaChangeSpeed;
                                     SetAlpha(i);
                                 }
                                 else
@@ -287,13 +288,13 @@ public class Obj_SetActiver : MonoBehaviour
 
                             else
                             {
-                                if (f_alpha < 1)
+                                if (f_PrevAlpha < 1)
                                 {
                                     if (objCol[i])
                                     {
                                         objCol[i].enabled = false;
                                     }
-                                    f_alpha += Time.deltaTime * f_AlphaChangeSpeed;
+                                    f_alpha = f_PrevAlpha + Time.deltaTime * f_AlphaChangeSpeed;
                                     SetAlpha(i);
                                 }
                                 else
@@ -309,9 +310,9 @@ public class Obj_SetActiver : MonoBehaviour
                         }
                         else
                         {
-                            if (f_alpha > 0)
+                            if (f_PrevAlpha > 0)
                             {
-                                f_alpha -= Time.deltaTime * f_AlphaChangeSpeed;
+                                f_alpha = f_PrevAlpha - Time.deltaTime * f_AlphaChangeSpeed;
                                 SetAlpha(i);
                                 if (objCol[i])
                                 {
@@ -367,15 +368,15 @@ public class Obj_SetActiver : MonoBehaviour
                                 objCol[i].enabled = false;
                             }
 
-                            if (f_alpha > 0)
+                            if (f_PrevAlpha > 0)
                             {
-                                f_alpha -= Time.deltaTime * f_AlphaChangeSpeed;
+                                f_alpha = f_PrevAlpha - Time.deltaTime * f_AlphaChangeSpeed;
                                 SetAlpha(i);
                             }
                             else
                             {
                                 obj[i].SetActive(false);
-                                if (f_alpha != 0)
+                                if (f_PrevAlpha != 0)
                                 {
                                     f_alpha = 0;
                                     SetAlpha(i);
@@ -397,9 +398,9 @@ public class Obj_SetActiver : MonoBehaviour
 
                             if (b_UseCustomAlpha)
                             {
-                                if (f_alpha < f_AlphaChangeTo)
+                                if (f_PrevAlpha < f_AlphaChangeTo)
                                 {
-                                    f_alpha += Time.deltaTime * f_AlphaChangeSpeed;
+                                    f_alpha = f_PrevAlpha + Time.deltaTime * f_AlphaChangeSpeed;
                                     SetAlpha(i);
                                 }
                                 else
@@ -413,9 +414,9 @@ public class Obj_SetActiver : MonoBehaviour
 
                             else
                             {
-                                if (f_alpha < 1)
+                                if (f_PrevAlpha < 1)
                                 {
-                                    f_alpha += Time.deltaTime * f_AlphaChangeSpeed;
+                                    f_alpha = f_PrevAlpha + Time.deltaTime * f_AlphaChangeSpeed;
                                     SetAlpha(i);
                                 }
                                 else
