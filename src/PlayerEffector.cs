@@ -612,7 +612,7 @@ public class PlayerEffector : MonoBehaviour
                 yield return null;
             }
 
-            if (CustomMath.AisBiggerThanB(v_ChangeTo.x, BackLight.transform.localScale.x) || CustomMath.AisBiggerThanB(v_ChangeTo.y, BackLight.transform.localScale.y))
+            if (CustomMath.AisBiggerThanB(BackLight.transform.localScale.x, v_ChangeTo.x) || CustomMath.AisBiggerThanB(BackLight.transform.localScale.y, v_ChangeTo.y))
             {
                 BackLight.transform.localScale = v_ChangeTo;
             }
