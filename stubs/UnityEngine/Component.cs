@@ -86,6 +86,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { invokes.Add(new InvokeEntry(methodName, Time.time + time, -1f)); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { invokes.Add(new InvokeEntry(methodName, Time.time + time, repeatRate)); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
+        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
 
     }
 

@@ -141,7 +141,10 @@ public class CoinScript : MonoBehaviour
     {
         col.isTrigger = true;
         rend.sortingOrder = -30;
-        Invoke("RemoveInvoker",1f);
+        if(!IsInvoking("RemoveInvoker"))
+        {
+            Invoke("RemoveInvoker",1f);
+        }
     }
 
     void RemoveInvoker()
