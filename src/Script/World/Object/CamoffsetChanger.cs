@@ -18,7 +18,7 @@ public class CamOffSetChanger : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if(finder.b_isPlayerOn)
+        if(finder.b_isPlayerOn && procam.CameraTargets[0].TargetOffset != v_OffSetToChange)
         {
             v_Original = procam.CameraTargets[0].TargetOffset;
         }
