@@ -563,6 +563,7 @@ public class UI_PassiveSkill : MonoBehaviour
             Item_Offence[7].img_Icon.sprite = spr_Locked;
             Item_Offence[7].imgchanger.b_isLocked = true;
             Item_Offence[7].b_AblRequired = true;
+            Item_Offence[7].str_Prior = JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.Snatch, uiPassivePriorPath);
         }
 
         SetPassiveItem(Item_Offence, 8, (int)Passive_UIPassiveNameText_JSON.Rally);        //  격파대시
@@ -580,6 +581,7 @@ public class UI_PassiveSkill : MonoBehaviour
             Item_Offence[10].img_Icon.sprite = spr_Locked;
             Item_Offence[10].imgchanger.b_isLocked = true;
             Item_Offence[10].b_AblRequired = true;
+            Item_Offence[10].str_Prior = JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.Break, uiPassivePriorPath);
         }
 
         SetPassiveItem(Item_Offence, 11, (int)Passive_UIPassiveNameText_JSON.Mary);        //  Blank
@@ -601,6 +603,7 @@ public class UI_PassiveSkill : MonoBehaviour
             Item_Defence[1].img_Icon.sprite = spr_Locked;
             Item_Defence[1].imgchanger.b_isLocked = true;
             Item_Defence[1].b_AblRequired = true;
+            Item_Defence[1].str_Prior = JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.Plus, uiPassivePriorPath);
         }
 
         SetPassiveItem(Item_Defence, 2, (int)Passive_UIPassiveNameText_JSON.Mary);         //  Blank
@@ -617,6 +620,7 @@ public class UI_PassiveSkill : MonoBehaviour
             Item_Defence[3].img_Icon.sprite = spr_Locked;
             Item_Defence[3].imgchanger.b_isLocked = true;
             Item_Defence[3].b_AblRequired = true;
+            Item_Defence[3].str_Prior = JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.Counter, uiPassivePriorPath);
         }
 
 
@@ -632,6 +636,7 @@ public class UI_PassiveSkill : MonoBehaviour
             Item_Defence[4].img_Icon.sprite = spr_Locked;
             Item_Defence[4].imgchanger.b_isLocked = true;
             Item_Defence[4].b_AblRequired = true;
+            Item_Defence[4].str_Prior = JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.Guard, uiPassivePriorPath);
         }
 
         SetPassiveItem(Item_Defence, 5, (int)Passive_UIPassiveNameText_JSON.EnergyField); //   분해한 에너지선
@@ -650,6 +655,7 @@ public class UI_PassiveSkill : MonoBehaviour
             Item_Defence[6].img_Icon.sprite = spr_Locked;
             Item_Defence[6].imgchanger.b_isLocked = true;
             Item_Defence[6].b_AblRequired = true;
+            Item_Defence[6].str_Prior = JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.DimensionalCounter, uiPassivePriorPath);
         }
 
 
@@ -666,6 +672,7 @@ public class UI_PassiveSkill : MonoBehaviour
             Item_Defence[7].img_Icon.sprite = spr_Locked;
             Item_Defence[7].imgchanger.b_isLocked = true;
             Item_Defence[7].b_AblRequired = true;
+            Item_Defence[7].str_Prior = JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.SupportCounter, uiPassivePriorPath);
         }
 
         if (Singleton<StaticDataManager>.Instance.playerstatusdata.b_AbilityEnabled[9].b_Enabled)
@@ -680,6 +687,7 @@ public class UI_PassiveSkill : MonoBehaviour
             Item_Defence[8].img_Icon.sprite = spr_Locked;
             Item_Defence[8].imgchanger.b_isLocked = true;
             Item_Defence[8].b_AblRequired = true;
+            Item_Defence[8].str_Prior = JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.ShieldRupture, uiPassivePriorPath);
         }
 
         SetPassiveItem(Item_Defence, 9, (int)Passive_UIPassiveNameText_JSON.Mary);         //  Blank
@@ -696,6 +704,7 @@ public class UI_PassiveSkill : MonoBehaviour
             Item_Defence[10].img_Icon.sprite = spr_Locked;
             Item_Defence[10].imgchanger.b_isLocked = true;
             Item_Defence[10].b_AblRequired = true;
+            Item_Defence[10].str_Prior = JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.PerfectDodge, uiPassivePriorPath);
         }
 
         SetPassiveItem(Item_Defence, 11, (int)Passive_UIPassiveNameText_JSON.Mary);        //  Blank
@@ -759,6 +768,7 @@ public class UI_PassiveSkill : MonoBehaviour
             Item_Explorer[11].img_Icon.sprite = spr_Locked;
             Item_Explorer[11].imgchanger.b_isLocked = true;
             Item_Explorer[11].b_AblRequired = true;
+            Item_Explorer[11].str_Prior = JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.NightExplorer, uiPassivePriorPath);
         }
 
     }
@@ -966,7 +976,7 @@ public class UI_PassiveSkill : MonoBehaviour
                     ChangeExplainImg(spr_Explain_Default, Color.white);
                     ChangeExplainName(JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.Mary, uiPassiveNamePath), Color.black);
                     ChangeExplain(JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.Mary, uiPassiveNamePath), Color.black);
-                    ChangeFlavor(JsonLoader.GetString(selecter_Offence.n_Selected_X + 3 * selecter_Offence.n_Selected_Y, uiPassivePriorPath), Color.black);
+                    ChangeFlavor(Item_Offence[selecter_Offence.n_Selected_X + 3 * selecter_Offence.n_Selected_Y].str_Prior, Color.black);
                 }
             }
 
@@ -1016,7 +1026,7 @@ public class UI_PassiveSkill : MonoBehaviour
                     ChangeExplainImg(spr_Explain_Default, Color.white);
                     ChangeExplainName(JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.Mary, uiPassiveNamePath), Color.black);
                     ChangeExplain(JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.Mary, uiPassiveNamePath), Color.black);
-                    ChangeFlavor(JsonLoader.GetString(selecter_Defence.n_Selected_X + 3 * selecter_Defence.n_Selected_Y, uiPassivePriorPath), Color.black);
+                    ChangeFlavor(Item_Defence[selecter_Defence.n_Selected_X + 3 * selecter_Defence.n_Selected_Y].str_Prior, Color.black);
                 }
             }
 
@@ -1068,7 +1078,7 @@ public class UI_PassiveSkill : MonoBehaviour
                     ChangeExplainImg(spr_Explain_Default, Color.white);
                     ChangeExplainName(JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.Mary, uiPassiveNamePath), Color.black);
                     ChangeExplain(JsonLoader.GetString((int)Passive_UIPassiveNameText_JSON.Mary, uiPassiveNamePath), Color.black);
-                    ChangeFlavor(JsonLoader.GetString(selecter_Explorer.n_Selected_X + 3 * selecter_Explorer.n_Selected_Y, uiPassivePriorPath), Color.black);
+                    ChangeFlavor(Item_Explorer[selecter_Explorer.n_Selected_X + 3 * selecter_Explorer.n_Selected_Y].str_Prior, Color.black);
                 }
             }
             else
