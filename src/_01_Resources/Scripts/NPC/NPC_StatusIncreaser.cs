@@ -251,14 +251,14 @@ public class NPC_StatusIncreaser : MonoBehaviour
         for (int i = 0; i < increasedata[_index].n_Important.Length; i++)
         {
             Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_Important[i]].b_ItemEnabled = true;
-        }
-        if (_index == 0)
-        {
-            Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[_index].n_MaxItem = 3;
-        }
-        if (_index == 4)
-        {
-            Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[_index].n_MaxItem = 4;
+            if (increasedata[_index].n_Important[i] == 0)
+            {
+                Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_Important[i]].n_MaxItem = 3;
+            }
+            if (increasedata[_index].n_Important[i] == 4)
+            {
+                Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_Important[i]].n_MaxItem = 4;
+            }
         }
     }
 
@@ -292,16 +292,16 @@ public class NPC_StatusIncreaser : MonoBehaviour
         for (int i = 0; i < increasedata[_index].n_WeaponEnchant.Length; i ++)
         {
             
-            if (Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[_index].n_CurrentItem + increasedata[_index].n_increase_WeaponEnchant <=
-                Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[_index].n_MaxItem)
+            if (Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[increasedata[_index].n_WeaponEnchant[i]].n_CurrentItem + increasedata[_index].n_increase_WeaponEnchant <=
+                Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[increasedata[_index].n_WeaponEnchant[i]].n_MaxItem)
             {
-                Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[_index].n_CurrentItem =
-                    Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[_index].n_CurrentItem + increasedata[_index].n_increase_WeaponEnchant;
+                Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[increasedata[_index].n_WeaponEnchant[i]].n_CurrentItem =
+                    Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[increasedata[_index].n_WeaponEnchant[i]].n_CurrentItem + increasedata[_index].n_increase_WeaponEnchant;
             }
             else
             {
-                Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[_index].n_CurrentItem =
-                    Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[_index].n_MaxItem;
+                Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[increasedata[_index].n_WeaponEnchant[i]].n_CurrentItem =
+                    Singleton<StaticDataManager>.Instance.playerstatusdata.Item_WeaponEnchantdata[increasedata[_index].n_WeaponEnchant[i]].n_MaxItem;
             }
         }
     }
