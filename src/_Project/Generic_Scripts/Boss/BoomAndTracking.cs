@@ -44,7 +44,7 @@ public class BoomAndTracking : MonoBehaviour {
         if (GetComponent<Transform>() == false) {
             var t = GetComponent<Transform>();
         }
-        m_Particles = new ParticleSystem.Particle[ps.main.maxParticles];
+        m_Particles = new ParticleSystem.Particle[Mathf.Max(ps.main.maxParticles, _particleCount)];
         for (int i = 0; i < numParticlesAlive; i++) {
             m_Particles[i].startColor = Color.white;
         }
