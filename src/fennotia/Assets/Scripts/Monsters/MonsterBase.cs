@@ -435,9 +435,11 @@ public class MonsterBase : MonoBehaviour
         ChangeCurrentPattern(0); //현재 패턴을 0번 (대기)로 바꾸기
         ChangeNextPattern(0); //다음 패턴을 0번으로 바꾸기
         n_RandtoPattern = UnityEngine.Random.Range(0, 100); //넘버를 랜덤으로 가져오기
+        int n_PercentSum = 0;
         for (int i = 0; i < actiondata[n_CurrentAction].patterndata.Length; i++)
         {
-            if (n_RandtoPattern < actiondata[n_CurrentAction].patterndata[i].n_PatternPercent)
+            n_PercentSum += actiondata[n_CurrentAction].patterndata[i].n_PatternPercent;
+            if (n_RandtoPattern < n_PercentSum)
             {
                 switch (actiondata[n_CurrentAction].patterndata[i].e_PatternType)
                 {
@@ -510,7 +512,7 @@ public class MonsterBase : MonoBehaviour
                     }
 
                     //전부 같은 행동을 했다면 다른 행동 실행
-                    if (n_PastPattern.Length > 1 && b_PastPatternsAllSame)
+                    if (n_PastPattern.Length > 1 && b_PastPatternsAllSame && HasOtherPattern(_Attacker.n_CurrentAttackPattern))
                     {
                         SetRandomPattern();
                         b_PastPatternsAllSame = false;
@@ -1087,7 +1089,7 @@ public class MonsterBase : MonoBehaviour
             }
             if (!_Mover.GroundChecker[2].b_isOnGround) //땅이랑 떨어져 있나
             {
-                if (_Mover.movepattern[n_CurrentPattern].f_MoveSpeedX < 0)
+                if (_Mover.movepattern[_Mover.n_CurrentMovepattern].f_MoveSpeedX < 0)
                 {
                     b_isOnCliff_forMoving = true;
                     
@@ -2190,6 +2192,21 @@ public class MonsterBase : MonoBehaviour
     /// </summary>
 
     //===== Monster연계기=====
+
+    private bool HasOtherPattern(int _patternNo)
+    {
+        PatternData[] patterns = actiondata[n_CurrentAction].patterndata;
+        int n_PercentSum = 0;
+        for (int i = 0; i < patterns.Length && n_PercentSum < 100; i++)
+        {
+            if ((patterns[i].e_PatternType != E_PatternType.Attack || patterns[i].n_PatternNo != _patternNo) && patterns[i].n_PatternPercent > 0)
+            {
+                return true;
+            }
+            n_PercentSum += patterns[i].n_PatternPercent;
+        }
+        return false;
+    }
 
     private void ChangeCurrentPattern(int _pattern)
     {
