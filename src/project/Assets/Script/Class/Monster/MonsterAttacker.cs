@@ -711,7 +711,14 @@ public class MonsterAttacker : MonoBehaviour {
             }
             else
             {
-                Teleport();     //재 텔포
+                for (int i = 0; i < Currentprocess().Tr_StaticTeleportPos.Length; i++)
+                {
+                    if (!Currentprocess().Tr_StaticTeleportPos[i].GetComponent<WallChecker>().b_isOnWall)
+                    {
+                        Teleport();     //재 텔포
+                        break;
+                    }
+                }
             }
             
         }
