@@ -240,7 +240,7 @@ public class UI_Shop : MonoBehaviour
         GetEnabled();
         for (int i = 1; i < shopitem.Length + 1; i++)
         {
-            if (shopitem[i - 1].b_AfterSell)
+            if (!shopitem[i - 1].b_AfterSell)
             {
                 SetSelItemActive(i, true);
 
@@ -558,10 +558,10 @@ public class UI_Shop : MonoBehaviour
     {
         if (shopitem.Length > _index)
         {
-            if (sel_Items.b_Actived[_index])
+            if (sel_Items.b_Actived[_index + 1])
             {
 
-                switch (shopitem[_index].n_ItemNo)
+                switch (shopitem[_index].itemtype == ShopItemType.BasicShop ? shopitem[_index].n_ItemNo : -1)
                 {
                     case 0:
                         if (!Singleton<ItemSellerData>.Instance.PotionIsMaxLevel())
