@@ -38,7 +38,6 @@ public class UI_SymbolMap : Singleton<UI_SymbolMap> {
         }
         if (Singleton<PlayerBase>.Instance)
         {
-            Singleton<BackButtonActionScript>.Instance.RemovePop(this.OffSymbolMap);
             StartCoroutine(PlayingOnCoroutine());
         }
 
