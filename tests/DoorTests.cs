@@ -75,6 +75,15 @@ public class DoorTests : WorldTest
         Assert.Equal(at.x + 17f, Player.transform.position.x, 0);
         Assert.False(Player._Mover.b_isFacingRight);
         Assert.Equal(Color.clear, Singleton<FadeCanvas>.Instance.FadeImage.color);
+
+        // Back again from a mover with no target point, to a partner with no start point (its own centre).
+        pair[1].PosData.TargetPos = null;
+        pair[0].PosData.StartPos = null;
+        pair[1].BoundaryMoverOperate();
+        for (int i = 0; i < 120 && Player.transform.position.x > at.x + 10f; i++) EngineLoop.Step();
+        Assert.Equal(at.x, Player.transform.position.x, 1);
+        for (int i = 0; i < 300 && !Player.b_CanGetInput; i++) EngineLoop.Step();
+        Assert.True(Player.b_CanGetInput);
     }
 
     [Fact]
