@@ -51,6 +51,12 @@ public class PlatformTests : WorldTest
         Assert.True(platform.b_isAppered);
         Assert.True(platform.GetComponent<BoxCollider2D>().enabled);
         Assert.True(platform._Anim.GetCurrentAnimatorStateInfo(0).IsName("Appeared"));
+
+        platform.b_UseResetPlayerOn = true;
+        DropPlayerOnto(platform.transform.position);
+        Assert.True(platform.b_isAppered, "with the timer reset it still holds the player a while");
+        EngineLoop.Run(50);
+        Assert.False(platform.b_isAppered);
     }
 
     [Fact]
