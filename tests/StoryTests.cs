@@ -63,6 +63,7 @@ public class StoryTests : GameTest
         cinematic.EndDialog(0);
         cinematic.UnblockPlayer();
         cinematic.FadeOutStart();
+        cinematic.GoToNextScene();
         for (int i = 0; i < 240 && ActiveScene != "Ch1_2"; i++) EngineLoop.Step();
         Assert.Equal("Ch1_2", ActiveScene);
         Assert.Equal(1, Singleton<StaticDataManager>.Instance.n_Progress);
