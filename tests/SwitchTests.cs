@@ -74,6 +74,13 @@ public class SwitchTests : WorldTest
         GameObject gate = World.Thing("Gate", "Platform", at + new Vector3(8f, 1f, 0f));
         gate.SetActive(true);
         Obj_Switch_ObjOn sw = World.FloorSwitch("FloorSwitch", at + new Vector3(2f, 0.25f, 0f), new[] { light }, new[] { gate }, new[] { at + new Vector3(8f, 4f, 0f) });
+        sw.b_UseObjOn = true;
+        GroundRayCastScript ray = new GameObject("StoneRay").AddComponent<GroundRayCastScript>();
+        ray.transform.SetParent(sw.transform, false);
+        ray.transform.localPosition = new Vector3(0f, 0.75f, 0f);
+        ray.f_Length = 0.3f;
+        ray.layer = LayerMask.GetMask("Object");
+        sw.groundraycast = new[] { ray };
         sw.gameObject.SetActive(true);
         EngineLoop.Run(5);
         Assert.False(light.activeSelf);
@@ -89,6 +96,11 @@ public class SwitchTests : WorldTest
         Assert.False(sw.b_isSwitchOn);
         Assert.False(light.activeSelf);
         Assert.Equal(at.y + 1f, gate.transform.position.y, 2);
+
+        StagePieces.Stone("Stone", at.x + 2f, at.y);
+        EngineLoop.Run(10);
+        Assert.True(sw.b_isSwitchOn, "a stone holds it down");
+        Assert.True(light.activeSelf);
     }
 
     [Fact]
