@@ -103,6 +103,7 @@ public class MonsterTests : GameTest
         PlayerData data = Singleton<StaticDataManager>.Instance.playerstatusdata;
         int hp = data.n_CurrentHP, mp = data.n_CurrentMP;
         MonsterBase slime = Monsters.Build("Slime", new Vector3(10f, 0.5f, 0f), Monsters.Kind.Chaser);
+        slime.n_PastPattern = new int[2];
         Player.transform.position = new Vector3(8.5f, 0f, 0f);
         Assert.True(RunUntil(() => slime.e_CurrentAction == MonsterBase.E_Action.e_AttackReady, 30), "the player in range, it readies");
         Assert.False(slime._Mover.b_isFacingRight);
