@@ -60,6 +60,22 @@ public class SpawnTests : GameTest
 
         second._Attacker.Teleport();
         Assert.Equal(30f, second.transform.position.x, 2);
+
+        // Its only static teleport point lies in a wall: it stays where it is.
+        GameObject point = new GameObject("TelInWall");
+        point.layer = LayerMask.NameToLayer("GroundChecker");
+        point.transform.position = new Vector3(40f, 1f, 0f);
+        point.AddComponent<BoxCollider2D>().isTrigger = true;
+        point.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        point.AddComponent<WallChecker>();
+        Stage.Ground("TelWall", new Vector3(40f, 1f, 0f), new Vector2(2f, 2f));
+        second._Attacker.monsterattack[0].attackprocess[0].b_UseScenePosition = false;
+        second._Attacker.monsterattack[0].attackprocess[0].b_UseStaticPosition = true;
+        second._Attacker.monsterattack[0].attackprocess[0].Tr_StaticTeleportPos = new[] { point };
+        EngineLoop.Run(2);
+        Assert.True(point.GetComponent<WallChecker>().b_isOnWall);
+        second._Attacker.Teleport();
+        Assert.Equal(30f, second.transform.position.x, 2);
     }
 
     [Fact]
