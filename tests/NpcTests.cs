@@ -84,6 +84,27 @@ public class NpcTests : GameTest
     }
 
     [Fact]
+    public void AnNpcWithoutADialogSpotTalksOverThePlayersHead()
+    {
+        NewGame();
+        Singleton<OptionManager>.Instance.langType = LangType.Eng;
+        NPC_Base npc = Npcs.Npc<NPC_Base>("Villager", 2, 1f, "NPC_Villager");
+        npc.b_DialogPosOnPlayerHead = true;
+        npc.v_Offset = new Vector3(0f, 2f, 0f);
+        npc.Tr_DialogPos[0] = null;
+        npc.gameObject.SetActive(true);
+
+        Assert.Equal(0, ErrorsLogged(() =>
+        {
+            Press(KeyCode.UpArrow);
+            for (int i = 0; i < 180 && !npc.b_isOnDialog; i++) EngineLoop.Step();
+            EngineLoop.Run(60);
+        }));
+        Assert.Equal("Hello, traveller.", Shown(npc, 0));
+        Assert.Equal(Player.transform.position.y + 2f, npc.txtscaler._Effector[0].transform.position.y, 3);
+    }
+
+    [Fact]
     public void ABoxInFrontOfAnNpcBlocksTalkingUntilItIsGone()
     {
         NewGame();
@@ -301,7 +322,7 @@ public class NpcTests : GameTest
         guide.gameObject.SetActive(true);
 
         Assert.Equal(3, guide.CheckCollectedSoul());
-        int[] expected = { 2, 1, 12, 11 };
+        int[] expected = { 2, 1, 12, 11, 12 };
         for (int soul = 0; soul < expected.Length; soul++)
         {
             map.AddRunnerFugitive(soul);
