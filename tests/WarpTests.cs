@@ -102,6 +102,8 @@ public class WarpTests : WorldTest
         RunUntilPlayable("Ch1_3");
         Assert.Equal("Ch1_3", ActiveScene);
         Assert.True(Visits.CheckVisitMap(103));
+        Press(KeyCode.Escape);
+        Assert.False(symbols.SymbolMap.activeSelf, "the back key closes the map");
     }
 
     [Fact]
