@@ -485,16 +485,16 @@ public static class Kept
         for (int w = 0; w < 8; w++)
         {
             string name = ((e_WeaponType)w).ToString();
-            AttackHitBox.AttackSpeacialObj kind = w == 7 ? AttackHitBox.AttackSpeacialObj.e_AideFormNeed : AttackHitBox.AttackSpeacialObj.e_AnyAttack;
+            AttackHitBox.AttackSpeacialObj kind = (e_WeaponType)w == e_WeaponType.Aide ? AttackHitBox.AttackSpeacialObj.e_AideFormNeed : AttackHitBox.AttackSpeacialObj.e_AnyAttack;
             prefabs[3 * w] = HitBox(name + "_Attack", w, new Vector2(1.4f, 0f), new Vector2(1.4f, 1.2f), 0.2f, kind);
             prefabs[3 * w + 1] = HitBox(name + "_JumpAttack", w, new Vector2(1.2f, 0f), new Vector2(1.4f, 1.6f), 0.2f, kind);
             prefabs[3 * w + 2] = HitBox(name + "_Skill", w, new Vector2(2f, 0f), new Vector2(2f, 1.6f), 0.3f, AttackHitBox.AttackSpeacialObj.e_SpecialSkillNeed);
             prefabs[3 * w + 2].GetComponent<AttackHitBox>().b_isSKill = true;
         }
         prefabs[3 * (int)e_WeaponType.Sythe + 2].GetComponent<AttackHitBox>().b_isCollectRunner = true;
-        prefabs[24] = HitBox("Aide_ChargeAttack", 7, Vector2.zero, new Vector2(1.6f, 1.2f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);
-        prefabs[25] = HitBox("Aide_DownAttack", 7, Vector2.zero, new Vector2(1.6f, 1f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);
-        prefabs[26] = HitBox("Aide_SuperAttack", 7, Vector2.zero, new Vector2(1.2f, 1.6f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);
+        prefabs[24] = HitBox("Aide_ChargeAttack", (int)e_WeaponType.Aide, Vector2.zero, new Vector2(1.6f, 1.2f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);
+        prefabs[25] = HitBox("Aide_DownAttack", (int)e_WeaponType.Aide, Vector2.zero, new Vector2(1.6f, 1f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);
+        prefabs[26] = HitBox("Aide_SuperAttack", (int)e_WeaponType.Aide, Vector2.zero, new Vector2(1.2f, 1.6f), 0.3f, AttackHitBox.AttackSpeacialObj.e_AideFormNeed);
         prefabs[27] = HitBox("DashAttack", 0, Vector2.zero, new Vector2(1.6f, 1f), 0.2f, AttackHitBox.AttackSpeacialObj.e_AnyAttack);
         GameObject go = new GameObject("ObjectPooler_Player");
         go.transform.SetParent(player, false);

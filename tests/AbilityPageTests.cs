@@ -9,10 +9,10 @@ public class AbilityPageTests : GameTest
     {
         NewGame();
         StaticDataManager data = Singleton<StaticDataManager>.Instance;
-        data.SetPlayerDataAbility(3, true);
+        data.SetPlayerDataAbility(Jump, true);
         data.playerstatusdata.Item_Importantdata[(int)ItemName.Emotion].b_ItemEnabled = true;
-        Player._Status.SetAbilityTrue(9);
-        Player._Status.SetAbilityTrue(11);
+        Player._Status.SetAbilityTrue(Dash);
+        Player._Status.SetAbilityTrue(DoubleJump);
         Singleton<ItemSellerData>.Instance.SetHPLevel(2);
         UI_Plate plate = Singleton<UIMainMenu>.Instance.ui_Ingame.ui_plate;
 
@@ -45,7 +45,7 @@ public class AbilityPageTests : GameTest
     public void TheCharacterPanelSlidesInWithTheAbilitiesAndTheBoundKeysAndSlidesAway()
     {
         NewGame();
-        Singleton<StaticDataManager>.Instance.SetPlayerDataAbility(3, true);
+        Singleton<StaticDataManager>.Instance.SetPlayerDataAbility(Jump, true);
         UIMainMenu menu = Singleton<UIMainMenu>.Instance;
         UI_Character character = menu.GetComponentInChildren<UI_Character>(true);
         Press(KeyCode.Escape);

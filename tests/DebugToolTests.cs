@@ -23,7 +23,7 @@ public class DebugToolTests : GameTest
         EngineLoop.Step();
         Assert.Equal("Ch1_2", ActiveScene);
         Assert.False(debug, "the debug object belongs to the scene it left");
-        MenuPages.Debugger().GoToScene("MainMenu", "");
+        MenuPages.Debugger().GoToScene(Scenes.MainMenu, "");
         EngineLoop.Step();
         Assert.Equal(Scenes.MainMenu, ActiveScene);
     }

@@ -8,6 +8,11 @@ using Xunit;
 // Base of the tests: each starts the game afresh, with its saves in a folder of its own.
 public abstract class GameTest : IDisposable
 {
+    // PlayerData.b_AbilityEnabled indices (PlayerStatus.CheckAbility).
+    protected const int Jump = 3, DownJump = 4, LandAttack = 5, JumpAttack = 6, ActiveSkill = 7, Roll = 8, Dash = 9,
+        WallHold = 10, DoubleJump = 11, UseItem = 12, ChangeForm = 13, WaterWalk = 14, Carry = 15, SuperJump = 16,
+        WallSuperDash = 17, BreakWall = 18;
+
     protected readonly string saveFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
     protected GameTest()

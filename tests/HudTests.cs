@@ -15,7 +15,7 @@ public class HudTests : GameTest
         Assert.Equal("1", hud.txt_Weapon.text);
         Assert.False(hud.HUD.activeSelf, "without the potion ability the HUD stays hidden");
 
-        status.SetAbilityTrue(12);
+        status.SetAbilityTrue(UseItem);
         status.SetStatusUI(true);
         Assert.True(hud.HUD.activeInHierarchy);
         Assert.Equal("3", hud.txt_Potion.text);

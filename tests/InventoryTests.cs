@@ -9,8 +9,8 @@ public class InventoryTests : GameTest
     {
         NewGame();
         StaticDataManager data = Singleton<StaticDataManager>.Instance;
-        data.SetPlayerDataAbility(3, true);
-        Player._Status.SetWeaponTrue(1);
+        data.SetPlayerDataAbility(Jump, true);
+        Player._Status.SetWeaponTrue((int)e_WeaponType.Sword);
         data.playerstatusdata.item_Flowerdata[2].b_ItemEnabled = true;
         data.playerstatusdata.Item_Importantdata[3].b_ItemEnabled = true;
         Singleton<UserData_WorldMap>.Instance.SetLoadVisitMap(new[] { 1, 2 });
@@ -67,7 +67,7 @@ public class InventoryTests : GameTest
     {
         NewGame();
         StaticDataManager data = Singleton<StaticDataManager>.Instance;
-        data.SetPlayerDataAbility(3, true);
+        data.SetPlayerDataAbility(Jump, true);
         data.playerstatusdata.Item_Importantdata[0].b_ItemEnabled = true;
         Singleton<ItemSellerData>.Instance.SetPotionLevel(1);
         UI_Inventory inv = Singleton<UIMainMenu>.Instance.ui_Ingame.ui_inventory;
@@ -87,11 +87,11 @@ public class InventoryTests : GameTest
         Press(KeyCode.Z);
         Assert.Equal("낫", inv.txt_ExplainName.text);
         Assert.Equal(string.Empty, inv.txt_SubExplain.text);
-        Player._Status.SetAbilityTrue(7);
+        Player._Status.SetAbilityTrue(ActiveSkill);
         Press(KeyCode.RightArrow);
         Press(KeyCode.LeftArrow);
         Assert.Equal("[C]: 기술", inv.txt_SubExplain.text);
-        Player._Status.SetWeaponTrue(1);
+        Player._Status.SetWeaponTrue((int)e_WeaponType.Sword);
         Press(KeyCode.RightArrow);
         Press(KeyCode.LeftArrow);
         Assert.Equal("[C]: 기술\n마나를 씁니다 (키보드)", inv.txt_SubExplain.text);

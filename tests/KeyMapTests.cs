@@ -3,7 +3,7 @@ using Xunit;
 
 public class KeyMapTests : GameTest
 {
-    const int JumpRow = 4, JumpAbility = 3;
+    const int JumpRow = 4;
 
     // From the title: options, controls, the key rows; the cursor goes down to the row and a new key is pressed.
     static ContollerChangeUI Remap(int row, KeyCode key)
@@ -38,7 +38,7 @@ public class KeyMapTests : GameTest
         Press(KeyCode.Return);
         for (int i = 0; i < 600 && !(ActiveScene == Scenes.FirstStage && Singleton<FadeCanvas>.Instance.b_StartOperation && Player.b_CanGetInput); i++)
             EngineLoop.Step();
-        Player._Status.SetAbilityTrue(JumpAbility);
+        Player._Status.SetAbilityTrue(Jump);
         Press(KeyCode.Z, 10);
         Assert.False(Player._Mover.b_isJumping, "Z no longer jumps");
         Input.SetKey(KeyCode.J, true);

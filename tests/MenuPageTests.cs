@@ -9,8 +9,8 @@ public class MenuPageTests : GameTest
     {
         NewGame();
         StaticDataManager data = Singleton<StaticDataManager>.Instance;
-        data.SetPlayerDataAbility(3, true);
-        data.SetPlayerDataAbility(13, true);
+        data.SetPlayerDataAbility(Jump, true);
+        data.SetPlayerDataAbility((int)STATUS.Spirit, true);
         UI_Ingame ingame = Singleton<UIMainMenu>.Instance.ui_Ingame;
         GameObject[] pages = ingame.obj_UI;
         Press(KeyCode.Escape);

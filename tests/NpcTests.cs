@@ -15,7 +15,7 @@ public class NpcTests : GameTest
     // The scythe's skill (C) and its clip's hit, facing right.
     static void ScytheSkill()
     {
-        Player._Status.SetAbilityTrue(7);
+        Player._Status.SetAbilityTrue(ActiveSkill);
         Press(KeyCode.C);
         Player._Attacker.BasicActiveSkill();
     }
@@ -244,7 +244,7 @@ public class NpcTests : GameTest
         Assert.Equal(data.n_MaxMP, data.n_CurrentMP);
         Assert.Equal(data.Item_Importantdata[0].n_MaxItem, data.Item_Importantdata[0].n_CurrentItem);
         Assert.Equal(points + 1, data.n_CurrentSpecificPoint);
-        Assert.True(data.b_AbilityEnabled[9].b_Enabled && Player._Mover.b_CanDash, "the dash is learnt");
+        Assert.True(data.b_AbilityEnabled[Dash].b_Enabled && Player._Mover.b_CanDash, "the dash is learnt");
         Obj_SetActiver notice = Singleton<PopUpUICanvas>.Instance.GetSpecificpoint;
         Assert.True(notice.obj[0].activeSelf);
         Assert.Equal("You gained a skill point", notice.obj[0].GetComponentInChildren<TMPro.TextMeshProUGUI>().text);

@@ -76,7 +76,7 @@ public class OptionTests : GameTest
     public void VolumesResolutionFullScreenAndVSyncSetInTheInGameMenuAreAppliedLaidOutAndRestored()
     {
         NewGame();
-        Singleton<StaticDataManager>.Instance.SetPlayerDataAbility(3, true);
+        Singleton<StaticDataManager>.Instance.SetPlayerDataAbility(Jump, true);
         Press(KeyCode.Escape);
         Press(KeyCode.DownArrow);
         Press(KeyCode.Z);

@@ -7,7 +7,7 @@ public class PassiveSkillTests : GameTest
     static UI_PassiveSkill OpenPassives(int points)
     {
         NewGame();
-        Singleton<StaticDataManager>.Instance.SetPlayerDataAbility(3, true);
+        Singleton<StaticDataManager>.Instance.SetPlayerDataAbility(Jump, true);
         Player._Status.AddCurrentSpecificPoint(points);
         Press(KeyCode.Escape);
         for (int i = 0; i < 3; i++) Press(KeyCode.DownArrow);
@@ -19,7 +19,7 @@ public class PassiveSkillTests : GameTest
     public void ChoosingAnOpenSkillWithEnoughPointsLearnsItAndChangesItsIcon()
     {
         UI_PassiveSkill passive = OpenPassives(1);
-        Player._Status.SetAbilityTrue(19);
+        Player._Status.SetAbilityTrue((int)HandleData.e_PlayerAbility.e_AideUnlock);
         passive.InitAll();
         PlayerData data = Singleton<StaticDataManager>.Instance.playerstatusdata;
         Assert.Equal("1", passive.txt_PointAmount.text);
@@ -63,8 +63,8 @@ public class PassiveSkillTests : GameTest
         Assert.False(passive.go_GetSkill.activeSelf, "Plus Action needs Aide");
         Assert.False(data.b_SpecificEnabled[8].b_Enabled);
 
-        Player._Status.SetAbilityTrue(19);
-        Player._Status.SetAbilityTrue(9);
+        Player._Status.SetAbilityTrue((int)HandleData.e_PlayerAbility.e_AideUnlock);
+        Player._Status.SetAbilityTrue(Dash);
         Press(KeyCode.Escape);
         Press(KeyCode.Z);
         Press(KeyCode.DownArrow);

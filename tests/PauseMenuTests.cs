@@ -7,7 +7,7 @@ public class PauseMenuTests : GameTest
     public void EscapeInAStageStopsThePlayBackClosesAndToTitleFadesToTheTitle()
     {
         NewGame();
-        Singleton<StaticDataManager>.Instance.SetPlayerDataAbility(3, true);
+        Singleton<StaticDataManager>.Instance.SetPlayerDataAbility(Jump, true);
         Platform_Moving platform = World.MovingPlatform("Lift", Platform_Moving.E_Platform_MovingType.e_Always, new Vector3(10f, 2f, 0f), new Vector3(10f, 6f, 0f));
         platform.gameObject.SetActive(true);
         EngineLoop.Run(20);

@@ -5,11 +5,6 @@ using UnityEngine;
 // as the game grants them), keys held and let go, frames run until something happens.
 public abstract class PlayerTest : GameTest
 {
-    // PlayerData.b_AbilityEnabled indices (PlayerStatus.CheckAbility).
-    protected const int Jump = 3, DownJump = 4, LandAttack = 5, JumpAttack = 6, ActiveSkill = 7, Roll = 8, Dash = 9,
-        WallHold = 10, DoubleJump = 11, UseItem = 12, ChangeForm = 13, WaterWalk = 14, Carry = 15, SuperJump = 16,
-        WallSuperDash = 17, BreakWall = 18;
-
     protected static PlayerMover Mover { get { return Player._Mover; } }
     protected static PlayerAttacker Attacker { get { return Player._Attacker; } }
     protected static PlayerStatus Status { get { return Player._Status; } }

@@ -33,9 +33,9 @@ public class SaveTests : GameTest
         Singleton<ItemSellerData>.Instance.SetHPLevel(1);
         Data.CalculateMaxHP();
         Data.playerstatusdata.n_CurrentCoin = 321;
-        Data.playerstatusdata.b_WeaponEnabled[2].b_Enabled = true;
-        Data.playerstatusdata.n_CurrentWeapon = 2;
-        Data.SetPlayerDataAbility(5, true);
+        Data.playerstatusdata.b_WeaponEnabled[(int)e_WeaponType.Bow].b_Enabled = true;
+        Data.playerstatusdata.n_CurrentWeapon = (int)e_WeaponType.Bow;
+        Data.SetPlayerDataAbility(LandAttack, true);
         Data.SaveData(Data.n_CurrentSlot);
     }
 
@@ -51,9 +51,9 @@ public class SaveTests : GameTest
         Assert.Equal(120, data.n_CurrentHP);
         Assert.Equal(data.n_MaxMP, data.n_CurrentMP);
         Assert.Equal(321, data.n_CurrentCoin);
-        Assert.Equal(2, data.n_CurrentWeapon);
-        Assert.True(data.b_WeaponEnabled[2].b_Enabled && data.b_AbilityEnabled[5].b_Enabled);
-        Assert.False(data.b_AbilityEnabled[6].b_Enabled);
+        Assert.Equal((int)e_WeaponType.Bow, data.n_CurrentWeapon);
+        Assert.True(data.b_WeaponEnabled[(int)e_WeaponType.Bow].b_Enabled && data.b_AbilityEnabled[LandAttack].b_Enabled);
+        Assert.False(data.b_AbilityEnabled[JumpAttack].b_Enabled);
     }
 
     [Fact]
@@ -71,7 +71,7 @@ public class SaveTests : GameTest
         Continue();
         Assert.Equal(Scenes.FirstStage, ActiveScene);
         Assert.Equal(0, Data.playerstatusdata.n_CurrentCoin);
-        Assert.False(Data.playerstatusdata.b_AbilityEnabled[5].b_Enabled);
+        Assert.False(Data.playerstatusdata.b_AbilityEnabled[LandAttack].b_Enabled);
         Assert.Equal(100, Data.playerstatusdata.n_MaxHP);
     }
 
@@ -101,7 +101,7 @@ public class SaveTests : GameTest
     public void PlayTimeCountsSecondsInAStageWithTheMenusClosedAndIsSaved()
     {
         NewGame();
-        Data.SetPlayerDataAbility(3, true);
+        Data.SetPlayerDataAbility(Jump, true);
         int start = Data.PlayTime;
         EngineLoop.Run(300);
         Assert.InRange(Data.PlayTime - start, 4, 5);
@@ -150,7 +150,7 @@ public class SaveTests : GameTest
     {
         NewGame();
         PlayerData data = Data.playerstatusdata;
-        Data.SetPlayerDataAbility(7, true);
+        Data.SetPlayerDataAbility(ActiveSkill, true);
         Data.SetPlayerDataSpecific(3, true);
         data.n_CurrentSpecificPoint = 2;
         data.Item_Importantdata[2].b_ItemEnabled = true;
@@ -180,7 +180,7 @@ public class SaveTests : GameTest
 
         Restart();
         data = Data.playerstatusdata;
-        Assert.True(data.b_AbilityEnabled[7].b_Enabled && !data.b_AbilityEnabled[8].b_Enabled);
+        Assert.True(data.b_AbilityEnabled[ActiveSkill].b_Enabled && !data.b_AbilityEnabled[Roll].b_Enabled);
         Assert.True(data.b_SpecificEnabled[3].b_Enabled && !data.b_SpecificEnabled[4].b_Enabled);
         Assert.Equal(2, data.n_CurrentSpecificPoint);
         Assert.True(data.Item_Importantdata[2].b_ItemEnabled && data.item_Flowerdata[1].b_ItemEnabled && data.b_WeaponEnabled[3].b_Enabled);

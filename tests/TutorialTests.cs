@@ -87,12 +87,12 @@ public class TutorialTests : WorldTest
 
         RunRightUntil(7f);
         PlayerData data = Singleton<StaticDataManager>.Instance.playerstatusdata;
-        Assert.True(data.b_AbilityEnabled[9].b_Enabled);
+        Assert.True(data.b_AbilityEnabled[Dash].b_Enabled);
         Assert.True(Player._Mover.b_CanDash);
         Assert.True(dashHints.obj[0].activeSelf && dashHints.obj[1].activeSelf);
-        Assert.False(data.b_WeaponEnabled[3].b_Enabled);
+        Assert.False(data.b_WeaponEnabled[(int)e_WeaponType.Club].b_Enabled);
         RunRightUntil(10f);
-        Assert.True(data.b_WeaponEnabled[3].b_Enabled);
+        Assert.True(data.b_WeaponEnabled[(int)e_WeaponType.Club].b_Enabled);
         Assert.False(data.b_AbilityEnabled[3].b_Enabled, "a weapon area gives the weapon, not the ability of that number");
 
         MenuPages.AbilityGainArea("AllGain", new Vector3(12f, 0f, 0f), new Vector2(1f, 4f), 0, false, true);
