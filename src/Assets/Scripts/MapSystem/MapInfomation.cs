@@ -208,13 +208,13 @@ public class MapInfomation : MonoBehaviour
 
     public void InitMapIcon()
     {
-        int tt = GetDetailIndex(mapNumber);
+        int detailIndex = GetDetailIndex(mapNumber);
 
 
 
-        if(tt != -1)
+        if(detailIndex != -1)
         {
-            if (MapSellerManager.Instance.CheckChapterDetail(tt) == true)
+            if (MapSellerManager.Instance.CheckChapterDetail(detailIndex) == true)
             {
                 ChangeBoxToDetail();
             }
@@ -234,9 +234,9 @@ public class MapInfomation : MonoBehaviour
             teleportImgObj.SetActive(imgsObj.activeSelf);
         }
 
-        if(savePointObj != null && tt != -1)
+        if(savePointObj != null && detailIndex != -1)
         {
-            if (MapSellerManager.Instance.CheckChapterDetail(tt) == true)
+            if (MapSellerManager.Instance.CheckChapterDetail(detailIndex) == true)
             {
                 savePointObj.SetActive(imgsObj.activeSelf);
             }
@@ -251,11 +251,11 @@ public class MapInfomation : MonoBehaviour
 
     public void SelectMapImg()
     {
-        int tt = GetDetailIndex(mapNumber);
+        int detailIndex = GetDetailIndex(mapNumber);
 
-        if (tt != -1)
+        if (detailIndex != -1)
         {
-            if (MapSellerManager.Instance.CheckChapterDetail(tt) == true)
+            if (MapSellerManager.Instance.CheckChapterDetail(detailIndex) == true)
             {
                 mainImg.color = WorldMapUI.Instance._DetailSelectColor;
 
@@ -283,11 +283,11 @@ public class MapInfomation : MonoBehaviour
 
     public void UnSelectMapImg()
     {
-        int tt = GetDetailIndex(mapNumber);
+        int detailIndex = GetDetailIndex(mapNumber);
 
-        if (tt != -1)
+        if (detailIndex != -1)
         {
-            if (MapSellerManager.Instance.CheckChapterDetail(tt) == true)
+            if (MapSellerManager.Instance.CheckChapterDetail(detailIndex) == true)
             {
                 mainImg.color = WorldMapUI.Instance._DetailUnSelectColor;
 

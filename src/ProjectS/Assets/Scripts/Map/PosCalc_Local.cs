@@ -9,8 +9,7 @@ public class PosCalc_Local : MonoBehaviour
     public Vector3 CalculPlayerPos()
     {
         playerPos.position = PlayerBase.Instance.gameObject.transform.position;
-        Vector3 dddd = new Vector3(1920 * playerPos.localPosition.x, 1080 * playerPos.localPosition.y, 0);
-        return dddd;
+        return new Vector3(1920 * playerPos.localPosition.x, 1080 * playerPos.localPosition.y, 0);
     }
 
 
