@@ -819,17 +819,9 @@ public class MonsterMover : MonoBehaviour, StopInterface
         {
             if (Mathf.Abs(this.transform.localScale.x * monster.PhysicsCol.size.x) * 0.5f < Mathf.Abs(this.transform.position.x - v_StartPos.x) || Mathf.Abs(this.transform.localScale.y * monster.PhysicsCol.size.y) * 0.5f < Mathf.Abs(this.transform.position.y - v_StartPos.y))
             {
-                if (Mathf.Abs(this.transform.localScale.x * monster.PhysicsCol.size.x) * 0.5f < Mathf.Abs(this.transform.position.x - v_StartPos.x) || Mathf.Abs(this.transform.localScale.y * monster.PhysicsCol.size.y) * 0.5f < Mathf.Abs(this.transform.position.y - v_StartPos.y))
-                {
-                    FlipToStartPos();
-                    b_isGoToStartpos = true;
-                    MoveFront_Fly();
-                }
-                else
-                {
-                    b_isGoToStartpos = false;
-                    Idle();
-                }
+                FlipToStartPos();
+                b_isGoToStartpos = true;
+                MoveFront_Fly();
             }
             else
             {
