@@ -33,6 +33,9 @@ public class DoorTests : WorldTest
         door.gameObject.SetActive(true);
         EngineLoop.Run(3);
         Assert.True(door.finder.b_isPlayerOn);
+        door.finder.gameObject.layer = LayerMask.NameToLayer("Default");
+        EngineLoop.Run(3);
+        Assert.True(door.finder.b_isPlayerOn, "the player's body in the area with its hit box");
         Assert.True(door.KeyExplainBox.GetComponent<KeyExplainBox>().b_isActive);
         Assert.False(door.SceneMover[0].activeSelf);
 

@@ -7,13 +7,12 @@ public class PlayerFinder : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D collision)
     {
-        col = collision;
-
         if (LayerController.IsAttachedPlayerHit(collision.gameObject))
         {
+            col = collision;
             b_isPlayerOn = true;
         }
-        else
+        else if (collision == col)
         {
             b_isPlayerOn = false;
         }
