@@ -98,7 +98,8 @@ public class OptionTests : GameTest
         Assert.Equal(0.8f, options.sfxSoundScale, 3);
         Assert.Equal(0.7f, Bus("bus:/BGM"), 3);
         Assert.Equal(0.7f, Bus("bus:/AMB"), 3);
-        Assert.Equal(0.8f, Bus("Bus:/"), 3);
+        Assert.Equal(0.8f, Bus("bus:/SFX"), 3);
+        Assert.Equal(1f, Bus("bus:/"), 3);
 
         Press(KeyCode.DownArrow);
         Press(KeyCode.DownArrow);
@@ -131,7 +132,7 @@ public class OptionTests : GameTest
         Assert.Equal(0.7f, Singleton<OptionManager>.Instance.bgmSoundScale, 3);
         Assert.Equal(0.8f, Singleton<OptionManager>.Instance.sfxSoundScale, 3);
         Assert.Equal(0.8f, Singleton<UI_Setting>.Instance.Slider_Sound.value, 3);
-        Assert.Equal(0.8f, Bus("Bus:/"), 3);
+        Assert.Equal(0.8f, Bus("bus:/SFX"), 3);
         screen = Singleton<ScreenResolutionManager>.Instance;
         Assert.Equal(2, screen.CurrentResolution);
         Assert.False(screen.isFullScreen || screen.isVSync);

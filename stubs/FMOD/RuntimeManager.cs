@@ -1,5 +1,5 @@
 // Stand-in for FMOD for Unity (FMODUnity): RuntimeManager and the EventRef attribute. Nothing is played: one-shots
-// are recorded in order, instances and buses keep the state set on them.
+// are recorded in order, instances and buses keep the state set on them. Bus paths are case-insensitive, as in FMOD.
 using System.Collections.Generic;
 using UnityEngine;
 using FMOD.Studio;
@@ -8,7 +8,7 @@ namespace FMODUnity
 {
     public static class RuntimeManager
     {
-        static readonly Dictionary<string, Bus> buses = new Dictionary<string, Bus>();
+        static readonly Dictionary<string, Bus> buses = new Dictionary<string, Bus>(System.StringComparer.OrdinalIgnoreCase);
 
         /// <summary>Stand-in only: the event paths played with PlayOneShot, oldest first.</summary>
         public static readonly List<string> PlayedOneShots = new List<string>();

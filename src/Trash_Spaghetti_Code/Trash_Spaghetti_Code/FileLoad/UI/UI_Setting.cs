@@ -63,7 +63,7 @@ public class UI_Setting : Singleton<UI_Setting>
     public UI_MenuKeyExplain menukeyexplain;
 
     private bool b_blockclose;
-    private string str_soundbus = "Bus:/";
+    private string str_soundbus = "bus:/SFX";
 
     public void OnEnable()
     {
