@@ -231,7 +231,9 @@ public class NpcTests : GameTest
         {
             b_CurrentCoin = true, n_Increase_CurrentCoin = 100, b_Max_CurrentHP = true, b_Max_CurrentMP = true, b_Max_CurrentPotion = true,
             b_Increase_SpecificPoint = true, n_Increase_SpecificPoint = 1, b_Gain_Ability = true, n_GainAbility = new[] { 9 },
+            b_Increase_Important = true, n_increase_ImportantItem = 4, n_Set_ImportantItemMaxAmount = 4, n_increase_ImportantItemCurAmount = 1, n_Important = new int[0],
         });
+        int fugitiveLevel = data.Item_Importantdata[4].n_CurrentItem;
         npc.gameObject.SetActive(true);
         int sounds = FMODUnity.RuntimeManager.PlayedOneShots.Count;
 
@@ -244,6 +246,7 @@ public class NpcTests : GameTest
         Assert.Equal(data.n_MaxMP, data.n_CurrentMP);
         Assert.Equal(data.Item_Importantdata[0].n_MaxItem, data.Item_Importantdata[0].n_CurrentItem);
         Assert.Equal(points + 1, data.n_CurrentSpecificPoint);
+        Assert.Equal(fugitiveLevel + 1, data.Item_Importantdata[4].n_CurrentItem);
         Assert.True(data.b_AbilityEnabled[Dash].b_Enabled && Player._Mover.b_CanDash, "the dash is learnt");
         Obj_SetActiver notice = Singleton<PopUpUICanvas>.Instance.GetSpecificpoint;
         Assert.True(notice.obj[0].activeSelf);

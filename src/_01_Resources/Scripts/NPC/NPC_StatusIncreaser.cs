@@ -264,21 +264,18 @@ public class NPC_StatusIncreaser : MonoBehaviour
 
     public void IncreaseImportant(int _index)
     {
-        for (int i = 0; i < increasedata[_index].n_Important.Length; i++)
+        Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_MaxItem
+            = increasedata[_index].n_Set_ImportantItemMaxAmount;
+        if (Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_CurrentItem + increasedata[_index].n_increase_ImportantItemCurAmount
+            <= Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_MaxItem)
         {
-            Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_MaxItem
-                = increasedata[_index].n_Set_ImportantItemMaxAmount;
-            if (Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_CurrentItem + increasedata[_index].n_increase_ImportantItemCurAmount
-                <= Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_MaxItem)
-            {
-                Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_CurrentItem
-                = Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_CurrentItem + increasedata[_index].n_increase_ImportantItemCurAmount;
-            }
-            else
-            {
-                Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_CurrentItem
-                = Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_MaxItem;
-            }
+            Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_CurrentItem
+            = Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_CurrentItem + increasedata[_index].n_increase_ImportantItemCurAmount;
+        }
+        else
+        {
+            Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_CurrentItem
+            = Singleton<StaticDataManager>.Instance.playerstatusdata.Item_Importantdata[increasedata[_index].n_increase_ImportantItem].n_MaxItem;
         }
     }
     #endregion
