@@ -16,10 +16,18 @@ public static class GameStatics
             {
                 if (type.ContainsGenericParameters) continue;
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsLiteral && !f.IsInitOnly) initial.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
+                    if (!f.IsLiteral && !f.IsInitOnly) initial.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
             }
             return;
         }
-        foreach (KeyValuePair<FieldInfo, object> pair in initial) pair.Key.SetValue(null, pair.Value);
+        foreach (KeyValuePair<FieldInfo, object> pair in initial) pair.Key.SetValue(null, Copy(pair.Value));
+    }
+
+    // A list, set, dictionary or array that the game fills as it runs is restored as a new one with its first contents.
+    static object Copy(object value)
+    {
+        if (value is System.Array) return ((System.Array)value).Clone();
+        if (value is System.Collections.IEnumerable && !(value is string)) return System.Activator.CreateInstance(value.GetType(), value);
+        return value;
     }
 }

@@ -7,6 +7,7 @@ public class StartTests : GameTest
     public void LogoFadesOutToTheTitleAfterItsDelay()
     {
         Scenes.Boot();
+        Assert.Equal(1, ErrorsLogged(() => JsonLoader.GetString(99, "OptionsUI/jsonSettingName", 0)));
         Assert.Equal(Scenes.Logo, ActiveScene);
         EngineLoop.Run(119);
         Assert.Equal(Scenes.Logo, ActiveScene);
@@ -29,5 +30,8 @@ public class StartTests : GameTest
         System.IO.StringReader input = new System.IO.StringReader("DownArrow 1\nDownArrow 1\nDownArrow 1\nDownArrow 1\nZ 1\n60\n");
         Program.RunLines(input);
         Assert.Equal("60", input.ReadLine());
+
+        Scenes.Boot();
+        Assert.Equal(1, ErrorsLogged(() => JsonLoader.GetString(99, "OptionsUI/jsonSettingName", 0)));
     }
 }
